@@ -32,9 +32,7 @@ public class BAI_鬼针草子弹 : MonoBehaviour
         }
 
         // 碰撞箱更新
-        float 长度 = Mathf.Abs(transform.position.x - Data_主属性.碰撞_碰撞箱上位置) * 2;
-        Data_主属性.Data_Col.size = new Vector2(长度 + Data_主属性.碰撞_碰撞箱厚度, Data_主属性.Data_Col.size.y);
-        Data_主属性.Data_Col.offset = new Vector2(-长度 / 2, Data_主属性.Data_Col.offset.y);
+        Data_主属性.更新_碰撞箱更新();
         Data_主属性.碰撞_碰撞箱上位置 = transform.position.x;
         // 死亡
         if (Data_主属性.抗性_生命值 <= 0 && !Data_主属性.状态_命中)

@@ -39,12 +39,7 @@ public class BAI_竹笋炮手子弹 : MonoBehaviour
 
         // The box is widened to twice the distance moved this step, so fast shots cannot pass
         // through a unit between steps.
-        float 碰撞箱大小_X = Mathf.Abs(this.transform.position.x - Data_主属性.碰撞_碰撞箱上位置) * 2;
-
-        Data_主属性.Data_Col.size = new Vector2(碰撞箱大小_X + Data_主属性.碰撞_碰撞箱厚度, Data_主属性.Data_Col.size.y);
-        // Shifting the offset back by half the extra width stretches the box behind the shot over
-        // the path it just covered.
-        Data_主属性.Data_Col.offset = new Vector2(碰撞箱大小_X / -2, Data_主属性.Data_Col.offset.y);
+        Data_主属性.更新_碰撞箱更新();
 
         Data_主属性.碰撞_碰撞箱上位置 = this.transform.position.x;
 

@@ -67,10 +67,7 @@ public class BAI_繁花轰击子弹 : MonoBehaviour
             transform.Translate(Data_主属性.移动_移动方向 * Data_主属性.移动_移动速度 * Time.deltaTime * Manager_游戏管理器.GetManager.游戏属性_游戏速度);
         }
 
-        float 伤害检测 = Mathf.Abs(transform.position.x - Data_主属性.碰撞_碰撞箱上位置) * 2;
-
-        Data_主属性.Data_Col.size = new Vector2(伤害检测 + Data_主属性.碰撞_碰撞箱厚度, Data_主属性.Data_Col.size.y);
-        Data_主属性.Data_Col.offset = new Vector2(-伤害检测 / 2, Data_主属性.Data_Col.offset.y);
+        Data_主属性.更新_碰撞箱更新();
         Data_主属性.碰撞_碰撞箱上位置 = transform.position.x;
 
         //死亡

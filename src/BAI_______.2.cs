@@ -31,12 +31,8 @@ public class BAI_网球僵尸子弹 : MonoBehaviour
             this.transform.Translate(Data_主属性.移动_移动方向 * Data_主属性.移动_移动速度 * Time.deltaTime * Manager_游戏管理器.GetManager.游戏属性_游戏速度, Space.World);
         }
 
-        // The collider is stretched backwards over the distance moved since the last step. Moving
-        // 0.3 gives a length of 0.6, so the size is 0.6 plus the thickness, with the offset at
-        // -0.3.
-        float 长度 = Mathf.Abs(this.transform.position.x - Data_主属性.碰撞_碰撞箱上位置) * 2;
-        Data_主属性.Data_Col.size = new Vector2(长度 + Data_主属性.碰撞_碰撞箱厚度, Data_主属性.Data_Col.size.y);
-        Data_主属性.Data_Col.offset = new Vector2(-长度 / 2, Data_主属性.Data_Col.offset.y);
+        // The collider is stretched backwards over the distance moved since the last step.
+        Data_主属性.更新_碰撞箱更新();
         Data_主属性.碰撞_碰撞箱上位置 = this.transform.position.x;
 
         if (Data_主属性.抗性_生命值 <= 0 && !Data_主属性.状态_命中)

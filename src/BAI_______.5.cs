@@ -105,12 +105,8 @@ public class BAI_繁花守卫子弹 : MonoBehaviour
         }
 
         // The collider is stretched back over the ground covered since last frame so that fast
-        // shots can't skip an enemy. For example, moving from x = 3 to x = 3.4 gives 0.8 extra
-        // width with offset -0.4. The rule uses the absolute distance, so it is symmetric in x.
-        float 伤害检测 = Mathf.Abs(transform.position.x - Data_主属性.碰撞_碰撞箱上位置) * 2;
-
-        Data_主属性.Data_Col.size = new Vector2(伤害检测 + Data_主属性.碰撞_碰撞箱厚度, Data_主属性.Data_Col.size.y);
-        Data_主属性.Data_Col.offset = new Vector2(-伤害检测 / 2, Data_主属性.Data_Col.offset.y);
+        // shots can't skip an enemy.
+        Data_主属性.更新_碰撞箱更新();
         Data_主属性.碰撞_碰撞箱上位置 = transform.position.x;
 
         //死亡

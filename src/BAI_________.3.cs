@@ -61,9 +61,7 @@ public class BAI_西瓜投手子弹_旧 : MonoBehaviour
             }
         }
         // 碰撞箱更新
-        float 长度 = Mathf.Abs(transform.position.x - Data_主属性.碰撞_碰撞箱上位置) * 2;
-        Data_主属性.Data_Col.size = new Vector2(长度 + Data_主属性.碰撞_碰撞箱厚度, Data_主属性.Data_Col.size.y);
-        Data_主属性.Data_Col.offset = new Vector2(-长度 / 2, Data_主属性.Data_Col.offset.y);
+        Data_主属性.更新_碰撞箱更新();
         Data_主属性.碰撞_碰撞箱上位置 = transform.position.x;
         // 目标
         if (Data_主属性.判断_当前目标 != null && !判断_目标判断(Data_主属性.判断_当前目标))

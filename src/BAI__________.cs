@@ -53,11 +53,8 @@ public class BAI_卷心菜投手子弹_旧 : MonoBehaviour
             }
         }
         // The box is stretched back over the distance moved since the last tick so fast motion
-        // cannot skip targets. For example, moving 0.3 gives length 0.6, the width becomes 0.6 +
-        // thickness, and the offset is -0.3.
-        float 长度 = Mathf.Abs(transform.position.x - Data_主属性.碰撞_碰撞箱上位置) * 2;
-        Data_主属性.Data_Col.size = new Vector2(长度 + Data_主属性.碰撞_碰撞箱厚度, Data_主属性.Data_Col.size.y);
-        Data_主属性.Data_Col.offset = new Vector2(-长度 / 2, Data_主属性.Data_Col.offset.y);
+        // cannot skip targets.
+        Data_主属性.更新_碰撞箱更新();
 
         // Storing this tick's x gives the next tick's stretch its start point.
         Data_主属性.碰撞_碰撞箱上位置 = transform.position.x;
