@@ -1,0 +1,2 @@
+// The start program comes with its own issue.
+class Program { static void Main() { } }
