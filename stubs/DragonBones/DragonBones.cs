@@ -53,7 +53,7 @@ namespace DragonBones
         {
             if (!data.Clips.TryGetValue(animationName ?? data.First, out var clip))
             {
-                Engine.Errors.Add("DragonBones: non-existent animation " + animationName);
+                Engine.Log("DragonBones: non-existent animation " + animationName);
                 return null;
             }
             return current = new AnimationState { Clip = clip, PlayTimes = playTimes < 0 ? clip.PlayTimes : playTimes };
@@ -70,8 +70,9 @@ namespace DragonBones
             var fired = new List<string>();
             if (current == null) return fired;
             var s = current;
-            float duration = s.Clip.Duration, last = s.Last, now = s.Time += delta * timeScale;
-            s.Last = now;
+            s.Time += delta * timeScale;
+            float duration = s.Clip.Duration, last = s.Last + 1e-4f, now = s.Time + 1e-4f; // margin as in Spine.cs
+            s.Last = s.Time;
             int plays = s.PlayTimes == 0 ? int.MaxValue : s.PlayTimes;
             if (duration <= 0) plays = 1;
             int first = last > 0 && duration > 0 ? (int)(last / duration) : 0;
@@ -89,8 +90,8 @@ namespace DragonBones
     public class UnityArmatureComponent : MonoBehaviour
     {
         public string dragonBonesJSON;
-        [System.NonSerialized] Animation anim;
-        [System.NonSerialized] List<(string Type, ListenerDelegate<EventObject> Listener)> listeners = new();
+        Animation anim;
+        List<(string Type, ListenerDelegate<EventObject> Listener)> listeners = new();
         static readonly Dictionary<string, ArmatureData> cache = new();
 
         public Animation animation => anim ??= new Animation(Load(Path.Combine(Engine.ArtPath, "DragonBones", dragonBonesJSON + ".json")));

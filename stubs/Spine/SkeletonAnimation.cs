@@ -9,8 +9,8 @@ namespace Spine.Unity
     public class SkeletonAnimation : MonoBehaviour
     {
         public string skeletonDataAsset;
-        [System.NonSerialized] AnimationState state;
-        [System.NonSerialized] Skeleton skeleton;
+        AnimationState state;
+        Skeleton skeleton;
 
         SkeletonData Data => SkeletonData.Load(Path.Combine(Engine.ArtPath, "Spine", skeletonDataAsset + ".json"));
         public AnimationState AnimationState => state ??= new AnimationState(() => Data);

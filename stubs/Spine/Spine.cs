@@ -49,8 +49,10 @@ namespace Spine
             var fired = new List<(TrackEntry, Event)>();
             foreach (var entry in tracks.Values)
             {
-                float last = entry.TrackLast, now = entry.TrackTime += delta * TimeScale, duration = entry.Animation.Duration;
-                entry.TrackLast = now;
+                entry.TrackTime += delta * TimeScale;
+                // The small margin keeps summed frame times (0.02 is inexact as a float) from firing a frame late.
+                float last = entry.TrackLast + 1e-4f, now = entry.TrackTime + 1e-4f, duration = entry.Animation.Duration;
+                entry.TrackLast = entry.TrackTime;
                 bool loop = entry.Loop && duration > 0;
                 int first = loop && last > 0 ? (int)(last / duration) : 0, end = loop ? (int)(now / duration) : 0;
                 for (int cycle = first; cycle <= end; cycle++)
