@@ -9,8 +9,9 @@ using UnityEngine.UI;
 /// <summary>
 /// What a level scene holds: the managers, the main camera, day and night, the progress bar and
 /// the carried cards, the spawner with one spawn point per row and three waves of normal zombies
-/// (the third a huge, final wave that sets the day clock running toward night), a lawn mower at the start of each row,
-/// the lawn's edges, and a few plants placed as a player would. Row n lies at y = 2 − 1.5·(n−1).
+/// (the third a huge, final wave that sets the day clock running toward night), a lawn mower at
+/// the start of each row, the lawn's edges, and a few plants placed as a player would. Row n lies
+/// at y = 2 − 1.5·(n−1).
 /// </summary>
 public class Level
 {
