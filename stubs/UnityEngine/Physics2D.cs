@@ -12,6 +12,13 @@ namespace UnityEngine
         public bool isTrigger;
         internal virtual Vector2[] Corners() => new Vector2[0];
         internal bool Active => !destroyed && enabled && gameObject.activeInHierarchy && gameObject.Live;
+
+        /// <summary>Turned off, it ends its contacts at once, so turned on again it meets them anew (OnTriggerEnter2D).</summary>
+        public new bool enabled
+        {
+            get => base.enabled;
+            set { if (base.enabled && !value) Physics2D.EndContacts(this); base.enabled = value; }
+        }
     }
 
     public sealed class BoxCollider2D : Collider2D
@@ -33,10 +40,15 @@ namespace UnityEngine
 
         internal static void Clear() { colliders.Clear(); touching.Clear(); }
 
-        /// <summary>A collider that goes away ends its contacts; the other side hears OnTriggerExit2D.</summary>
+        /// <summary>A collider that goes away or is turned off ends its contacts; the other side hears OnTriggerExit2D.</summary>
         internal static void Remove(Collider2D c)
         {
             colliders.Remove(c);
+            EndContacts(c);
+        }
+
+        internal static void EndContacts(Collider2D c)
+        {
             foreach (var pair in touching.Where(p => p.Item1 == (object)c || p.Item2 == (object)c).ToList())
             {
                 touching.Remove(pair);
