@@ -43,7 +43,7 @@ public class Data_断肢主属性 : MonoBehaviour
         transform.Translate(new Vector2(X速度, 0) * 尺寸 * Time.deltaTime * Manager_游戏管理器.GetManager.游戏属性_游戏速度);
         // The root moves sideways while the image moves vertically, so the image's offset from the
         // root is the height above the landing line.
-        图像.Translate(new Vector2(0, Y速度) * 尺寸 * Time.deltaTime * Manager_游戏管理器.GetManager.游戏属性_游戏速度);
+        图像.Translate(new Vector2(0, Y速度) * 尺寸 * Time.deltaTime * Manager_游戏管理器.GetManager.游戏属性_游戏速度, Space.World);
         图像.Rotate(new Vector3(0, 0, R速度) * Time.deltaTime * Manager_游戏管理器.GetManager.游戏属性_游戏速度);
 
         Y速度 = Y速度 - 20 * Time.deltaTime * Manager_游戏管理器.GetManager.游戏属性_游戏速度;
