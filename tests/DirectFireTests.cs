@@ -8,8 +8,6 @@ using Object = UnityEngine.Object;
 // (camp 1, facing right, range 8, damage 20) at x = 0 and AI_普通僵尸 (camp 2, standing still) ahead.
 public class DirectFireTests
 {
-    static float Row(int n) => 2 - 1.5f * (n - 1);
-
     static T Plant<T>(bool dragonBones = false) where T : MonoBehaviour
     {
         T ai = Prefabs.Unit<T>(typeof(T).Name, 1, dragonBones);
@@ -51,20 +49,16 @@ public class DirectFireTests
     static int Count(string name) => GameObject.FindGameObjectsWithTag("Untagged").Count(o => o.name.StartsWith(name));
 
     // Steps frames until the condition holds (at most 6 s).
-    static void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++) Engine.Step();
-        Assert.True(done());
-    }
+    static void Until(Func<bool> done) => Assert.True(Scene.Until(done, 6));
 
     [Fact]
     public void Pea_hits_the_first_zombie_in_the_row_and_levels_up_its_shooter()
     {
         Scene.Battle();
-        var shooter = Scene.Place(PeaShooter(), 0, Row(2));
+        var shooter = Scene.Place(PeaShooter(), 0, Scene.Row(2));
         shooter.Data_主属性.经验_经验值 = 249;
-        var near = Zombie(4, Row(2));
-        var far = Zombie(6, Row(2));
+        var near = Zombie(4, Scene.Row(2));
+        var far = Zombie(6, Scene.Row(2));
 
         Until(() => near.抗性_生命值 < 100);
         Engine.Run(0.3f);
@@ -84,9 +78,9 @@ public class DirectFireTests
         plant.物体_子弹 = Shot<BAI_豌豆射手子弹>();
         plant.物体_大子弹 = Shot<BAI_豌豆射手子弹>();
         plant.物体_大子弹.name = "大子弹";
-        var shooter = Scene.Place(plant, 0, Row(2));
+        var shooter = Scene.Place(plant, 0, Scene.Row(2));
         shooter.GetComponent<Data_单位主属性>().经验_经验值 = 2000;
-        var zombie = Zombie(4, Row(2));
+        var zombie = Zombie(4, Scene.Row(2));
 
         Until(() => Count("大子弹") > 0);
         Assert.Equal(18, Object.FindObjectOfType<BAI_豌豆射手子弹>().Data_主属性.移动_移动速度);
@@ -102,8 +96,8 @@ public class DirectFireTests
         Scene.Battle();
         var plant = Plant<AI_寒冰豌豆>();
         plant.物体_子弹 = Shot<BAI_寒冰豌豆子弹>();
-        Scene.Place(plant, 0, Row(2));
-        var zombie = Zombie(4, Row(2));
+        Scene.Place(plant, 0, Scene.Row(2));
+        var zombie = Zombie(4, Scene.Row(2));
 
         Until(() => zombie.抗性_生命值 < 100);
         Engine.Step();
@@ -122,11 +116,11 @@ public class DirectFireTests
         pea.物体_子弹.GetComponent<BAI_豌豆射手子弹>().物体_火焰子弹 = Shot<BAI_豌豆射手火焰子弹>();
         var torch = Plant<AI_火炬树桩>();
         torch.Data_主属性.特性_点燃豌豆 = true;
-        Scene.Place(pea, 0, Row(2));
-        var stump = Scene.Place(torch, 2, Row(2)).Data_主属性;
-        var hit = Zombie(5, Row(2));
-        var beside = Zombie(5.5f, Row(2));
-        var behind = Zombie(8, Row(2));
+        Scene.Place(pea, 0, Scene.Row(2));
+        var stump = Scene.Place(torch, 2, Scene.Row(2)).Data_主属性;
+        var hit = Zombie(5, Scene.Row(2));
+        var beside = Zombie(5.5f, Scene.Row(2));
+        var behind = Zombie(8, Scene.Row(2));
         hit.抗性_生命值 = 40;
         beside.抗性_生命值 = 10;
 
@@ -148,8 +142,8 @@ public class DirectFireTests
         var plant = Plant<AI_小喷菇>();
         plant.物体_子弹 = Shot<BAI_小喷菇子弹>();
         plant.物体_睡觉 = Marker<Buff_蘑菇睡觉效果>();
-        var day = Scene.Place(plant, 0, Row(1)).Data_主属性;
-        var dayZombie = Zombie(3, Row(1));
+        var day = Scene.Place(plant, 0, Scene.Row(1)).Data_主属性;
+        var dayZombie = Zombie(3, Scene.Row(1));
         Engine.Run(2.5f);
         Assert.True(day.状态_蘑菇睡觉);
         Assert.Equal("sj", day.动画_当前动画);
@@ -157,8 +151,8 @@ public class DirectFireTests
         Assert.Equal(100, dayZombie.抗性_生命值, 3);
 
         gm.游戏属性_白天 = false;
-        var night = Scene.Place(plant, 0, Row(2)).Data_主属性;
-        var nightZombie = Zombie(3, Row(2));
+        var night = Scene.Place(plant, 0, Scene.Row(2)).Data_主属性;
+        var nightZombie = Zombie(3, Scene.Row(2));
         Until(() => nightZombie.抗性_生命值 < 100);
         Assert.False(night.状态_蘑菇睡觉);
         Assert.Equal(80, nightZombie.抗性_生命值, 3);
@@ -170,10 +164,10 @@ public class DirectFireTests
     public void Big_mushroom_spray_hits_every_zombie_in_its_reach()
     {
         Scene.Battle().游戏属性_白天 = false;
-        Scene.Place(Plant<AI_大喷菇>(), 0, Row(2));
-        var a = Zombie(2, Row(2));
-        var b = Zombie(5, Row(2));
-        var beyond = Zombie(12, Row(2));
+        Scene.Place(Plant<AI_大喷菇>(), 0, Scene.Row(2));
+        var a = Zombie(2, Scene.Row(2));
+        var b = Zombie(5, Scene.Row(2));
+        var beyond = Zombie(12, Scene.Row(2));
 
         Until(() => a.抗性_生命值 < 100);
         Assert.Equal(80, a.抗性_生命值, 3);
@@ -189,9 +183,9 @@ public class DirectFireTests
         var plant = Plant<AI_水炮菇>();
         plant.物体_子弹 = Shot<BAI_水炮菇子弹>();
         plant.物体_子弹.GetComponent<BAI_水炮菇子弹>().物体_Buff = Marker<Buff_水炮菇潮湿效果>();
-        Scene.Place(plant, 0, Row(2));
-        var target = Zombie(4, Row(2));
-        var iced = Zombie(-3, Row(2));
+        Scene.Place(plant, 0, Scene.Row(2));
+        var target = Zombie(4, Scene.Row(2));
+        var iced = Zombie(-3, Scene.Row(2));
         输出.输出_状态(iced, "冰冻", 30);
 
         Until(() => target.状态_潮湿 > 0);
@@ -210,8 +204,8 @@ public class DirectFireTests
         var plant = Plant<AI_鬼针草>(true);
         plant.物体_子弹 = Shot<BAI_鬼针草子弹>(true);
         plant.物体_子弹.GetComponent<BAI_鬼针草子弹>().物体_Buff = Marker<Buff_鬼针草流血效果>();
-        Scene.Place(plant, 0, Row(2));
-        var zombie = Zombie(4, Row(2));
+        Scene.Place(plant, 0, Scene.Row(2));
+        var zombie = Zombie(4, Scene.Row(2));
 
         Until(() => zombie.抗性_生命值 < 100);
         Engine.Step();
@@ -230,9 +224,9 @@ public class DirectFireTests
         Scene.Battle();
         var plant = Plant<AI_闪电芦苇>();
         plant.Data_主属性.攻击_伤害 = 100;
-        Scene.Place(plant, 0, Row(2));
-        var target = Zombie(4, Row(2));
-        var next = Zombie(6, Row(3));
+        Scene.Place(plant, 0, Scene.Row(2));
+        var target = Zombie(4, Scene.Row(2));
+        var next = Zombie(6, Scene.Row(3));
 
         Until(() => target == null);
         Assert.Equal(1, Count("灰烬"));
@@ -248,10 +242,10 @@ public class DirectFireTests
         plant.物体_子弹 = Shot<BAI_竹筒炮手子弹>();
         plant.Data_主属性.攻击_力度 = 4;
         plant.Data_主属性.攻击_击退 = 1;
-        Scene.Place(plant, 0, Row(2));
-        var target = Zombie(5, Row(2));
-        var beside = Zombie(5.6f, Row(2));
-        var otherRow = Zombie(5.6f, Row(3));
+        Scene.Place(plant, 0, Scene.Row(2));
+        var target = Zombie(5, Scene.Row(2));
+        var beside = Zombie(5.6f, Scene.Row(2));
+        var otherRow = Zombie(5.6f, Scene.Row(3));
 
         target.抗性_生命值 = 60;
 
@@ -274,11 +268,11 @@ public class DirectFireTests
     {
         Scene.Battle();
         var template = Shot<BAI_竹笋炮手子弹>(true);
-        var passed = Zombie(3, Row(2));
-        var locked = Zombie(5, Row(2));
+        var passed = Zombie(3, Scene.Row(2));
+        var locked = Zombie(5, Scene.Row(2));
         Engine.Step();
 
-        var shot = Object.Instantiate(template, new Vector3(0, Row(2), 0), Quaternion.identity).GetComponent<Data_子弹主属性>();
+        var shot = Object.Instantiate(template, new Vector3(0, Scene.Row(2), 0), Quaternion.identity).GetComponent<Data_子弹主属性>();
         shot.判断_阵营 = 1;
         输出.输出_阵营_子弹(shot, 1);
         shot.攻击_伤害 = 20;
@@ -300,12 +294,12 @@ public class DirectFireTests
         Scene.Battle();
         var pea = PeaShooter();
         var torch = Plant<AI_火炬树桩>();
-        Scene.Place(pea, 0, Row(1));
-        Scene.Place(pea, 0, Row(2));
-        var friend = Scene.Place(torch, 2, Row(2)).Data_主属性;
-        var behindFriend = Zombie(4, Row(2));
-        Scene.Place(pea, 0, Row(3));
-        var nextRow = Zombie(3, Row(4));
+        Scene.Place(pea, 0, Scene.Row(1));
+        Scene.Place(pea, 0, Scene.Row(2));
+        var friend = Scene.Place(torch, 2, Scene.Row(2)).Data_主属性;
+        var behindFriend = Zombie(4, Scene.Row(2));
+        Scene.Place(pea, 0, Scene.Row(3));
+        var nextRow = Zombie(3, Scene.Row(4));
         Scene.Place(pea, 0, 10);
         var offLawn = Zombie(3, 10);
 
@@ -315,7 +309,7 @@ public class DirectFireTests
         Assert.Equal(100, nextRow.抗性_生命值, 3);
         Assert.Equal(100, offLawn.抗性_生命值, 3);
         Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("Untagged"),
-            o => o.name.StartsWith("BAI_豌豆射手子弹") && o.transform.position.y != Row(2));
+            o => o.name.StartsWith("BAI_豌豆射手子弹") && o.transform.position.y != Scene.Row(2));
         Assert.Empty(Engine.Errors);
     }
 }

@@ -8,8 +8,6 @@ using Object = UnityEngine.Object;
 // as prefabs, normal zombies of camp 2 as the enemies, the battle running at speed 1.
 public class LobberTests
 {
-    static float Y(int row) => 2 - 1.5f * (row - 1);
-
     // A plant at reach 10 dealing 20 a shot; arm sets its shell templates.
     static T Lobber<T>(float x, int row, Action<T> arm) where T : MonoBehaviour
     {
@@ -18,7 +16,7 @@ public class LobberTests
         d.攻击_范围 = 10;
         d.攻击_伤害 = 20;
         arm(p);
-        return Scene.Place(p, x, Y(row));
+        return Scene.Place(p, x, Scene.Row(row));
     }
 
     // A zombie walking left slowly, 2 tall, with health to spare.
@@ -29,7 +27,7 @@ public class LobberTests
         z.移动_移动速度 = 0.2f;
         z.判断_身高 = 2;
         z.抗性_生命值 = z.抗性_生命值_上限 = 1000;
-        return Scene.Place(z, x, Y(row));
+        return Scene.Place(z, x, Scene.Row(row));
     }
 
     static GameObject Shell<T>(bool dragonBones = false) where T : MonoBehaviour =>
@@ -45,17 +43,6 @@ public class LobberTests
         }
     }
 
-    // Steps until done() or the seconds run out; true when done() held.
-    static bool Until(Func<bool> done, float seconds = 10)
-    {
-        for (int i = 0; i < seconds / Engine.FrameTime; i++)
-        {
-            if (done()) return true;
-            Engine.Step();
-        }
-        return done();
-    }
-
     [Fact]
     public void Cabbage_arcs_onto_the_zombie_hurts_and_may_stun_it()
     {
@@ -67,7 +54,7 @@ public class LobberTests
         // Thrown from height 4, the cabbage rises past 8 and comes down on the zombie.
         BAI_卷心菜投手子弹 shot = null;
         float peak = 0;
-        Assert.True(Until(() =>
+        Assert.True(Scene.Until(() =>
         {
             shot ??= Object.FindObjectOfType<BAI_卷心菜投手子弹>();
             if (shot) peak = Mathf.Max(peak, shot.Data_主属性.判断_高度);
@@ -75,10 +62,10 @@ public class LobberTests
         }));
         Assert.Equal(980, z.抗性_生命值);
         Assert.True(peak > 8);
-        Assert.True(Until(() => shot == null, 0.5f));
+        Assert.True(Scene.Until(() => shot == null, 0.5f));
 
         // Each hit stuns a size-1 zombie 40% of the time; a stunned zombie reels in "yj".
-        Assert.True(Until(() => z.状态_晕厥 > 0));
+        Assert.True(Scene.Until(() => z.状态_晕厥 > 0));
         Engine.Step();
         Assert.Equal("yj", z.动画_当前动画);
         Assert.Empty(Engine.Errors);
@@ -96,7 +83,7 @@ public class LobberTests
         // Kernels take 20 a hit; butter, 2.5 times a kernel, takes 50 and sticks.
         var drops = new List<float>();
         float hp = 1000;
-        Assert.True(Until(() =>
+        Assert.True(Scene.Until(() =>
         {
             if (z.抗性_生命值 < hp) drops.Add(hp - z.抗性_生命值);
             hp = z.抗性_生命值;
@@ -132,12 +119,12 @@ public class LobberTests
 
         // The melon bursts on the step after its hit, splashing 30% of its damage.
         BAI_西瓜投手子弹 shot = null;
-        Assert.True(Until(() => (shot ??= Object.FindObjectOfType<BAI_西瓜投手子弹>()) is object && target.抗性_生命值 < 1000));
+        Assert.True(Scene.Until(() => (shot ??= Object.FindObjectOfType<BAI_西瓜投手子弹>()) is object && target.抗性_生命值 < 1000));
         Engine.Step();
         Assert.Equal(980, target.抗性_生命值);
         Assert.Equal(994, beside.抗性_生命值, 3);
         Assert.Equal(1000, far.抗性_生命值);
-        Assert.True(Until(() => shot == null, 0.5f));
+        Assert.True(Scene.Until(() => shot == null, 0.5f));
         Assert.Empty(Engine.Errors);
     }
 
@@ -158,11 +145,11 @@ public class LobberTests
         Assert.Null(Object.FindObjectOfType<BAI_黄油大炮子弹>());
         Assert.True(cannon.状态_炮弹);
 
-        cannon.SendMessage("事件响应_炮击", new Vector3(3, Y(3), 0));
-        Assert.True(Until(() => !cannon.状态_炮弹, 1));
+        cannon.SendMessage("事件响应_炮击", new Vector3(3, Scene.Row(3), 0));
+        Assert.True(Scene.Until(() => !cannon.状态_炮弹, 1));
         Assert.NotNull(Object.FindObjectOfType<BAI_黄油大炮子弹>());
-        Assert.True(Until(() => GameObject.FindGameObjectsWithTag("爆炸").Length > 0, 3));
-        Assert.Equal(new Vector3(3, Y(3), 0), GameObject.FindGameObjectsWithTag("爆炸")[0].transform.position);
+        Assert.True(Scene.Until(() => GameObject.FindGameObjectsWithTag("爆炸").Length > 0, 3));
+        Assert.Equal(new Vector3(3, Scene.Row(3), 0), GameObject.FindGameObjectsWithTag("爆炸")[0].transform.position);
         Engine.Step();
         Assert.NotEqual(Vector3.zero, Camera.main.transform.position);
         foreach (var z in new[] { near, above })
@@ -177,7 +164,7 @@ public class LobberTests
         Engine.Run(0.5f);
         Assert.Equal(Vector3.zero, Camera.main.transform.position);
 
-        Assert.True(Until(() => cannon.状态_炮弹, 3));
+        Assert.True(Scene.Until(() => cannon.状态_炮弹, 3));
         Assert.Empty(Engine.Errors);
     }
 
@@ -193,7 +180,7 @@ public class LobberTests
 
         BAI_卷心菜投手子弹_旧 c = null;
         BAI_西瓜投手子弹_旧 m = null;
-        Assert.True(Until(() =>
+        Assert.True(Scene.Until(() =>
         {
             c ??= Object.FindObjectOfType<BAI_卷心菜投手子弹_旧>();
             m ??= Object.FindObjectOfType<BAI_西瓜投手子弹_旧>();
@@ -201,7 +188,7 @@ public class LobberTests
         }));
         Assert.Equal(980, a.抗性_生命值);
         Assert.Equal(980, b.抗性_生命值);
-        Assert.True(Until(() => c == null && m == null, 0.5f));
+        Assert.True(Scene.Until(() => c == null && m == null, 0.5f));
         Assert.Empty(Engine.Errors);
     }
 
@@ -216,17 +203,17 @@ public class LobberTests
         var b = Zombie(4, 4);
 
         // The cabbage's target leaves during the throw: the shot goes 10 ahead and lands there.
-        Assert.True(Until(() => p1.Data_主属性.动画_当前动画 == "attack"));
+        Assert.True(Scene.Until(() => p1.Data_主属性.动画_当前动画 == "attack"));
         Object.Destroy(a.gameObject);
-        Assert.True(Until(() => Object.FindObjectOfType<BAI_卷心菜投手子弹>() != null, 1));
+        Assert.True(Scene.Until(() => Object.FindObjectOfType<BAI_卷心菜投手子弹>() != null, 1));
         var shot = Object.FindObjectOfType<BAI_卷心菜投手子弹>();
-        Assert.True(Until(() => shot.Data_主属性.抗性_生命值 <= 0, 2));
+        Assert.True(Scene.Until(() => shot.Data_主属性.抗性_生命值 <= 0, 2));
         Assert.Equal(7, shot.transform.position.x, 0);
 
         // The melon's target dies in flight: the melon lands on the corpse and hurts no one.
-        Assert.True(Until(() => Object.FindObjectOfType<BAI_西瓜投手子弹>() != null, 3));
+        Assert.True(Scene.Until(() => Object.FindObjectOfType<BAI_西瓜投手子弹>() != null, 3));
         b.抗性_生命值 = 0;
-        Assert.True(Until(() => Object.FindObjectOfType<BAI_西瓜投手子弹>() == null, 2));
+        Assert.True(Scene.Until(() => Object.FindObjectOfType<BAI_西瓜投手子弹>() == null, 2));
         Assert.Equal(0, b.抗性_生命值);
 
         Assert.Empty(Engine.Errors);

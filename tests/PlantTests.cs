@@ -8,10 +8,8 @@ using Object = UnityEngine.Object;
 // prefabs hold them and fought against AI_普通僵尸 in a battle scene (plants face right, camp 1).
 public class PlantTests
 {
-    static float Y(int row) => 2 - 1.5f * (row - 1);
-
     static Data_单位主属性 U<T>(int row, float x, int camp = 1) where T : MonoBehaviour =>
-        Scene.Place(Prefabs.Unit<T>(typeof(T).Name, camp), x, Y(row)).GetComponent<Data_单位主属性>();
+        Scene.Place(Prefabs.Unit<T>(typeof(T).Name, camp), x, Scene.Row(row)).GetComponent<Data_单位主属性>();
 
     // A standing zombie facing left.
     static Data_单位主属性 Z(int row, float x, float hp = 300)
@@ -20,12 +18,6 @@ public class PlantTests
         z.抗性_生命值 = z.抗性_生命值_上限 = hp;
         z.移动_前进方向 = -1;
         return z;
-    }
-
-    static bool Until(Func<bool> done, float seconds = 10)
-    {
-        for (int i = 0; i < seconds / Engine.FrameTime && !done(); i++) Engine.Step();
-        return done();
     }
 
     static GameObject Template<T>(string tag = "Untagged") where T : Component
@@ -54,7 +46,7 @@ public class PlantTests
     static bool Shook(Func<bool> done)
     {
         bool moved = false;
-        bool ok = Until(() => { moved |= Camera.main.transform.position != Vector3.zero; return done(); });
+        bool ok = Scene.Until(() => { moved |= Camera.main.transform.position != Vector3.zero; return done(); });
         return ok && moved;
     }
 
@@ -84,7 +76,7 @@ public class PlantTests
 
         Engine.Run(0.8f);
         Assert.Equal(300, z.抗性_生命值);
-        Assert.True(Until(() => m == null));
+        Assert.True(Scene.Until(() => m == null));
         Assert.Equal(185, z.抗性_生命值);
         Assert.Equal(285, ring.抗性_生命值);
         Assert.True(ring.状态_晕厥 > 0);
@@ -101,10 +93,10 @@ public class PlantTests
         var small = Z(2, 1); small.判断_体型 = 0.4f;
         var big = Z(2, 1.5f); big.判断_体型 = 5;
 
-        Assert.True(Until(() => small.状态_被吞噬));
+        Assert.True(Scene.Until(() => small.状态_被吞噬));
         Assert.Equal(0, small.抗性_生命值);
-        Assert.True(Until(() => c.动画_当前动画 == "jj"));
-        Assert.True(Until(() => big.抗性_生命值 < 300));
+        Assert.True(Scene.Until(() => c.动画_当前动画 == "jj"));
+        Assert.True(Scene.Until(() => big.抗性_生命值 < 300));
         Assert.Equal(260, big.抗性_生命值);
         Assert.Equal(1, c.GetComponent<AI_大嘴花>().吞噬_消化次数);
         Assert.Empty(Engine.Errors);
@@ -120,7 +112,7 @@ public class PlantTests
         var big = Z(2, 1); big.判断_体型 = 5;
 
         // Head 1 swallows above; heads 2 and 3 (no row below, so its own row) both bite the big one.
-        Assert.True(Until(() => above.状态_被吞噬 && big.抗性_生命值 <= 220));
+        Assert.True(Scene.Until(() => above.状态_被吞噬 && big.抗性_生命值 <= 220));
         Assert.Equal(0, above.抗性_生命值);
         Assert.Equal(220, big.抗性_生命值);
         Assert.Empty(Engine.Errors);
@@ -134,9 +126,9 @@ public class PlantTests
         p.攻击_伤害 = 50; p.攻击_范围 = 1.5f; p.攻击_间隔上限 = 0.5f;
         var z = Z(2, 1, 130);
 
-        Assert.True(Until(() => z.抗性_生命值 < 130));
+        Assert.True(Scene.Until(() => z.抗性_生命值 < 130));
         Assert.Equal(80, z.抗性_生命值);
-        Assert.True(Until(() => z == null));
+        Assert.True(Scene.Until(() => z == null));
         Assert.Empty(Engine.Errors);
     }
 
@@ -165,9 +157,9 @@ public class PlantTests
 
         Engine.Step();
         Assert.Equal(1, w.抗性_生命值_状态);
-        Assert.True(Until(() => w.抗性_生命值_状态 == 2));
-        Assert.True(Until(() => w.抗性_生命值_状态 == 3));
-        Assert.True(Until(() => w == null));
+        Assert.True(Scene.Until(() => w.抗性_生命值_状态 == 2));
+        Assert.True(Scene.Until(() => w.抗性_生命值_状态 == 3));
+        Assert.True(Scene.Until(() => w == null));
         Assert.Empty(Engine.Errors);
     }
 
@@ -180,10 +172,10 @@ public class PlantTests
         ai.物体_阳光 = Template<Data_阳光>("阳光");
         ai.技能_间隔上限 = 1;
 
-        Assert.True(Until(() => Suns().Length > 0));
+        Assert.True(Scene.Until(() => Suns().Length > 0));
         Assert.Equal(25, Suns()[0]);
         Engine.Run(2);
-        Assert.Equal(Y(2), GameObject.FindGameObjectsWithTag("阳光")[0].transform.position.y, 3);
+        Assert.Equal(Scene.Row(2), GameObject.FindGameObjectsWithTag("阳光")[0].transform.position.y, 3);
         Assert.Empty(Engine.Errors);
     }
 
@@ -195,10 +187,10 @@ public class PlantTests
         var ai = s.GetComponent<AI_阳光菇>();
         ai.成长_间隔上限 = 1;
 
-        Assert.True(Until(() => ai.属性_体型 == 3));
+        Assert.True(Scene.Until(() => ai.属性_体型 == 3));
         Assert.Equal(1.5625f, s.属性_尺寸, 3);
         Assert.Equal(200, s.抗性_生命值_上限);
-        Assert.True(Until(() => Suns().Contains(35)));
+        Assert.True(Scene.Until(() => Suns().Contains(35)));
         Assert.Equal(new[] { 15, 25, 35 }, Suns().Distinct().OrderBy(v => v));
         Assert.Empty(Engine.Errors);
     }
@@ -208,7 +200,7 @@ public class PlantTests
     {
         Scene.Battle();
         var s = Shroom(2, 0, 0.5f);
-        Assert.True(Until(() => s.动画_当前动画 == "sj"));
+        Assert.True(Scene.Until(() => s.动画_当前动画 == "sj"));
         Assert.True(s.状态_蘑菇睡觉);
         Assert.NotNull(Object.FindObjectOfType<Buff_蘑菇睡觉效果>());
         Engine.Run(1);
@@ -216,10 +208,10 @@ public class PlantTests
 
         var b = U<AI_咖啡豆>(2, 0.5f);
         b.攻击_范围 = 1;
-        Assert.True(Until(() => b == null));
+        Assert.True(Scene.Until(() => b == null));
         Assert.False(s.状态_蘑菇睡觉);
         Assert.Null(Object.FindObjectOfType<Buff_蘑菇睡觉效果>());
-        Assert.True(Until(() => Suns().Length > 0));
+        Assert.True(Scene.Until(() => Suns().Length > 0));
         Assert.Empty(Engine.Errors);
     }
 
@@ -258,23 +250,23 @@ public class PlantTests
         m.攻击_范围 = 5;
         var z = Bucket(2, 3);
 
-        Assert.True(Until(() => Object.FindObjectOfType<Data_铁制品掉落物主属性>() != null));
+        Assert.True(Scene.Until(() => Object.FindObjectOfType<Data_铁制品掉落物主属性>() != null));
         var drop = Object.FindObjectOfType<Data_铁制品掉落物主属性>();
         Assert.Equal(0, z.抗性_防具_生命值);
         Assert.False(z.判断_标签_铁制品);
         Assert.False(z.GetComponent<Data_铁制品主属性>().属性_铁制品存在);
         Assert.Equal("图像_防具1", drop.Data_图像.sprite.name);
-        Assert.True(Until(() => m.动画_当前动画 == "xq_idle"));
+        Assert.True(Scene.Until(() => m.动画_当前动画 == "xq_idle"));
         Assert.Equal(m.transform.position, drop.transform.position);
-        Assert.True(Until(() => drop == null, 13));
-        Assert.True(Until(() => m.动画_当前动画 == "idle"));
+        Assert.True(Scene.Until(() => drop == null, 13));
+        Assert.True(Scene.Until(() => m.动画_当前动画 == "idle"));
         Assert.Empty(Engine.Errors);
     }
 
     static Data_单位主属性 Wearer()
     {
         var u = new GameObject("单位").AddComponent<Data_单位主属性>();
-        u.transform.position = new Vector3(0, Y(2), 0);
+        u.transform.position = new Vector3(0, Scene.Row(2), 0);
         return u;
     }
 
@@ -345,11 +337,11 @@ public class PlantTests
     {
         Scene.Battle();
         var s = Shroom(2, 0, 1);
-        Assert.True(Until(() => s.动画_当前动画 == "sj"));
+        Assert.True(Scene.Until(() => s.动画_当前动画 == "sj"));
         var beans = new[] { U<AI_咖啡豆>(3, 0), U<AI_咖啡豆>(2, 3), U<AI_咖啡豆>(2, 0, 2) };
         foreach (var b in beans) b.攻击_范围 = 1;
 
-        Assert.True(Until(() => beans.All(b => b == null)));
+        Assert.True(Scene.Until(() => beans.All(b => b == null)));
         Assert.True(s.状态_蘑菇睡觉);
         Assert.Equal("sj", s.动画_当前动画);
         Assert.Empty(Engine.Errors);

@@ -1,5 +1,8 @@
+using System;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -24,6 +27,16 @@ static class Scene
         camera.AddComponent<Camera>();
         camera.AddComponent<Manager_镜头管理器>();
         return gm;
+    }
+
+    /// <summary>The y of lawn row n: row 1 at y = 2, each row 1.5 lower (Manager_游戏管理器's layout).</summary>
+    public static float Row(int n) => 2 - 1.5f * (n - 1);
+
+    /// <summary>Steps frames until done() holds or the game seconds run out; true when it held.</summary>
+    public static bool Until(Func<bool> done, float seconds = 10)
+    {
+        for (int i = 0; i < seconds / Engine.FrameTime && !done(); i++) Engine.Step();
+        return done();
     }
 
     /// <summary>A live copy of a template at a point (row 1 is y = 2, each row 1.5 lower).</summary>
