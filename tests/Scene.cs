@@ -29,8 +29,8 @@ static class Scene
         return gm;
     }
 
-    /// <summary>The y of lawn row n: row 1 at y = 2, each row 1.5 lower (Manager_游戏管理器's layout).</summary>
-    public static float Row(int n) => 2 - 1.5f * (n - 1);
+    /// <summary>The y of lawn row n, as the level lays the rows out.</summary>
+    public static float Row(int n) => Level.行Y(n);
 
     /// <summary>Steps frames until done() holds or the game seconds run out; true when it held.</summary>
     public static bool Until(Func<bool> done, float seconds = 10)
