@@ -111,7 +111,7 @@ public class AI_鬼针草 : MonoBehaviour
     {
         // Facing is reset to the forward direction only in these states; during "hit" or "bhit" it
         // keeps the direction set by 事件响应_伤害.
-        if (Data_主属性.动画_当前动画 == "walk" || Data_主属性.动画_当前动画 == "idle" || Data_主属性.动画_当前动画 == "attack")
+        if (Data_主属性.动画_当前动画 == "stand" || Data_主属性.动画_当前动画 == "walk" || Data_主属性.动画_当前动画 == "idle" || Data_主属性.动画_当前动画 == "attack")
         {
             Data_主属性.移动_当前方向 = Data_主属性.移动_前进方向;
         }

@@ -91,37 +91,37 @@ public class BAI_竹筒炮手子弹 : MonoBehaviour
                     // Launches the direct target 8 units per second along travel and 3 upward.
                     data.部件_击飞X = Data_主属性.移动_移动方向.x * 8;
                     data.部件_击飞Y = 3;
-                }
-            }
 
-            {
-                Manager_游戏管理器 管理_当前 = Manager_游戏管理器.GetManager;
-
-                List<Data_单位主属性> 单位全部 = new List<Data_单位主属性>();
-
-                if (管理_当前.单位集_获取(Data_主属性.判断_行) != null)
-                {
-                    单位全部.AddRange(管理_当前.单位集_获取(Data_主属性.判断_行));
-                }
-
-                for (int i = 0; i < 单位全部.Count; i++)
-                {
-                    if (单位全部[i] != null)
                     {
-                        // The unit hit directly is excluded so it is not struck twice.
-                        if (判断_目标判断_范围(单位全部[i]) && 单位全部[i] != data)
+                        Manager_游戏管理器 管理_当前 = Manager_游戏管理器.GetManager;
+
+                        List<Data_单位主属性> 单位全部 = new List<Data_单位主属性>();
+
+                        if (管理_当前.单位集_获取(Data_主属性.判断_行) != null)
                         {
-                            float 攻击左右 = 1;
-                            if (Data_主属性.移动_移动方向.x < 0)
+                            单位全部.AddRange(管理_当前.单位集_获取(Data_主属性.判断_行));
+                        }
+
+                        for (int i = 0; i < 单位全部.Count; i++)
+                        {
+                            if (单位全部[i] != null)
                             {
-                                攻击左右 = -1;
+                                // The unit hit directly is excluded so it is not struck twice.
+                                if (判断_目标判断_范围(单位全部[i]) && 单位全部[i] != data)
+                                {
+                                    攻击左右 = 1;
+                                    if (Data_主属性.移动_移动方向.x < 0)
+                                    {
+                                        攻击左右 = -1;
+                                    }
+
+                                    float 伤害倍率 = UnityEngine.Random.Range(0.75f, 1.25f);
+
+                                    // Splash does no damage; it applies a quarter of the force and
+                                    // knockback.
+                                    输出.输出_伤害(单位全部[i].gameObject, this.gameObject, 0, Data_主属性.攻击_力度 * 0.25f, Data_主属性.攻击_击退 * 0.25f, 攻击左右, 伤害_属性类型.物理, 伤害_弹药类型.爆炸, Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
+                                }
                             }
-
-                            float 伤害倍率 = UnityEngine.Random.Range(0.75f, 1.25f);
-
-                            // Splash does no damage; it applies a quarter of the force and
-                            // knockback.
-                            输出.输出_伤害(单位全部[i].gameObject, this.gameObject, 0, Data_主属性.攻击_力度 * 0.25f, Data_主属性.攻击_击退 * 0.25f, 攻击左右, 伤害_属性类型.物理, 伤害_弹药类型.爆炸, Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
                         }
                     }
                 }

@@ -308,50 +308,50 @@ public class Data_刷怪器 : MonoBehaviour
     }
 
     /// <summary>
-    /// True while any enemy type still has units left to spawn in the current wave. It requires 波数
-    /// ≥ 1.
+    /// True while any enemy type with a prefab still has units left to spawn in the current wave. It
+    /// requires 波数 ≥ 1.
     /// </summary>
     bool 判断_刷怪状态判断()
     {
-        if (数量1.Count > 0 && 数量1[波数 - 1] > 0)
+        if (物体_敌人1 != null && 数量1.Count > 0 && 数量1[波数 - 1] > 0)
         {
             return true;
         }
-        if (数量2.Count > 0 && 数量2[波数 - 1] > 0)
+        if (物体_敌人2 != null && 数量2.Count > 0 && 数量2[波数 - 1] > 0)
         {
             return true;
         }
-        if (数量3.Count > 0 && 数量3[波数 - 1] > 0)
+        if (物体_敌人3 != null && 数量3.Count > 0 && 数量3[波数 - 1] > 0)
         {
             return true;
         }
-        if (数量4.Count > 0 && 数量4[波数 - 1] > 0)
-        {
-            return true;
-        }
-
-        if (数量5.Count > 0 && 数量5[波数 - 1] > 0)
-        {
-            return true;
-        }
-        if (数量6.Count > 0 && 数量6[波数 - 1] > 0)
-        {
-            return true;
-        }
-        if (数量7.Count > 0 && 数量7[波数 - 1] > 0)
-        {
-            return true;
-        }
-        if (数量8.Count > 0 && 数量8[波数 - 1] > 0)
+        if (物体_敌人4 != null && 数量4.Count > 0 && 数量4[波数 - 1] > 0)
         {
             return true;
         }
 
-        if (数量9.Count > 0 && 数量9[波数 - 1] > 0)
+        if (物体_敌人5 != null && 数量5.Count > 0 && 数量5[波数 - 1] > 0)
         {
             return true;
         }
-        if (数量10.Count > 0 && 数量10[波数 - 1] > 0)
+        if (物体_敌人6 != null && 数量6.Count > 0 && 数量6[波数 - 1] > 0)
+        {
+            return true;
+        }
+        if (物体_敌人7 != null && 数量7.Count > 0 && 数量7[波数 - 1] > 0)
+        {
+            return true;
+        }
+        if (物体_敌人8 != null && 数量8.Count > 0 && 数量8[波数 - 1] > 0)
+        {
+            return true;
+        }
+
+        if (物体_敌人9 != null && 数量9.Count > 0 && 数量9[波数 - 1] > 0)
+        {
+            return true;
+        }
+        if (物体_敌人10 != null && 数量10.Count > 0 && 数量10[波数 - 1] > 0)
         {
             return true;
         }
@@ -376,7 +376,7 @@ public class Data_刷怪器 : MonoBehaviour
             // Refills the pool right after the last point is taken, so the next Random.Range never
             // sees an empty list.
             事件_重置刷怪点();
-            刷怪时间1 = 刷怪时间_敌人1[波数 - 1];
+            刷怪时间1 = 刷怪时间_敌人1.Count > 0 ? 刷怪时间_敌人1[波数 - 1] : 0;
         }
         if (物体_敌人2 != null && 数量2[波数 - 1] > 0 && 刷怪时间2 <= 0f)
         {
@@ -386,7 +386,7 @@ public class Data_刷怪器 : MonoBehaviour
             数量2[波数 - 1]--;
             位置_刷怪点.Remove(位置);
             事件_重置刷怪点();
-            刷怪时间2 = 刷怪时间_敌人2[波数 - 1];
+            刷怪时间2 = 刷怪时间_敌人2.Count > 0 ? 刷怪时间_敌人2[波数 - 1] : 0;
         }
         if (物体_敌人3 != null && 数量3[波数 - 1] > 0 && 刷怪时间3 <= 0f)
         {
@@ -396,7 +396,7 @@ public class Data_刷怪器 : MonoBehaviour
             数量3[波数 - 1]--;
             位置_刷怪点.Remove(位置);
             事件_重置刷怪点();
-            刷怪时间3 = 刷怪时间_敌人3[波数 - 1];
+            刷怪时间3 = 刷怪时间_敌人3.Count > 0 ? 刷怪时间_敌人3[波数 - 1] : 0;
         }
         if (物体_敌人4 != null && 数量4[波数 - 1] > 0 && 刷怪时间4 <= 0f)
         {
@@ -406,7 +406,7 @@ public class Data_刷怪器 : MonoBehaviour
             数量4[波数 - 1]--;
             位置_刷怪点.Remove(位置);
             事件_重置刷怪点();
-            刷怪时间4 = 刷怪时间_敌人4[波数 - 1];
+            刷怪时间4 = 刷怪时间_敌人4.Count > 0 ? 刷怪时间_敌人4[波数 - 1] : 0;
         }
         if (物体_敌人5 != null && 数量5[波数 - 1] > 0 && 刷怪时间5 <= 0f)
         {
@@ -416,7 +416,7 @@ public class Data_刷怪器 : MonoBehaviour
             数量5[波数 - 1]--;
             位置_刷怪点.Remove(位置);
             事件_重置刷怪点();
-            刷怪时间5 = 刷怪时间_敌人5[波数 - 1];
+            刷怪时间5 = 刷怪时间_敌人5.Count > 0 ? 刷怪时间_敌人5[波数 - 1] : 0;
         }
         if (物体_敌人6 != null && 数量6[波数 - 1] > 0 && 刷怪时间6 <= 0f)
         {
@@ -426,7 +426,7 @@ public class Data_刷怪器 : MonoBehaviour
             数量6[波数 - 1]--;
             位置_刷怪点.Remove(位置);
             事件_重置刷怪点();
-            刷怪时间6 = 刷怪时间_敌人6[波数 - 1];
+            刷怪时间6 = 刷怪时间_敌人6.Count > 0 ? 刷怪时间_敌人6[波数 - 1] : 0;
         }
         if (物体_敌人7 != null && 数量7[波数 - 1] > 0 && 刷怪时间7 <= 0f)
         {
@@ -436,7 +436,7 @@ public class Data_刷怪器 : MonoBehaviour
             数量7[波数 - 1]--;
             位置_刷怪点.Remove(位置);
             事件_重置刷怪点();
-            刷怪时间7 = 刷怪时间_敌人7[波数 - 1];
+            刷怪时间7 = 刷怪时间_敌人7.Count > 0 ? 刷怪时间_敌人7[波数 - 1] : 0;
         }
         if (物体_敌人8 != null && 数量8[波数 - 1] > 0 && 刷怪时间8 <= 0f)
         {
@@ -446,7 +446,7 @@ public class Data_刷怪器 : MonoBehaviour
             数量8[波数 - 1]--;
             位置_刷怪点.Remove(位置);
             事件_重置刷怪点();
-            刷怪时间8 = 刷怪时间_敌人8[波数 - 1];
+            刷怪时间8 = 刷怪时间_敌人8.Count > 0 ? 刷怪时间_敌人8[波数 - 1] : 0;
         }
         if (物体_敌人9 != null && 数量9[波数 - 1] > 0 && 刷怪时间9 <= 0f)
         {
@@ -456,7 +456,7 @@ public class Data_刷怪器 : MonoBehaviour
             数量9[波数 - 1]--;
             位置_刷怪点.Remove(位置);
             事件_重置刷怪点();
-            刷怪时间9 = 刷怪时间_敌人9[波数 - 1];
+            刷怪时间9 = 刷怪时间_敌人9.Count > 0 ? 刷怪时间_敌人9[波数 - 1] : 0;
         }
         if (物体_敌人10 != null && 数量10[波数 - 1] > 0 && 刷怪时间10 <= 0f)
         {
@@ -466,7 +466,7 @@ public class Data_刷怪器 : MonoBehaviour
             数量10[波数 - 1]--;
             位置_刷怪点.Remove(位置);
             事件_重置刷怪点();
-            刷怪时间10 = 刷怪时间_敌人10[波数 - 1];
+            刷怪时间10 = 刷怪时间_敌人10.Count > 0 ? 刷怪时间_敌人10[波数 - 1] : 0;
         }
     }
 

@@ -96,7 +96,7 @@ public class DirectFireTests
         Scene.Battle();
         var plant = Plant<AI_寒冰豌豆>();
         plant.物体_子弹 = Shot<BAI_寒冰豌豆子弹>();
-        Scene.Place(plant, 0, Scene.Row(2));
+        var placed = Scene.Place(plant, 0, Scene.Row(2)).Data_主属性;
         var zombie = Zombie(4, Scene.Row(2));
 
         Until(() => zombie.抗性_生命值 < 100);
@@ -204,7 +204,7 @@ public class DirectFireTests
         var plant = Plant<AI_鬼针草>(true);
         plant.物体_子弹 = Shot<BAI_鬼针草子弹>(true);
         plant.物体_子弹.GetComponent<BAI_鬼针草子弹>().物体_Buff = Marker<Buff_鬼针草流血效果>();
-        Scene.Place(plant, 0, Scene.Row(2));
+        var placed = Scene.Place(plant, 0, Scene.Row(2)).Data_主属性;
         var zombie = Zombie(4, Scene.Row(2));
 
         Until(() => zombie.抗性_生命值 < 100);
@@ -215,6 +215,12 @@ public class DirectFireTests
         // The next needle adds 30 × the share of health lost: 20 + 30 × 0.2.
         Until(() => zombie.抗性_生命值 < 80);
         Assert.Equal(54, zombie.抗性_生命值, 3);
+
+        // A heavy hit from behind turns it round; standing again, it faces forward and still shoots.
+        输出.输出_伤害(placed.gameObject, null, 1, 10, 0, 1, 伤害_属性类型.物理, 伤害_弹药类型.射击, 0f, 0f);
+        Assert.Equal(-1, placed.移动_当前方向);
+        Until(() => zombie.抗性_生命值 < 54);
+        Assert.Equal(1, placed.移动_当前方向);
         Assert.Empty(Engine.Errors);
     }
 
@@ -260,6 +266,27 @@ public class DirectFireTests
         Assert.True(beside.transform.position.x > 5.65f);
         Assert.Equal(5.6f, otherRow.transform.position.x);
         Assert.Equal(0, Count("BAI_竹筒炮手子弹"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Bamboo_shell_blasts_only_when_it_strikes_a_target()
+    {
+        Scene.Battle();
+        var plant = Plant<AI_竹筒炮手>();
+        plant.物体_子弹 = Shot<BAI_竹筒炮手子弹>();
+        plant.Data_主属性.攻击_力度 = 4;
+        plant.Data_主属性.攻击_击退 = 1;
+        Scene.Place(plant, 0, Scene.Row(2));
+        // The shell passes a stone and a low zombie it cannot strike on its way to the target.
+        Scene.Box("石头", new Vector3(2, Scene.Row(2), 0), true);
+        var low = Zombie(2, Scene.Row(2));
+        low.判断_碰撞类型 = 单位_碰撞类型.低矮;
+        var target = Zombie(7, Scene.Row(2));
+
+        Until(() => target.抗性_生命值 < 100);
+        Engine.Run(0.5f);
+        Assert.Equal(2, low.transform.position.x);
         Assert.Empty(Engine.Errors);
     }
 

@@ -154,6 +154,13 @@ public class LevelTests
         Engine.Run(1.5f);
         Assert.Equal(2, Manager_游戏管理器.GetManager.Obj总单位集.Count);
         Assert.Empty(Engine.Errors);
+
+        // With no spawn times a type spawns at once, one a frame.
+        sp = Level(out ui);
+        sp.刷怪时间_敌人1.Clear();
+        Engine.Run(1.2f);
+        Assert.Equal(2, Manager_游戏管理器.GetManager.Obj总单位集.Count);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
