@@ -151,7 +151,7 @@ public class AI_大喷菇 : MonoBehaviour
             case "cp":
 
                 // 判断目标攻击
-                if (Data_主属性.判断_当前目标 != null && Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.动画_当前动画 != "attack")
+                if (!Data_主属性.状态_无法攻击 && Data_主属性.判断_当前目标 != null && Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.动画_当前动画 != "attack")
                 {
                     Data_主属性.动画_播放动画 = "";
                     Data_主属性.动画_当前动画 = "attack";

@@ -141,8 +141,7 @@ public class AI_磁力菇 : MonoBehaviour
                         Data_主属性.动画_播放动画 = "";
                         Data_主属性.动画_当前动画 = "xq_idle";
                     }
-
-                    if (!Data_主属性.状态_无法攻击 && Data_主属性.判断_当前目标 != null)
+                    else if (!Data_主属性.状态_无法攻击 && Data_主属性.判断_当前目标 != null)
                     {
                         Data_铁制品主属性 铁制品主属性 = Data_主属性.判断_当前目标.GetComponent<Data_铁制品主属性>();
 
@@ -151,10 +150,10 @@ public class AI_磁力菇 : MonoBehaviour
                         Data_主属性.判断_当前目标.SendMessage("事件响应_吸取铁制品");
                         Vector3 异体坐标 = new Vector3(0, 0, 0);
                         Spine.Bone 寻找骨骼 = Data_主属性.判断_当前目标.Data_Ske.Skeleton.FindBone(铁制品主属性.属性_铁制品位置);
-                        // Only the bone's X is used for the spawn point. Its Y goes into 属性_高度
-                        // instead, so the drop starts at the target's ground position and carries
-                        // its height on its own.
-                        异体坐标 = Data_主属性.判断_当前目标.transform.position + new Vector3(寻找骨骼.WorldX * Data_主属性.判断_当前目标.属性_尺寸, 0);
+                        // Only the bone's X, mirrored by the target's facing, is used for the spawn
+                        // point. Its Y goes into 属性_高度 instead, so the drop starts at the
+                        // target's ground position and carries its height on its own.
+                        异体坐标 = Data_主属性.判断_当前目标.transform.position + new Vector3(寻找骨骼.WorldX * Data_主属性.判断_当前目标.移动_当前方向 * Data_主属性.判断_当前目标.属性_尺寸, 0);
                         GameObject 铁制品 = Instantiate(Resources.Load("Obj_铁制品") as GameObject, 异体坐标, Quaternion.identity);
                         Data_铁制品掉落物主属性 掉落物 = 铁制品.GetComponent<Data_铁制品掉落物主属性>();
                         Data_铁制品 = 掉落物;
@@ -203,7 +202,7 @@ public class AI_磁力菇 : MonoBehaviour
                     Data_主属性.判断_当前目标.SendMessage("事件响应_吸取铁制品");
                     Vector3 异体坐标 = new Vector3(0, 0, 0);
                     Spine.Bone 寻找骨骼 = Data_主属性.判断_当前目标.Data_Ske.Skeleton.FindBone(铁制品主属性.属性_铁制品位置);
-                    异体坐标 = Data_主属性.判断_当前目标.transform.position + new Vector3(寻找骨骼.WorldX * Data_主属性.判断_当前目标.属性_尺寸, 0);
+                    异体坐标 = Data_主属性.判断_当前目标.transform.position + new Vector3(寻找骨骼.WorldX * Data_主属性.判断_当前目标.移动_当前方向 * Data_主属性.判断_当前目标.属性_尺寸, 0);
                     GameObject 铁制品 = Instantiate(Resources.Load("Obj_铁制品") as GameObject, 异体坐标, Quaternion.identity);
                     Data_铁制品掉落物主属性 掉落物 = 铁制品.GetComponent<Data_铁制品掉落物主属性>();
                     Data_铁制品 = 掉落物;

@@ -288,7 +288,7 @@ public class AI_撑杆僵尸 : MonoBehaviour
 
                 break;
             case "run":
-                if (Data_主属性.状态_无法移动)
+                if (Data_主属性.状态_无法移动 || !状态_撑杆)
                 {
                     Data_主属性.动画_播放动画 = "";
                     Data_主属性.动画_当前动画 = "idle";
@@ -628,11 +628,10 @@ public class AI_撑杆僵尸 : MonoBehaviour
                 跳跃_跳跃状态 = false;
 
                 // If the animation ends before the travel is used up, the rest is applied in one
-                // jump. The remaining distance is already in world units and is multiplied by size
-                // again here.
+                // jump. The remaining distance is already in world units.
                 if (跳跃_跳跃距离 > 0)
                 {
-                    transform.position += new Vector3(Data_主属性.移动_当前方向 * 跳跃_跳跃距离 * Data_主属性.属性_尺寸, 0);
+                    transform.position += new Vector3(Data_主属性.移动_当前方向 * 跳跃_跳跃距离, 0);
                 }
 
                 break;

@@ -376,8 +376,6 @@ public class AI_三头大嘴花 : MonoBehaviour
     {
         if (Data_主属性.判断_行 != 0)
         {
-            状态_头1目标 = null;
-            状态_头2目标 = null;
             状态_头3目标 = null;
             Manager_游戏管理器 manager = Manager_游戏管理器.GetManager;
             List<Data_单位主属性> Units = new List<Data_单位主属性>();

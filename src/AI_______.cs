@@ -138,9 +138,8 @@ public class AI_菜问 : MonoBehaviour
                 }
                 break;
             case "cp":
-                // During the idle gesture the unit can still start an attack, but this check
-                // ignores 状态_无法攻击.
-                if (Data_主属性.判断_当前目标 != null && Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限)
+                // During the idle gesture the unit can still start an attack.
+                if (Data_主属性.状态_无法攻击 == false && Data_主属性.判断_当前目标 != null && Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限)
                 {
                     if (Data_主属性.判断_当前目标.抗性_生命值 - Data_主属性.判断_当前目标.抗性_生命值_尸体 <= Data_主属性.攻击_伤害)
                     {

@@ -85,9 +85,9 @@ public class BAI_卷心菜投手子弹_旧 : MonoBehaviour
         if (Data_主属性.抗性_生命值 > 0)
         {
             Data_单位主属性 data = collision.GetComponent<Data_单位主属性>();
-            // Height overlap here uses 0.5 of slack and compares against 判断_身高 directly, not base
-            // + height.
-            if (data != null && Data_主属性.判断_高度 + 0.5f >= data.判断_高度 && Data_主属性.判断_高度 - 0.5f <= data.判断_身高 && 判断_目标判断(data))
+            // Height overlap here uses 0.5 of slack against the span from base height to base +
+            // body height.
+            if (data != null && Data_主属性.判断_高度 + 0.5f >= data.判断_高度 && Data_主属性.判断_高度 - 0.5f <= data.判断_高度 + data.判断_身高 && 判断_目标判断(data))
             {
                 Data_主属性.抗性_生命值 -= 1;
                 float d = 1f;

@@ -36,7 +36,7 @@ public class Data_生命值条 : MonoBehaviour
         {
             // The bar shows only while the displayed health or armor is below its maximum, so an
             // undamaged unit shows no bar.
-            if (属性_显示生命值 < Data_主属性.抗性_生命值_上限 || 属性_显示防具值 < Data_主属性.抗性_防具_生命值上限)
+            if (Data_主属性 != null && (属性_显示生命值 < Data_主属性.抗性_生命值_上限 || 属性_显示防具值 < Data_主属性.抗性_防具_生命值上限))
             {
                 UI_生命值.gameObject.SetActive(true);
             }

@@ -232,9 +232,8 @@ public class 输出
 
             实例声音播放.Play();
 
-            // This test ignores the volume setting, while the loop scales by it, so the two limits
-            // differ unless the setting is 1.
-            if (同类音效音量 >= 3)
+            // The same limit as the loop: three times the volume setting.
+            if (同类音效音量 >= 3 * PlayerPrefs.GetFloat("设置_音效", 1f))
             {
                 Object.Destroy(实例声音);
             }
