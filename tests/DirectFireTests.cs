@@ -46,6 +46,16 @@ public class DirectFireTests
         return pea;
     }
 
+    // The bamboo gunner (force 4, knockback 1) placed at x = 0 in row 2.
+    static void BambooGunner()
+    {
+        var plant = Plant<AI_竹筒炮手>();
+        plant.物体_子弹 = Shot<BAI_竹筒炮手子弹>();
+        plant.Data_主属性.攻击_力度 = 4;
+        plant.Data_主属性.攻击_击退 = 1;
+        Scene.Place(plant, 0, Scene.Row(2));
+    }
+
     static int Count(string name) => GameObject.FindGameObjectsWithTag("Untagged").Count(o => o.name.StartsWith(name));
 
     // Steps frames until the condition holds (at most 6 s).
@@ -244,11 +254,7 @@ public class DirectFireTests
     public void Bamboo_shell_hits_its_target_and_blasts_only_its_row()
     {
         Scene.Battle();
-        var plant = Plant<AI_竹筒炮手>();
-        plant.物体_子弹 = Shot<BAI_竹筒炮手子弹>();
-        plant.Data_主属性.攻击_力度 = 4;
-        plant.Data_主属性.攻击_击退 = 1;
-        Scene.Place(plant, 0, Scene.Row(2));
+        BambooGunner();
         var target = Zombie(5, Scene.Row(2));
         var beside = Zombie(5.6f, Scene.Row(2));
         var otherRow = Zombie(5.6f, Scene.Row(3));
@@ -273,11 +279,7 @@ public class DirectFireTests
     public void Bamboo_shell_blasts_only_when_it_strikes_a_target()
     {
         Scene.Battle();
-        var plant = Plant<AI_竹筒炮手>();
-        plant.物体_子弹 = Shot<BAI_竹筒炮手子弹>();
-        plant.Data_主属性.攻击_力度 = 4;
-        plant.Data_主属性.攻击_击退 = 1;
-        Scene.Place(plant, 0, Scene.Row(2));
+        BambooGunner();
         // The shell passes a stone and a low zombie it cannot strike on its way to the target.
         Scene.Box("石头", new Vector3(2, Scene.Row(2), 0), true);
         var low = Zombie(2, Scene.Row(2));
