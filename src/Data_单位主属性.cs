@@ -242,7 +242,7 @@ public class Data_单位主属性 : MonoBehaviour
         float 伤害 = (float)A[2];
 
         // A[8] 破甲比例 is the share and A[9] 防具穿透 a flat amount of the damage that pass the
-        // armour straight to health (both 0 by default, AI_____.4.cs:569); the rest hits the armour
+        // armour straight to health (both 0 by default, AI_小鬼僵尸.cs:569); the rest hits the armour
         // first, and what the armour cannot hold goes on to health.
         float 穿透 = Mathf.Min(伤害 * (float)A[8] + (float)A[9], 伤害);
         float 余下 = 伤害 - 穿透;
