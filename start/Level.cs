@@ -56,7 +56,7 @@ public class Level
         level.刷怪器 = new GameObject("Data_刷怪器").AddComponent<Data_刷怪器>();
         var 刷怪器 = level.刷怪器;
         刷怪器.物体_敌人1 = 僵尸.gameObject;
-        for (int 行 = 1; 行 <= 5; 行++)
+        for (int 行 = 1; 行 <= level.游戏.行数; 行++)
         {
             var 点 = new GameObject("刷怪点" + 行).transform;
             点.position = new Vector3(10, 行Y(行) + 0.52f, 0);
@@ -72,7 +72,7 @@ public class Level
         刷怪器.时间点_变化黑夜.AddRange(new[] { false, false, true });
 
         var 割草机模板 = 割草机_模板();
-        for (int 行 = 1; 行 <= 5; 行++)
+        for (int 行 = 1; 行 <= level.游戏.行数; 行++)
             level.割草机.Add(Object.Instantiate(割草机模板.gameObject, new Vector3(-6.5f, 行Y(行), 0), Quaternion.identity).GetComponent<AI_割草机>());
 
         // The player's lawn: a pea shooter in every row, sunflowers behind two of them and a wall
@@ -82,7 +82,7 @@ public class Level
         var 坚果墙 = Prefabs.Unit<AI_坚果墙>("AI_坚果墙", 1);
         生命(坚果墙.Data_主属性, 4000);
         坚果墙.Data_主属性.判断_碰撞范围 = 0.3f;
-        for (int 行 = 1; 行 <= 5; 行++) 放置(豌豆射手, -3f, 行);
+        for (int 行 = 1; 行 <= level.游戏.行数; 行++) 放置(豌豆射手, -3f, 行);
         放置(向日葵, -4.5f, 2);
         放置(向日葵, -4.5f, 4);
         放置(坚果墙, 0f, 3);
