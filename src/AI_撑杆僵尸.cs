@@ -87,15 +87,15 @@ public class AI_撑杆僵尸 : MonoBehaviour
             {
                 输出.输出_音效(音效_断肢[Random.Range(0, 音效_断肢.Count)]);
 
-                var data = Instantiate(物体_断肢_胳膊, transform.position, Quaternion.identity)
+                var 断肢 = Instantiate(物体_断肢_胳膊, transform.position, Quaternion.identity)
                     .GetComponent<Data_断肢主属性>();
-                data.图像.transform.localPosition =
+                断肢.图像.transform.localPosition =
                     new Vector2(0f, Data_主属性.判断_高度 + (Data_主属性.判断_身高 * 0.3f));
-                data.Y落点 = transform.position.y;
-                data.尺寸 = Data_主属性.属性_尺寸;
-                data.图像.localScale = new Vector3(Data_主属性.移动_当前方向 * data.尺寸, data.尺寸, data.尺寸);
-                data.X速度 = Data_主属性.部件_击飞X;
-                data.Y速度 = Data_主属性.部件_击飞Y;
+                断肢.Y落点 = transform.position.y;
+                断肢.尺寸 = Data_主属性.属性_尺寸;
+                断肢.图像.localScale = new Vector3(Data_主属性.移动_当前方向 * 断肢.尺寸, 断肢.尺寸, 断肢.尺寸);
+                断肢.X速度 = Data_主属性.部件_击飞X;
+                断肢.Y速度 = Data_主属性.部件_击飞Y;
             }
         }
 
@@ -123,35 +123,35 @@ public class AI_撑杆僵尸 : MonoBehaviour
             {
                 输出.输出_音效(音效_电击死亡[Random.Range(0, 音效_电击死亡.Count)]);
 
-                var data = Instantiate(物体_电击死亡,
+                var 死亡特效 = Instantiate(物体_电击死亡,
                     transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
-                data.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸,
+                死亡特效.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸,
                     Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
-                data.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
+                死亡特效.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
                 Destroy(gameObject);
             }
             else if (Data_主属性.抗性_灰烬死亡)
             {
-                var data = Instantiate(物体_灰烬死亡,
+                var 死亡特效 = Instantiate(物体_灰烬死亡,
                     transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
-                data.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸,
+                死亡特效.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸,
                     Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
-                data.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
+                死亡特效.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
                 Destroy(gameObject);
             }
             else if (Data_主属性.状态_初始化)
             {
                 输出.输出_音效(音效_断肢[Random.Range(0, 音效_断肢.Count)]);
 
-                var data = Instantiate(物体_断肢_头部, transform.position, Quaternion.identity)
+                var 断肢 = Instantiate(物体_断肢_头部, transform.position, Quaternion.identity)
                     .GetComponent<Data_断肢主属性>();
-                data.图像.transform.localPosition =
+                断肢.图像.transform.localPosition =
                     new Vector2(0f, Data_主属性.判断_高度 + (Data_主属性.判断_身高 * 0.75f));
-                data.Y落点 = transform.position.y;
-                data.尺寸 = Data_主属性.属性_尺寸;
-                data.图像.localScale = new Vector3(Data_主属性.移动_当前方向 * data.尺寸, data.尺寸, data.尺寸);
-                data.X速度 = Data_主属性.部件_击飞X;
-                data.Y速度 = Data_主属性.部件_击飞Y;
+                断肢.Y落点 = transform.position.y;
+                断肢.尺寸 = Data_主属性.属性_尺寸;
+                断肢.图像.localScale = new Vector3(Data_主属性.移动_当前方向 * 断肢.尺寸, 断肢.尺寸, 断肢.尺寸);
+                断肢.X速度 = Data_主属性.部件_击飞X;
+                断肢.Y速度 = Data_主属性.部件_击飞Y;
             }
         }
 
@@ -319,18 +319,18 @@ public class AI_撑杆僵尸 : MonoBehaviour
                 // past the distance set at take-off.
                 if (跳跃_跳跃状态 && 跳跃_跳跃距离 > 0)
                 {
-                    var YS0 = 5f * Data_主属性.属性_尺寸 * Data_主属性.状态_全局动画 * Data_主属性.状态_移动动画;
-                    var SD0 = YS0 * Time.deltaTime * Manager_游戏管理器.GetManager.游戏属性_游戏速度;
+                    var 跳跃速度 = 5f * Data_主属性.属性_尺寸 * Data_主属性.状态_全局动画 * Data_主属性.状态_移动动画;
+                    var 本帧位移 = 跳跃速度 * Time.deltaTime * Manager_游戏管理器.GetManager.游戏属性_游戏速度;
 
-                    if (SD0 > 跳跃_跳跃距离)
+                    if (本帧位移 > 跳跃_跳跃距离)
                     {
-                        SD0 = 跳跃_跳跃距离;
+                        本帧位移 = 跳跃_跳跃距离;
                     }
 
-                    跳跃_跳跃距离 = 跳跃_跳跃距离 - SD0;
+                    跳跃_跳跃距离 = 跳跃_跳跃距离 - 本帧位移;
 
-                    Data_主属性.移动_当前速度 = YS0;
-                    transform.Translate(new Vector3(Data_主属性.移动_前进方向, 0, 0) * SD0, Space.World);
+                    Data_主属性.移动_当前速度 = 跳跃速度;
+                    transform.Translate(new Vector3(Data_主属性.移动_前进方向, 0, 0) * 本帧位移, Space.World);
                 }
 
                 break;
@@ -362,26 +362,26 @@ public class AI_撑杆僵尸 : MonoBehaviour
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
 
-            int num = 0;
+            int 动画序号 = 0;
 
             switch (Data_主属性.动画_播放动画)
             {
                 case "walk":
                     // Random.Range with int bounds (0, 1) always returns 0, so the variant suffix
                     // is currently always "0".
-                    num = Random.Range(0, 1);
+                    动画序号 = Random.Range(0, 1);
                     break;
                 case "attack":
-                    num = Random.Range(0, 1);
+                    动画序号 = Random.Range(0, 1);
                     break;
                 case "death":
-                    num = Random.Range(0, 1);
+                    动画序号 = Random.Range(0, 1);
                     break;
                 case "bhit":
-                    num = Random.Range(0, 1);
+                    动画序号 = Random.Range(0, 1);
                     break;
                 case "hit":
-                    num = Random.Range(0, 1);
+                    动画序号 = Random.Range(0, 1);
                     break;
             }
 
@@ -393,8 +393,8 @@ public class AI_撑杆僵尸 : MonoBehaviour
                 loop = true;
             }
 
-            var TE = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, 
-                Data_主属性.动画_播放动画 + num.ToString(),
+            var 动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, 
+                Data_主属性.动画_播放动画 + 动画序号.ToString(),
                 loop);
 
             // While carrying the pole, some states use "cg_" pole versions of their clips. The
@@ -403,25 +403,25 @@ public class AI_撑杆僵尸 : MonoBehaviour
             {
                 if (Data_主属性.动画_播放动画 == "hit")
                 {
-                    TE = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, "cg_hit" + num.ToString(),
+                    动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, "cg_hit" + 动画序号.ToString(),
                         loop);
                 }
 
                 if (Data_主属性.动画_播放动画 == "bhit")
                 {
-                    TE = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, "cg_bhit" + num.ToString(),
+                    动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, "cg_bhit" + 动画序号.ToString(),
                         loop);
                 }
 
                 if (Data_主属性.动画_播放动画 == "idle")
                 {
-                    TE = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, "cg_idle" + num.ToString(),
+                    动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, "cg_idle" + 动画序号.ToString(),
                         loop);
                 }
 
                 if (Data_主属性.动画_播放动画 == "yj")
                 {
-                    TE = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, "cg_yj" + num.ToString(),
+                    动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, "cg_yj" + 动画序号.ToString(),
                         loop);
                 }
             }
@@ -431,7 +431,7 @@ public class AI_撑杆僵尸 : MonoBehaviour
             {
                 // A short mix makes hit and stun reactions snap in almost at once instead of
                 // blending slowly.
-                TE.MixDuration = 0.05f;
+                动画轨道.MixDuration = 0.05f;
             }
         }
 
@@ -499,17 +499,17 @@ public class AI_撑杆僵尸 : MonoBehaviour
         // Row 0 is treated as having no row, so no scan is done.
         if (Data_主属性.判断_行 != 0)
         {
-            var lineFrontList = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
+            var 本行单位集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
 
-            for (int i = 0; i < lineFrontList.Count; i++)
+            for (int i = 0; i < 本行单位集.Count; i++)
             {
-                if (lineFrontList[i] != null)
+                if (本行单位集[i] != null)
                 {
                     // 判断_目标判断 only accepts a candidate nearer than the current target, so after
                     // the loop the nearest valid unit in the row is kept.
-                    if (判断_目标判断(lineFrontList[i]))
+                    if (判断_目标判断(本行单位集[i]))
                     {
-                        Data_主属性.判断_当前目标 = lineFrontList[i];
+                        Data_主属性.判断_当前目标 = 本行单位集[i];
                     }
                 }
             }
@@ -645,11 +645,11 @@ public class AI_撑杆僵尸 : MonoBehaviour
 
                     if (Data_主属性.判断_当前目标 != null)
                     {
-                        float RA = Random.Range(0.75f, 1.25f);
+                        float 随机倍率 = Random.Range(0.75f, 1.25f);
 
                         输出.输出_伤害(Data_主属性.判断_当前目标.gameObject, this.gameObject,
                             (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害,
-                            Data_主属性.攻击_力度 * RA, Data_主属性.攻击_击退 * RA, Data_主属性.移动_当前方向,
+                            Data_主属性.攻击_力度 * 随机倍率, Data_主属性.攻击_击退 * 随机倍率, Data_主属性.移动_当前方向,
                             伤害_属性类型.物理, 伤害_弹药类型.近战,
                             (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例,
                             Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
@@ -683,20 +683,20 @@ public class AI_撑杆僵尸 : MonoBehaviour
     public void 事件响应_伤害(object[] A)
     {
         // The argument layout is set by the sender: indices 3 to 5 are used as force, knockback
-        // and direction. i_1 is read but not used.
-        var i_1 = (float)A[2];
-        var i_2 = (float)A[3];
-        var i_3 = (float)A[4];
-        var i_4 = (float)A[5];
+        // and direction. 伤害值 is read but not used.
+        var 伤害值 = (float)A[2];
+        var 力度 = (float)A[3];
+        var 击退 = (float)A[4];
+        var 击退方向 = (float)A[5];
 
-        float RD = 0;
+        float 防具力度 = 0;
 
         if (Data_主属性.抗性_防具_生命值 > 0)
         {
-            RD = Data_主属性.抗性_防具_力度;
+            防具力度 = Data_主属性.抗性_防具_力度;
         }
 
-        Data_主属性.抗性_累计力度 += i_2;
+        Data_主属性.抗性_累计力度 += 力度;
 
         // The vault cannot be interrupted by knockback. Force still adds up during the vault and
         // is checked against the thresholds after it ends.
@@ -704,9 +704,9 @@ public class AI_撑杆僵尸 : MonoBehaviour
         {
             // Force over twice the resistance gives a heavy knockback at four times strength.
             // Armor with health left raises both thresholds by its own force value.
-            if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + RD) * 2f)
+            if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具力度) * 2f)
             {
-                输出.输出_击退(this.gameObject, i_3 * 4f, i_4);
+                输出.输出_击退(this.gameObject, 击退 * 4f, 击退方向);
 
                 Data_主属性.动画_播放动画 = "";
                 Data_主属性.动画_当前动画 = "bhit";
@@ -715,7 +715,7 @@ public class AI_撑杆僵尸 : MonoBehaviour
                 {
                     // A living unit turns to face where the hit came from; corpses keep their
                     // facing.
-                    Data_主属性.移动_当前方向 = -i_4;
+                    Data_主属性.移动_当前方向 = -击退方向;
                 }
 
                 Data_主属性.抗性_累计力度 = 0;
@@ -723,18 +723,18 @@ public class AI_撑杆僵尸 : MonoBehaviour
 
             // After a heavy knockback the accumulated force is already zero, so this light hit
             // branch cannot also fire on the same call.
-            if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + RD)
+            if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + 防具力度)
             {
                 if (Data_主属性.动画_当前动画 != "bhit")
                 {
-                    输出.输出_击退(this.gameObject, i_3 * 2f, i_4);
+                    输出.输出_击退(this.gameObject, 击退 * 2f, 击退方向);
 
                     Data_主属性.动画_播放动画 = "";
                     Data_主属性.动画_当前动画 = "hit";
 
                     if (Data_主属性.抗性_生命值 > Data_主属性.抗性_生命值_尸体)
                     {
-                        Data_主属性.移动_当前方向 = -i_4;
+                        Data_主属性.移动_当前方向 = -击退方向;
                     }
 
                     Data_主属性.抗性_累计力度 = 0;
