@@ -43,9 +43,9 @@ public class AI_阳光菇 : MonoBehaviour
         {
             Data_主属性.状态_蘑菇睡觉 = true;
 
-            GameObject A = Instantiate(物体_睡觉, transform.position, Quaternion.identity);
-            A.transform.localScale = new Vector3(Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
-            A.GetComponent<Buff_蘑菇睡觉效果>().Data_主属性 = Data_主属性;
+            GameObject 效果_睡觉 = Instantiate(物体_睡觉, transform.position, Quaternion.identity);
+            效果_睡觉.transform.localScale = new Vector3(Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
+            效果_睡觉.GetComponent<Buff_蘑菇睡觉效果>().Data_主属性 = Data_主属性;
         }
 
         // Every state change driven by animation events (growth, sun drop, returning to idle,
@@ -300,38 +300,38 @@ public class AI_阳光菇 : MonoBehaviour
 
             // Clip names are the state plus a numeric suffix; Range(0, 1) always returns 0 and
             // Range(0, 2) gives "cp0" or "cp1".
-            int r = 0;
+            int 动画序号 = 0;
             switch (Data_主属性.动画_播放动画)
             {
 
                 case "death":
-                    r = UnityEngine.Random.Range(0, 1);
+                    动画序号 = UnityEngine.Random.Range(0, 1);
                     break;
                 case "bhit":
-                    r = UnityEngine.Random.Range(0, 1);
+                    动画序号 = UnityEngine.Random.Range(0, 1);
                     break;
                 case "hit":
-                    r = UnityEngine.Random.Range(0, 1);
+                    动画序号 = UnityEngine.Random.Range(0, 1);
                     break;
                 case "cp":
-                    r = UnityEngine.Random.Range(0, 2);
+                    动画序号 = UnityEngine.Random.Range(0, 2);
                     break;
 
 
             }
 
-            bool L = false;
+            bool 循环 = false;
             // Only idle, stun and sleep loop; every other clip must end with an event that sets a
             // new state.
             if (Data_主属性.动画_播放动画 == "idle" || Data_主属性.动画_播放动画 == "yj" || Data_主属性.动画_播放动画 == "sj")
             {
-                L = true;
+                循环 = true;
             }
-            var A = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + r.ToString(), L);
+            var 动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 动画序号.ToString(), 循环);
             if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj")
             {
                 // A short mix makes hit and stun reactions cut in almost at once.
-                A.MixDuration = 0.05f;
+                动画轨道.MixDuration = 0.05f;
             }
 
         }
@@ -383,18 +383,18 @@ public class AI_阳光菇 : MonoBehaviour
     public List<AudioClip> 音效_技能 = new List<AudioClip>();
     public void 更新_目标集判断()//目标集判断
     {
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
 
             // Row 0 means no row, and no targets are searched.
-            List<Data_单位主属性> m = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
-            for (int n = 0; n < m.Count; n++)
+            List<Data_单位主属性> 单位集_行 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
+            for (int n = 0; n < 单位集_行.Count; n++)
             {
                 // Each accepted unit becomes the current target, and 判断_目标判断 only accepts a unit
                 // nearer than the current one, so the nearest valid unit is the one left.
-                if (m[n] != null && 判断_目标判断(m[n]) == true)
+                if (单位集_行[n] != null && 判断_目标判断(单位集_行[n]) == true)
                 {
-                    Data_主属性.判断_当前目标 = m[n];
+                    Data_主属性.判断_当前目标 = 单位集_行[n];
                 }
             }
 
@@ -414,12 +414,12 @@ public class AI_阳光菇 : MonoBehaviour
         {
             if (Data_主属性.判断_阵营 != data.判断_阵营)
             {
-                bool shadow = false;
+                bool 排除 = false;
                 // Undetectable units and collision types other than ground, low-air and low are
                 // never targeted.
                 if (data.无法检测_真实 == true || data.无法检测_隐形 == true || data.无法检测_近战 == true)
                 {
-                    shadow = true;
+                    排除 = true;
                 }
 
 
@@ -428,10 +428,10 @@ public class AI_阳光菇 : MonoBehaviour
                 else if (data.判断_碰撞类型 == 单位_碰撞类型.低空 || data.判断_碰撞类型 == 单位_碰撞类型.低矮) { }
                 else
                 {
-                    shadow = true;
+                    排除 = true;
                 }
 
-                if (shadow == false)
+                if (排除 == false)
                 {
                     if (Data_主属性.移动_当前方向 > 0)
                     {
@@ -529,9 +529,9 @@ public class AI_阳光菇 : MonoBehaviour
                 if (Manager_游戏管理器.GetManager.游戏属性_白天)
                 {
                     Data_主属性.状态_蘑菇睡觉 = true;
-                    GameObject A = Instantiate(物体_睡觉, transform.position, Quaternion.identity);
-                    A.transform.localScale = new Vector3(Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
-                    A.GetComponent<Buff_蘑菇睡觉效果>().Data_主属性 = Data_主属性;
+                    GameObject 效果_睡觉 = Instantiate(物体_睡觉, transform.position, Quaternion.identity);
+                    效果_睡觉.transform.localScale = new Vector3(Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
+                    效果_睡觉.GetComponent<Buff_蘑菇睡觉效果>().Data_主属性 = Data_主属性;
                 }
 
                 break;
@@ -595,31 +595,31 @@ public class AI_阳光菇 : MonoBehaviour
                 }
                 // Sun spawns at about three quarters of the scaled body height above the ground
                 // offset.
-                GameObject C = Instantiate(物体_阳光, transform.position + new Vector3(0, Data_主属性.判断_高度 + Data_主属性.判断_身高 * 0.75f * Data_主属性.属性_尺寸, 0), Quaternion.identity);
-                Data_阳光 Data = C.GetComponent<Data_阳光>();
+                GameObject 阳光 = Instantiate(物体_阳光, transform.position + new Vector3(0, Data_主属性.判断_高度 + Data_主属性.判断_身高 * 0.75f * Data_主属性.属性_尺寸, 0), Quaternion.identity);
+                Data_阳光 阳光数据 = 阳光.GetComponent<Data_阳光>();
 
                 // Larger forms drop more sun in a bigger sprite: 15/25/35 sun at scale 1/1.5/1.8.
-                float B = 1;
+                float 阳光尺寸 = 1;
                 if (属性_体型 == 1)
                 {
-                    Data.属性_阳光值 = 15;
-                    B = 1;
+                    阳光数据.属性_阳光值 = 15;
+                    阳光尺寸 = 1;
                 }
                 if (属性_体型 == 2)
                 {
-                    Data.属性_阳光值 = 25;
-                    B = 1.5f;
+                    阳光数据.属性_阳光值 = 25;
+                    阳光尺寸 = 1.5f;
                 }
                 if (属性_体型 == 3)
                 {
-                    Data.属性_阳光值 = 35;
-                    B = 1.8f;
+                    阳光数据.属性_阳光值 = 35;
+                    阳光尺寸 = 1.8f;
                 }
-                Data.速度_Y速度 = 10;
-                Data.速度_X速度 = UnityEngine.Random.Range(-4f, 4f);
+                阳光数据.速度_Y速度 = 10;
+                阳光数据.速度_X速度 = UnityEngine.Random.Range(-4f, 4f);
                 // The sun falls back to the mushroom's own ground line.
-                Data.位置_Y落点 = transform.position.y;
-                C.transform.localScale = new Vector3(B, B, B);
+                阳光数据.位置_Y落点 = transform.position.y;
+                阳光.transform.localScale = new Vector3(阳光尺寸, 阳光尺寸, 阳光尺寸);
                 break;
         }
     }
@@ -629,32 +629,32 @@ public class AI_阳光菇 : MonoBehaviour
     /// </summary>
     public void 事件响应_伤害(object[] A)
     {
-        GameObject B = (GameObject)A[1];
-        float F = (float)A[2];
-        float JL = (float)A[3];
-        float JS = (float)A[4];
-        float ZX = (float)A[5];
-        伤害_属性类型 CZ = (伤害_属性类型)A[6];
-        伤害_弹药类型 JN = (伤害_弹药类型)A[7];
+        GameObject 伤害来源 = (GameObject)A[1];
+        float 伤害 = (float)A[2];
+        float 力度 = (float)A[3];
+        float 击退 = (float)A[4];
+        float 方向 = (float)A[5];
+        伤害_属性类型 属性类型 = (伤害_属性类型)A[6];
+        伤害_弹药类型 弹药类型 = (伤害_弹药类型)A[7];
 
 
-        float FF = 0;
+        float 防具力度 = 0;
         // Armour adds its force resistance only while the armour still has health.
         if (Data_主属性.抗性_防具_生命值 > 0)
         {
-            FF = Data_主属性.抗性_防具_力度;
+            防具力度 = Data_主属性.抗性_防具_力度;
         }
 
-        Data_主属性.抗性_累计力度 += JL;
+        Data_主属性.抗性_累计力度 += 力度;
         // A sleeping mushroom still adds up force but never flinches.
         if (Data_主属性.动画_当前动画 != "sj")
         {
             // Twice the resistance gives the heavy knock-back at 4× speed and wakes the unit;
             // accumulated force is then reset, so the lighter check below is skipped.
-            if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + FF) * 2)
+            if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具力度) * 2)
             {
 
-                输出.输出_击退(base.gameObject, JS * 4, ZX);
+                输出.输出_击退(base.gameObject, 击退 * 4, 方向);
                 Data_主属性.动画_播放动画 = "";
                 Data_主属性.动画_当前动画 = "bhit";
 
@@ -662,21 +662,21 @@ public class AI_阳光菇 : MonoBehaviour
                 // threshold.
                 if (Data_主属性.抗性_生命值 > Data_主属性.抗性_生命值_尸体)
                 {
-                    Data_主属性.移动_当前方向 = -ZX;
+                    Data_主属性.移动_当前方向 = -方向;
                 }
                 Data_主属性.抗性_累计力度 = 0;
                 Data_主属性.状态_蘑菇睡觉 = false;
 
             }
-            if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + FF && Data_主属性.动画_当前动画 != "bhit" && Data_主属性.动画_当前动画 != "sj")
+            if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + 防具力度 && Data_主属性.动画_当前动画 != "bhit" && Data_主属性.动画_当前动画 != "sj")
             {
-                输出.输出_击退(base.gameObject, JS * 2, ZX);
+                输出.输出_击退(base.gameObject, 击退 * 2, 方向);
                 Data_主属性.动画_播放动画 = "";
                 Data_主属性.动画_当前动画 = "hit";
 
                 if (Data_主属性.抗性_生命值 > Data_主属性.抗性_生命值_尸体)
                 {
-                    Data_主属性.移动_当前方向 = -ZX;
+                    Data_主属性.移动_当前方向 = -方向;
                 }
                 Data_主属性.抗性_累计力度 = 0;
             }
