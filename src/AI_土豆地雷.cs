@@ -227,40 +227,40 @@ public class AI_土豆地雷 : MonoBehaviour
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
 
-            int Num_output = 0;
+            int 动画序号 = 0;
             switch (Data_主属性.动画_播放动画)
             {
                 case "attack":
                     // Random.Range with int bounds excludes the max, so (0, 1) always gives 0.
                     // Clip names therefore resolve to "attack0", "death0" and so on.
-                    Num_output = UnityEngine.Random.Range(0, 1);
+                    动画序号 = UnityEngine.Random.Range(0, 1);
                     break;
                 case "death":
-                    Num_output = UnityEngine.Random.Range(0, 1);
+                    动画序号 = UnityEngine.Random.Range(0, 1);
                     break;
                 case "bhit":
-                    Num_output = UnityEngine.Random.Range(0, 1);
+                    动画序号 = UnityEngine.Random.Range(0, 1);
                     break;
                 case "hit":
-                    Num_output = UnityEngine.Random.Range(0, 1);
+                    动画序号 = UnityEngine.Random.Range(0, 1);
                     break;
                 default:
                     break;
             }
 
-            bool Bool_loop = false;
+            bool 循环 = false;
             // Only the standing and waiting clips loop. The one-shot clips rely on their end
             // events to move to the next state.
             if (Data_主属性.动画_播放动画 == "idle" || Data_主属性.动画_播放动画 == "ct_idle" || Data_主属性.动画_播放动画 == "ct_attackredy")
             {
-                Bool_loop = true;
+                循环 = true;
             }
 
-            TrackEntry trackEntry1 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + Num_output.ToString(), Bool_loop);
+            TrackEntry 动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 动画序号.ToString(), 循环);
             if (Data_主属性.动画_播放动画 == "attack")
             {
                 // A short mix lets the attack snap in almost without blending.
-                trackEntry1.MixDuration = 0.05f;
+                动画轨道.MixDuration = 0.05f;
             }
         }
 
@@ -304,10 +304,9 @@ public class AI_土豆地雷 : MonoBehaviour
     /// </summary>
     public void 更新_目标集判断()
     {
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
-            List<Data_单位主属性> 单位集_行 = new List<Data_单位主属性>();
-            单位集_行 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
+            List<Data_单位主属性> 单位集_行 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
             for (int i = 0; i < 单位集_行.Count; i++)
             {
                 if (单位集_行[i] != null)
@@ -438,56 +437,56 @@ public class AI_土豆地雷 : MonoBehaviour
             {
                 if (判断_目标判断_范围(单位集_抽取[i]))
                 {
-                    float apply_X;
+                    float 击退方向;
                     // The knockback direction points away from the mine. A unit at exactly the
                     // same x is pushed toward negative x.
                     if (单位集_抽取[i].transform.position.x > transform.position.x)
                     {
-                        apply_X = 1;
+                        击退方向 = 1;
                     }
                     else
                     {
-                        apply_X = -1;
+                        击退方向 = -1;
                     }
 
                     // Force and knockback are each scaled by a random 0.75 to 1.25. The damage
                     // value itself is not scaled.
-                    float apply_Mag = UnityEngine.Random.Range(0.75f, 1.25f);
+                    float 力度浮动 = UnityEngine.Random.Range(0.75f, 1.25f);
                     输出.输出_伤害(单位集_抽取[i].gameObject, gameObject,
                         (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害,
-                        Data_主属性.攻击_力度 * apply_Mag,
-                        Data_主属性.攻击_击退 * apply_Mag,
-                        apply_X,
+                        Data_主属性.攻击_力度 * 力度浮动,
+                        Data_主属性.攻击_击退 * 力度浮动,
+                        击退方向,
                         伤害_属性类型.物理,
                         伤害_弹药类型.爆炸,
                         (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例,
                         Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
 
                     // Launch velocity of 5 up and 5 away from the blast.
-                    单位集_抽取[i].部件_击飞X = apply_X * 5;
+                    单位集_抽取[i].部件_击飞X = 击退方向 * 5;
                     单位集_抽取[i].部件_击飞Y = 5;
                 }
 
                 if (判断_目标判断_大范围(单位集_抽取[i]))
                 {
-                    float apply_X;
+                    float 击退方向;
                     if (单位集_抽取[i].transform.position.x > transform.position.x)
                     {
-                        apply_X = 1;
+                        击退方向 = 1;
                     }
                     else
                     {
-                        apply_X = -1;
+                        击退方向 = -1;
                     }
 
-                    float apply_Mag = UnityEngine.Random.Range(0.75f, 1.25f);
+                    float 力度浮动 = UnityEngine.Random.Range(0.75f, 1.25f);
                     // The outer ring deals 15% damage with no armor-break and no penetration, and
                     // adds a stun of 4.
                     输出.输出_伤害(单位集_抽取[i].gameObject, gameObject,
                         (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害 * 0.15f,
-                        Data_主属性.攻击_力度 * apply_Mag,
-                        Data_主属性.攻击_击退 * apply_Mag,
-                        apply_X,
+                        Data_主属性.攻击_力度 * 力度浮动,
+                        Data_主属性.攻击_击退 * 力度浮动,
+                        击退方向,
                         伤害_属性类型.物理,
                         伤害_弹药类型.爆炸,
                         0,
@@ -495,7 +494,7 @@ public class AI_土豆地雷 : MonoBehaviour
 
                     输出.输出_状态(单位集_抽取[i], "晕厥", 4);
 
-                    单位集_抽取[i].部件_击飞X = apply_X * 5;
+                    单位集_抽取[i].部件_击飞X = 击退方向 * 5;
                     单位集_抽取[i].部件_击飞Y = 5;
                 }
             }
