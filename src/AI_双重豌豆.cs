@@ -256,28 +256,28 @@ public class AI_双重豌豆 : MonoBehaviour
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
 
-            int iTemp = 0;
+            int Temp_动画序号 = 0;
 
             switch (Data_主属性.动画_播放动画)
             {
                 case "attack":
-                    iTemp = Random.Range(0, 1);
+                    Temp_动画序号 = Random.Range(0, 1);
 
                     break;
                 case "death":
-                    iTemp = Random.Range(0, 1);
+                    Temp_动画序号 = Random.Range(0, 1);
 
                     break;
                 case "bhit":
-                    iTemp = Random.Range(0, 1);
+                    Temp_动画序号 = Random.Range(0, 1);
 
                     break;
                 case "hit":
-                    iTemp = Random.Range(0, 1);
+                    Temp_动画序号 = Random.Range(0, 1);
 
                     break;
                 case "cp":
-                    iTemp = Random.Range(0, 3);
+                    Temp_动画序号 = Random.Range(0, 3);
 
                     break;
                 default:
@@ -295,11 +295,11 @@ public class AI_双重豌豆 : MonoBehaviour
             // the max, so Range(0,1) is always 0 and "attack", "hit", "bhit" and "death" always
             // play variant 0 ("attack0"); "cp" picks 0 to 2. States not in the switch, such as
             // "idle" and "redy", also get suffix 0.
-            TrackEntry Temp_P0 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + iTemp, Temp_Loop);
+            TrackEntry Temp_动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + Temp_动画序号, Temp_Loop);
 
             if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj")
             {
-                Temp_P0.MixDuration = 0.05f;
+                Temp_动画轨道.MixDuration = 0.05f;
             }
         }
 
@@ -465,69 +465,69 @@ public class AI_双重豌豆 : MonoBehaviour
 
                 输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
 
-                GameObject Temp_O = null;
+                GameObject Temp_子弹物体 = null;
 
                 // Level 4 fires the big pea. It has double knockback and force, 0.15 extra armour
                 // break, and speed 18 instead of 12.
                 if (Data_主属性.经验_等级 == 4)
                 {
-                    Temp_O = Instantiate(物体_大子弹, transform.position + new Vector3(Data_主属性.移动_当前方向 * 1.25f * Data_主属性.属性_尺寸, 0, 0), Quaternion.identity);
+                    Temp_子弹物体 = Instantiate(物体_大子弹, transform.position + new Vector3(Data_主属性.移动_当前方向 * 1.25f * Data_主属性.属性_尺寸, 0, 0), Quaternion.identity);
                 }
                 else
                 {
-                    Temp_O = Instantiate(物体_子弹, transform.position + new Vector3(Data_主属性.移动_当前方向 * 1.25f * Data_主属性.属性_尺寸, 0, 0), Quaternion.identity);
+                    Temp_子弹物体 = Instantiate(物体_子弹, transform.position + new Vector3(Data_主属性.移动_当前方向 * 1.25f * Data_主属性.属性_尺寸, 0, 0), Quaternion.identity);
                 }
 
-                Data_子弹主属性 Temp_Da = Temp_O.GetComponent<Data_子弹主属性>();
+                Data_子弹主属性 Temp_子弹 = Temp_子弹物体.GetComponent<Data_子弹主属性>();
 
-                Temp_Da.判断_阵营 = Data_主属性.判断_阵营;
-                Temp_Da.判断_主人 = Data_主属性;
+                Temp_子弹.判断_阵营 = Data_主属性.判断_阵营;
+                Temp_子弹.判断_主人 = Data_主属性;
 
-                输出.输出_阵营_子弹(Temp_Da, Temp_Da.判断_阵营);
+                输出.输出_阵营_子弹(Temp_子弹, Temp_子弹.判断_阵营);
 
-                Temp_Da.攻击_伤害 = (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害;
+                Temp_子弹.攻击_伤害 = (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害;
 
                 float Temp_力度增量 = Random.Range(0.75f, 1.25f);
 
                 if (Data_主属性.经验_等级 == 4)
                 {
-                    Temp_Da.攻击_击退 = Data_主属性.攻击_击退 * Temp_力度增量 * 2;
-                    Temp_Da.攻击_力度 = Data_主属性.攻击_力度 * Temp_力度增量 * 2;
-                    Temp_Da.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例 + 0.15f;
+                    Temp_子弹.攻击_击退 = Data_主属性.攻击_击退 * Temp_力度增量 * 2;
+                    Temp_子弹.攻击_力度 = Data_主属性.攻击_力度 * Temp_力度增量 * 2;
+                    Temp_子弹.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例 + 0.15f;
                 }
                 else
                 {
-                    Temp_Da.攻击_击退 = Data_主属性.攻击_击退 * Temp_力度增量;
-                    Temp_Da.攻击_力度 = Data_主属性.攻击_力度 * Temp_力度增量;
-                    Temp_Da.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
+                    Temp_子弹.攻击_击退 = Data_主属性.攻击_击退 * Temp_力度增量;
+                    Temp_子弹.攻击_力度 = Data_主属性.攻击_力度 * Temp_力度增量;
+                    Temp_子弹.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
                 }
 
-                Temp_Da.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
+                Temp_子弹.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
 
-                Temp_Da.判断_行 = Data_主属性.判断_行;
-                Temp_Da.抗性_生命值 = 1;
-                Temp_Da.抗性_生命值_上限 = 1;
-                Temp_Da.移动_移动方向 = new Vector2(Data_主属性.移动_当前方向, 0);
+                Temp_子弹.判断_行 = Data_主属性.判断_行;
+                Temp_子弹.抗性_生命值 = 1;
+                Temp_子弹.抗性_生命值_上限 = 1;
+                Temp_子弹.移动_移动方向 = new Vector2(Data_主属性.移动_当前方向, 0);
 
                 if (Data_主属性.经验_等级 == 4)
                 {
-                    Temp_Da.移动_移动速度 = 18;
+                    Temp_子弹.移动_移动速度 = 18;
                 }
                 else
                 {
-                    Temp_Da.移动_移动速度 = 12;
+                    Temp_子弹.移动_移动速度 = 12;
                 }
 
-                Temp_Da.移动_前进方向 = Data_主属性.移动_当前方向;
+                Temp_子弹.移动_前进方向 = Data_主属性.移动_当前方向;
                 // The bullet starts at the unit's height plus the muzzle offset and 1.25 scaled
                 // units ahead, so it lines up with the spawn X offset above.
-                Temp_Da.判断_高度 = Data_主属性.判断_高度 + 1.25f * Data_主属性.属性_尺寸;
-                Temp_Da.transform.localScale = new Vector3(Data_主属性.移动_当前方向, 1, 1) * Data_主属性.属性_尺寸;
+                Temp_子弹.判断_高度 = Data_主属性.判断_高度 + 1.25f * Data_主属性.属性_尺寸;
+                Temp_子弹.transform.localScale = new Vector3(Data_主属性.移动_当前方向, 1, 1) * Data_主属性.属性_尺寸;
 
-                Temp_Da.碰撞_碰撞箱上位置 = transform.position.x;
+                Temp_子弹.碰撞_碰撞箱上位置 = transform.position.x;
                 // The collision box is updated at once so the bullet can hit on its first frame
                 // instead of waiting for its own update.
-                Temp_Da.更新_碰撞箱更新();
+                Temp_子弹.更新_碰撞箱更新();
 
                 break;
             case "ATTACK_END":
@@ -553,11 +553,11 @@ public class AI_双重豌豆 : MonoBehaviour
 
     public void 事件响应_伤害(object[] A)
     {
-        // Argument layout: [1] attacker, [2] attacker X, [3] force, [4] knockback, [5] direction,
+        // Argument layout: [1] attacker, [2] damage, [3] force, [4] knockback, [5] direction,
         // [6] damage attribute, [7] ammo type. Index 0 is not read here.
         GameObject Temp_攻击者 = (GameObject)A[1];
 
-        float Temp_攻击者坐标 = (float)A[2];
+        float Temp_伤害值 = (float)A[2];
 
         float Temp_力度 = (float)A[3];
 
@@ -569,11 +569,11 @@ public class AI_双重豌豆 : MonoBehaviour
 
         伤害_弹药类型 Temp_弹药类型 = (伤害_弹药类型)A[7];
 
-        float Temp_Float2 = 0;
+        float Temp_防具力度 = 0;
 
         if (Data_主属性.抗性_防具_生命值 > 0)
         {
-            Temp_Float2 = Data_主属性.抗性_防具_力度;
+            Temp_防具力度 = Data_主属性.抗性_防具_力度;
         }
 
         Data_主属性.抗性_累计力度 += Temp_力度;
@@ -582,7 +582,7 @@ public class AI_双重豌豆 : MonoBehaviour
         // so the lighter check below cannot fire in the same hit. Without a live armour piece the
         // threshold is just 抗性_力度; with one, 抗性_防具_力度 is added. Example: 抗性_力度 10 and armour 5
         // give "bhit" above 30 and "hit" above 15.
-        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + Temp_Float2) * 2)
+        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + Temp_防具力度) * 2)
         {
             输出.输出_击退(gameObject, Temp_击退 * 4, Temp_方向);
 
@@ -599,7 +599,7 @@ public class AI_双重豌豆 : MonoBehaviour
             Data_主属性.抗性_累计力度 = 0;
         }
 
-        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + Temp_Float2))
+        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + Temp_防具力度))
         {
             // A "bhit" already set by this hit or an earlier one is not downgraded to "hit".
             if (Data_主属性.动画_当前动画 != "bhit")
