@@ -202,18 +202,18 @@ public class AI_小喷菇 : MonoBehaviour {
                     输出_种类 = UnityEngine.Random.Range(0, 2);
                     break;
             }
-            // 带缓动
-            bool 缓动 = false;
+            // 循环播放
+            bool 循环 = false;
             // Only the looping states loop. One-shot clips rely on their *_END events to move back
             // to idle.
             if (Data_主属性.动画_播放动画 == "idle"
                 || Data_主属性.动画_播放动画 == "yj"
                 || Data_主属性.动画_播放动画 == "sj"
             ) {
-                缓动 = true;
+                循环 = true;
             }
             // 播放动画
-            TrackEntry trackEntry = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 输出_种类, 缓动);
+            TrackEntry trackEntry = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 输出_种类, 循环);
             if (Data_主属性.动画_播放动画 == "hit"
                 || Data_主属性.动画_播放动画 == "bhit"
                 || Data_主属性.动画_播放动画 == "yj"
@@ -305,13 +305,13 @@ public class AI_小喷菇 : MonoBehaviour {
 
     public void 更新_目标集判断() {
         // 检测目标
-        if (Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.判断_行 != 0) {
-            List<Data_单位主属性> list = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
-            for (int i = 0; i < list.Count; i++) {
-                if (list[i] != null) {
-                    if (判断_目标判断(list[i])) {
+        if (Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.判断_行 != 单位_行.中立) {
+            List<Data_单位主属性> 单位集_行 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
+            for (int i = 0; i < 单位集_行.Count; i++) {
+                if (单位集_行[i] != null) {
+                    if (判断_目标判断(单位集_行[i])) {
                         // 切换目标
-                        Data_主属性.判断_当前目标 = list[i];
+                        Data_主属性.判断_当前目标 = 单位集_行[i];
                         return;
                     }
                 }
@@ -467,33 +467,33 @@ public class AI_小喷菇 : MonoBehaviour {
 
     // 单位_触发事件触发
     public void 事件响应_伤害(object[] A) {
-        GameObject A1ins = (GameObject)A[1];
-        float A2 = (float)A[2];
-        float A3 = (float)A[3];
-        float A4 = (float)A[4];
-        float A5 = (float)A[5];
-        伤害_属性类型 A6 = (伤害_属性类型)A[6];
-        伤害_弹药类型 A7 = (伤害_弹药类型)A[7];
+        GameObject 伤害来源 = (GameObject)A[1];
+        float 伤害 = (float)A[2];
+        float 力度 = (float)A[3];
+        float 击退 = (float)A[4];
+        float 方向 = (float)A[5];
+        伤害_属性类型 属性类型 = (伤害_属性类型)A[6];
+        伤害_弹药类型 弹药类型 = (伤害_弹药类型)A[7];
 
         float 防具力度 = 0;
         if (Data_主属性.抗性_防具_生命值 > 0) {
             防具力度 = Data_主属性.抗性_防具_力度;
         }
 
-        Data_主属性.抗性_累计力度 += A3;
+        Data_主属性.抗性_累计力度 += 力度;
         // Knock-back is checked before the lighter hit so a large blow plays "bhit", resets the
         // buildup and wakes the mushroom. The second check then sees zero and does nothing. The
         // threshold is twice the resistance, including armour resistance only while the armour
         // still has health.
         if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具力度) * 2) {
-            输出.输出_击退(gameObject, A4 * 4, A5);
+            输出.输出_击退(gameObject, 击退 * 4, 方向);
             Data_主属性.动画_播放动画 = "";
             Data_主属性.动画_当前动画 = "bhit";
             // 击飞后如果不死则翻身
             if (Data_主属性.抗性_生命值 > Data_主属性.抗性_生命值_尸体) {
                 // Facing flips to the opposite of the hit direction only while health stays above
                 // the corpse threshold, so a dying unit keeps its facing.
-                Data_主属性.移动_当前方向 = -A5;
+                Data_主属性.移动_当前方向 = -方向;
             }
             Data_主属性.抗性_累计力度 = 0;
             Data_主属性.状态_蘑菇睡觉 = false;
@@ -502,12 +502,12 @@ public class AI_小喷菇 : MonoBehaviour {
         // unit keeps building resistance until it crosses the double threshold.
         if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + 防具力度) {
             if (Data_主属性.动画_当前动画 != "bhit" && Data_主属性.动画_当前动画 != "sj") {
-                输出.输出_击退(gameObject, A4 * 2, A5);
+                输出.输出_击退(gameObject, 击退 * 2, 方向);
                 Data_主属性.动画_播放动画 = "";
                 Data_主属性.动画_当前动画 = "hit";
                 // 击打后如果不死则翻身
                 if (Data_主属性.抗性_生命值 > Data_主属性.抗性_生命值_尸体) {
-                    Data_主属性.移动_当前方向 = -A5;
+                    Data_主属性.移动_当前方向 = -方向;
                 }
                 Data_主属性.抗性_累计力度 = 0;
             }
