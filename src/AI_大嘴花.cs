@@ -269,16 +269,16 @@ public class AI_大嘴花 : MonoBehaviour
     {
         if (Data_主属性.判断_行 != 0)
         {
-            List<Data_单位主属性> data = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
+            List<Data_单位主属性> 本行单位集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
             // The loop never breaks; 判断_目标判断 rejects anyone not strictly nearer than the current
             // target, so the last one assigned is the nearest, and ties keep the old target.
-            for (int i = 0; i < data.Count; i++)
+            for (int i = 0; i < 本行单位集.Count; i++)
             {
-                if (data[i] != null)
+                if (本行单位集[i] != null)
                 {
-                    if (判断_目标判断(data[i]))
+                    if (判断_目标判断(本行单位集[i]))
                     {
-                        Data_主属性.判断_当前目标 = data[i];
+                        Data_主属性.判断_当前目标 = 本行单位集[i];
                     }
                 }
             }

@@ -480,13 +480,12 @@ public class AI_水炮菇 : MonoBehaviour
 
                 if (Data_主属性.判断_当前目标 != null)
                 {
-                    float _高度偏移 = 0f;
+                    float _落点偏移 = 0f;
                     // The direction terms cancel to minus the target's speed, so the landing point
                     // leads a moving target backwards by its speed plus a quarter of its height.
                     // For example, speed 2 and height 4 give an offset of -2 + 1 = -1.
-                    _高度偏移 = Data_主属性.判断_当前目标.移动_当前方向 * (Data_主属性.判断_当前目标.移动_当前速度 * 1 * -Data_主属性.判断_当前目标.移动_当前方向) + Data_主属性.判断_当前目标.判断_高度 * 0.25f;
-                    _特效落点 = Data_主属性.判断_当前目标.transform.position.x + _高度偏移;
-                    float _目标高度 = Data_主属性.判断_当前目标.判断_身高;
+                    _落点偏移 = Data_主属性.判断_当前目标.移动_当前方向 * (Data_主属性.判断_当前目标.移动_当前速度 * 1 * -Data_主属性.判断_当前目标.移动_当前方向) + Data_主属性.判断_当前目标.判断_高度 * 0.25f;
+                    _特效落点 = Data_主属性.判断_当前目标.transform.position.x + _落点偏移;
 
                     _子弹物体.判断_当前目标 = Data_主属性.判断_当前目标;
                 }

@@ -36,7 +36,6 @@ public class AI_窝瓜 : MonoBehaviour
         if (!Data_主属性.状态_初始化 && !Manager_UI管理器.GetManager.沙盒_沙盒模式)
         {
             Data_主属性.动画_当前动画 = "redy";
-            Manager_UI管理器 UI = Manager_UI管理器.GetManager;
         }
         else
         {
@@ -181,11 +180,11 @@ public class AI_窝瓜 : MonoBehaviour
             }
             // The clip name is the state plus a segment number, for example "attack0" or "idle0".
             // Only idle and yj loop.
-            TrackEntry E = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 播放段落, isLoop);
+            TrackEntry 动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 播放段落, isLoop);
             if (Data_主属性.动画_播放动画 == "jump" || Data_主属性.动画_播放动画 == "attack")
             {
                 // A short blend makes the jump and the landing hit look snappy.
-                E.MixDuration = 0.05f;
+                动画轨道.MixDuration = 0.05f;
             }
         }
         switch (Data_主属性.动画_播放动画)
