@@ -98,15 +98,14 @@ public class Data_刷怪器 : MonoBehaviour
             {
                 if (时间点_一大波攻势[i])
                 {
-                    GameObject Obj = Instantiate(manager.关卡进度条_旗帜, manager.关卡进度条_UI.transform.position, Quaternion.identity);
+                    GameObject 旗帜 = Instantiate(manager.关卡进度条_旗帜, manager.关卡进度条_UI.transform.position, Quaternion.identity);
                     // Flags are children of the bar's first child. Update later fetches them by
                     // 时间点_旗帜编号 in creation order, so they must be the only children there and stay
                     // in this order.
-                    Obj.transform.SetParent(manager.关卡进度条_UI.GetChild(0));
-                    float Float = (i + 1f) / 波数_上限;
-                    Vector2 Vector2 = new Vector2(130 - (Float * 240f) + 10, 20);
-                    Obj.transform.localPosition = Vector2;
-                    Obj.transform.localScale = new Vector3(1, 1, 1);
+                    旗帜.transform.SetParent(manager.关卡进度条_UI.GetChild(0));
+                    float 进度 = (i + 1f) / 波数_上限;
+                    旗帜.transform.localPosition = new Vector2(130 - (进度 * 240f) + 10, 20);
+                    旗帜.transform.localScale = new Vector3(1, 1, 1);
                 }
             }
         }
@@ -129,10 +128,10 @@ public class Data_刷怪器 : MonoBehaviour
                     // Progress is the fraction of waves started. At wave 5 of 20, the fill is 0.25
                     // and the head x is 130-60 = 70. Both ease toward these values at half of
                     // deltaTime per frame.
-                    float Float = ((float)波数 / 波数_上限);
-                    Vector2 Vector2 = new Vector2(130 - (Float * 240f), Manager_UI管理器.关卡进度条_僵尸头.localPosition.y);
-                    Manager_UI管理器.关卡进度条_进度.fillAmount = Mathf.Lerp(Manager_UI管理器.关卡进度条_进度.fillAmount, Float, Time.deltaTime * 0.5f);
-                    Manager_UI管理器.关卡进度条_僵尸头.localPosition = Vector2.Lerp(Manager_UI管理器.关卡进度条_僵尸头.localPosition, Vector2, Time.deltaTime * 0.5f);
+                    float 进度 = ((float)波数 / 波数_上限);
+                    Vector2 僵尸头位置 = new Vector2(130 - (进度 * 240f), Manager_UI管理器.关卡进度条_僵尸头.localPosition.y);
+                    Manager_UI管理器.关卡进度条_进度.fillAmount = Mathf.Lerp(Manager_UI管理器.关卡进度条_进度.fillAmount, 进度, Time.deltaTime * 0.5f);
+                    Manager_UI管理器.关卡进度条_僵尸头.localPosition = Vector2.Lerp(Manager_UI管理器.关卡进度条_僵尸头.localPosition, 僵尸头位置, Time.deltaTime * 0.5f);
                     if (时间点_旗帜 != null)
                     {
                         // Lifts the most recently reached flag to y = 35 to mark it as passed.
@@ -580,22 +579,19 @@ public class Data_刷怪器 : MonoBehaviour
 
     /// <summary>
     /// True when more than 波数/10 units are active in faction 2 and able to attack. With integer
-    /// division, that is more than 0 for waves 1–9 and more than 1 for waves 10–19. The local 波数 is
-    /// a counter that shadows the field.
+    /// division, that is more than 0 for waves 1–9 and more than 1 for waves 10–19.
     /// </summary>
     bool 判断_敌人存活判断()
     {
-        int 波数 = 0;
-        int 刷怪上限 = 0;
-        刷怪上限 = this.波数 / 10;
-            Manager_游戏管理器 manager_游戏管理器 = Manager_游戏管理器.GetManager;
-        List<Data_单位主属性> 总单位集 = manager_游戏管理器.Obj总单位集;
+        int 存活数 = 0;
+        int 存活上限 = 波数 / 10;
+        List<Data_单位主属性> 总单位集 = Manager_游戏管理器.GetManager.Obj总单位集;
         for (int i = 0; i < 总单位集.Count; i++)
         {
             if (总单位集[i] != null && 总单位集[i].判断_阵营 == 2 && !总单位集[i].状态_无法攻击)
             {
-                波数++;
-                if (波数 > 刷怪上限)
+                存活数++;
+                if (存活数 > 存活上限)
                 {
                     return true;
                 }
@@ -609,8 +605,7 @@ public class Data_刷怪器 : MonoBehaviour
     bool 判断_敌人存活判断_胜利()
     {
 
-        Manager_游戏管理器 manager_游戏管理器 = Manager_游戏管理器.GetManager;
-        List<Data_单位主属性> 总单位集 = manager_游戏管理器.Obj总单位集;
+        List<Data_单位主属性> 总单位集 = Manager_游戏管理器.GetManager.Obj总单位集;
         for (int i = 0; i < 总单位集.Count; i++)
         {
             if (总单位集[i] != null)
