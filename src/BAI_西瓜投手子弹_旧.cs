@@ -164,17 +164,17 @@ public class BAI_西瓜投手子弹_旧 : MonoBehaviour
                         判断_击中目标 = 单位判断;
                         // 单位生命值操作
                         Data_主属性.抗性_生命值--;
-                        // 力度判断
-                        float 力度判断; 力度判断 = 1;
+                        // 方向
+                        float 方向; 方向 = 1;
                         // The knockback sign follows the travel direction: -1 when moving left,
                         // otherwise 1.
                         if (Data_主属性.移动_移动方向.x < 0)
                         {
-                            力度判断 = -1;
+                            方向 = -1;
                         }
                         // The direct hit deals full damage. Each contact uses up one point of the
                         // shell's health.
-                        输出.输出_伤害(单位判断.gameObject, gameObject, Data_主属性.攻击_伤害, Data_主属性.攻击_力度, Data_主属性.攻击_击退, 力度判断, 伤害_属性类型.物理,
+                        输出.输出_伤害(单位判断.gameObject, gameObject, Data_主属性.攻击_伤害, Data_主属性.攻击_力度, Data_主属性.攻击_击退, 方向, 伤害_属性类型.物理,
                         伤害_弹药类型.投掷, Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
                         // Only units of size 2 or less can be stunned, and only if they have no
                         // head armor or their armor is broken.

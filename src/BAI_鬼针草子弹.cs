@@ -111,15 +111,15 @@ public class BAI_鬼针草子弹 : MonoBehaviour
                     }
                     
 
-                    // 力度判断
-                    float 力度判断; 力度判断 = 1;
+                    // 方向
+                    float 方向; 方向 = 1;
                     if (Data_主属性.移动_移动方向.x < 0)
                     {
-                        力度判断 = -1;
+                        方向 = -1;
                     }
 
                     // The bleed bonus is added to the base damage in a single physical hit.
-                    输出.输出_伤害(单位判断.gameObject, gameObject, Data_主属性.攻击_伤害 + 流血, Data_主属性.攻击_力度, Data_主属性.攻击_击退, 力度判断, 伤害_属性类型.物理,
+                    输出.输出_伤害(单位判断.gameObject, gameObject, Data_主属性.攻击_伤害 + 流血, Data_主属性.攻击_力度, Data_主属性.攻击_击退, 方向, 伤害_属性类型.物理,
                         伤害_弹药类型.射击, Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
                     输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
                 }
