@@ -18,15 +18,15 @@ public class Data_瞄准器 : MonoBehaviour
 
         // Every collider under the cursor is checked; if more than one grid cell matches, the last
         // one wins.
-        Collider2D[] 实时获取 = Physics2D.OverlapPointAll(Camera.main.ScreenToWorldPoint(Input.mousePosition));
-        if (实时获取.Length != 0)
+        Collider2D[] 光标下碰撞体 = Physics2D.OverlapPointAll(Camera.main.ScreenToWorldPoint(Input.mousePosition));
+        if (光标下碰撞体.Length != 0)
         {
-            for (int i = 0; i < 实时获取.Length; i++)
+            for (int i = 0; i < 光标下碰撞体.Length; i++)
             {
-                if (实时获取[i].gameObject.tag == "地图格子")
+                if (光标下碰撞体[i].gameObject.tag == "地图格子")
                 {
                     图像_格子瞄准器.enabled = true;
-                    图像_格子瞄准器.transform.position = 实时获取[i].transform.position;
+                    图像_格子瞄准器.transform.position = 光标下碰撞体[i].transform.position;
                 }
             }
         }
