@@ -65,13 +65,13 @@ public class BAI_小喷菇子弹 : MonoBehaviour
                 // Each hit costs one life point. At 0, the next FixedUpdate starts the death
                 // animation and movement stops.
                 Data_主属性.抗性_生命值 -= 1;
-                float d = 1f;
+                float 击退方向 = 1f;
                 if (Data_主属性.移动_移动方向.x < 0f)
                 {
-                    d = -1;
+                    击退方向 = -1;
                 }
-                // d is the knockback direction and follows the sign of horizontal travel.
-                输出.输出_伤害(data.gameObject, gameObject, Data_主属性.攻击_伤害, Data_主属性.攻击_力度, Data_主属性.攻击_击退, d, 伤害_属性类型.毒性, 伤害_弹药类型.射击, Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
+                // 击退方向 follows the sign of horizontal travel.
+                输出.输出_伤害(data.gameObject, gameObject, Data_主属性.攻击_伤害, Data_主属性.攻击_力度, Data_主属性.攻击_击退, 击退方向, 伤害_属性类型.毒性, 伤害_弹药类型.射击, Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
                 输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
                 // The owner can be null, and experience is then skipped.
                 if (Data_主属性.判断_主人 != null)
