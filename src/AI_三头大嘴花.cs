@@ -314,7 +314,7 @@ public class AI_三头大嘴花 : MonoBehaviour
     public void 更新_目标集判断()
     {
         // Row 0 is skipped: no scan happens there and the previous targets stay as they were.
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
             状态_头1目标 = null;
             状态_头2目标 = null;
@@ -356,7 +356,7 @@ public class AI_三头大嘴花 : MonoBehaviour
     
     public void 更新_目标集判断_上()
     {
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
             状态_头1目标 = null;
             Manager_游戏管理器 manager = Manager_游戏管理器.GetManager;
@@ -374,7 +374,7 @@ public class AI_三头大嘴花 : MonoBehaviour
     
     public void 更新_目标集判断_下()
     {
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
             状态_头3目标 = null;
             Manager_游戏管理器 manager = Manager_游戏管理器.GetManager;
@@ -392,7 +392,7 @@ public class AI_三头大嘴花 : MonoBehaviour
     
     public void 更新_目标集判断_中()
     {
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
             状态_头1目标 = null;
             状态_头2目标 = null;

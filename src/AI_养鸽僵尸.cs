@@ -246,7 +246,7 @@ public class AI_养鸽僵尸 : MonoBehaviour
                 {
                     // Row 0 means the unit is not on a lane, so it doesn't cast there. It also
                     // skips the target scan.
-                    if (Data_主属性.判断_行 != 0)
+                    if (Data_主属性.判断_行 != 单位_行.中立)
                     {
                         if (!Data_主属性.状态_无法攻击)
                         {
@@ -367,7 +367,7 @@ public class AI_养鸽僵尸 : MonoBehaviour
     #region 判断
     public void 更新_目标集判断()
     {
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
             List<Data_单位主属性> list = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
             for (int i = 0; i < list.Count; i++)

@@ -230,7 +230,7 @@ public class AI_卷心菜投手 : MonoBehaviour
     public void 更新_目标集判断()
     {
         //目标_地面
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
             // Row 0 is never scanned, so a unit in row 0 never acquires targets here. Each call
             // overwrites the current target with the last unit that passes 判断_目标判断, and that check

@@ -364,7 +364,7 @@ public class AI_寒冰豌豆 : MonoBehaviour
     {
         // Scans only while the cooldown is ready and the unit sits in a row other than 0. It takes
         // the first valid unit in the manager's list for that row, not the nearest.
-        if(Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.判断_行 != 0)
+        if(Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.判断_行 != 单位_行.中立)
         {
             List<Data_单位主属性> 目标 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
 

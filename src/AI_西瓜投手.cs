@@ -226,7 +226,7 @@ public class AI_西瓜投手 : MonoBehaviour {
     /// </summary>
     public void 更新_目标集判断() {
         // Row 0 is skipped, so such a unit never acquires targets here.
-        if (Data_主属性.判断_行 != 0) {
+        if (Data_主属性.判断_行 != 单位_行.中立) {
             List<Data_单位主属性> singleData = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
             for (int i = 0; i < singleData.Count; i++) {
                 if (singleData[i] != null && 判断_目标判断(singleData[i])) {
