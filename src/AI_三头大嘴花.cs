@@ -222,41 +222,41 @@ public class AI_三头大嘴花 : MonoBehaviour
         if (Data_主属性.动画_当前动画 != Data_主属性.动画_播放动画)
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
-            int N = 0;
+            int 动画后缀 = 0;
             switch (Data_主属性.动画_播放动画)
             {
                 case "attack":
                     // Random.Range on ints excludes the upper bound, so this is always 0. Only
                     // "cp" picks among variants 0 to 2. The variant number is appended to the clip
                     // name, e.g. "hit0".
-                    N = Random.Range(0, 1);
+                    动画后缀 = Random.Range(0, 1);
                     break;
                 case "death":
-                    N = Random.Range(0, 1);
+                    动画后缀 = Random.Range(0, 1);
                     break;
                 case "bhit":
-                    N = Random.Range(0, 1);
+                    动画后缀 = Random.Range(0, 1);
                     break;
                 case "hit":
-                    N = Random.Range(0, 1);
+                    动画后缀 = Random.Range(0, 1);
                     break;
                 case "cp":
-                    N = Random.Range(0, 3);
+                    动画后缀 = Random.Range(0, 3);
                     break;
             }
 
-            var L = false;
+            var 循环判断 = false;
             // Only these body states loop. The others play once and hand control back through
             // their end events.
-            if (Data_主属性.动画_播放动画 == "idle" || Data_主属性.动画_播放动画 == "yj" || Data_主属性.动画_播放动画 == "jj") L = true;
-            var TE = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + N, L);
+            if (Data_主属性.动画_播放动画 == "idle" || Data_主属性.动画_播放动画 == "yj" || Data_主属性.动画_播放动画 == "jj") 循环判断 = true;
+            var 动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 动画后缀, 循环判断);
 
 
             // While digesting (吞噬_时间 > 0), hit reactions switch to the chewing versions of the
             // clips.
-            if (吞噬_时间 > 0f && Data_主属性.动画_播放动画 == "hit") TE = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, "jj_hit" + N, L);
-            if (吞噬_时间 > 0f && Data_主属性.动画_播放动画 == "bhit") TE = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, "jj_bhit" + N, L);
-            if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj") TE.MixDuration = 0.05f;
+            if (吞噬_时间 > 0f && Data_主属性.动画_播放动画 == "hit") 动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, "jj_hit" + 动画后缀, 循环判断);
+            if (吞噬_时间 > 0f && Data_主属性.动画_播放动画 == "bhit") 动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, "jj_bhit" + 动画后缀, 循环判断);
+            if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj") 动画轨道.MixDuration = 0.05f;
         }
 
         switch (Data_主属性.动画_播放动画)
@@ -668,8 +668,8 @@ public class AI_三头大嘴花 : MonoBehaviour
                     }
                     else
                     {
-                        var P = Random.Range(0.75f, 1.25f);
-                        输出.输出_伤害(状态_头1目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * P, Data_主属性.攻击_击退 * P,
+                        var 随机倍率 = Random.Range(0.75f, 1.25f);
+                        输出.输出_伤害(状态_头1目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * 随机倍率, Data_主属性.攻击_击退 * 随机倍率,
                             Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.近战, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例,
                             Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
                     }
@@ -690,8 +690,8 @@ public class AI_三头大嘴花 : MonoBehaviour
                     }
                     else
                     {
-                        var P = Random.Range(0.75f, 1.25f);
-                        输出.输出_伤害(状态_头2目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * P, Data_主属性.攻击_击退 * P,
+                        var 随机倍率 = Random.Range(0.75f, 1.25f);
+                        输出.输出_伤害(状态_头2目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * 随机倍率, Data_主属性.攻击_击退 * 随机倍率,
                             Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.近战, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例,
                             Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
                     }
@@ -720,8 +720,8 @@ public class AI_三头大嘴花 : MonoBehaviour
                     }
                     else
                     {
-                        var P = Random.Range(0.75f, 1.25f);
-                        输出.输出_伤害(状态_头3目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * P, Data_主属性.攻击_击退 * P,
+                        var 随机倍率 = Random.Range(0.75f, 1.25f);
+                        输出.输出_伤害(状态_头3目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * 随机倍率, Data_主属性.攻击_击退 * 随机倍率,
                             Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.近战, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例,
                             Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
                     }
@@ -749,10 +749,10 @@ public class AI_三头大嘴花 : MonoBehaviour
         var 方向 = (float)A[5];
         var 属性 = (伤害_属性类型)A[6];
         var 弹药 = (伤害_弹药类型)A[7];
-        var XD = 0f;
-        if (Data_主属性.抗性_防具_生命值 > 0) XD = Data_主属性.抗性_防具_力度;
+        var 防具力度 = 0f;
+        if (Data_主属性.抗性_防具_生命值 > 0) 防具力度 = Data_主属性.抗性_防具_力度;
         Data_主属性.抗性_累计力度 += 力度;
-        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + XD) * 2)
+        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具力度) * 2)
         {
             输出.输出_击退(gameObject, 击退 * 4, 方向);
             // Clearing the played name forces 更新_动画更新 to restart the stagger clip even when the
@@ -765,7 +765,7 @@ public class AI_三头大嘴花 : MonoBehaviour
             // Resetting the accumulator means each stagger needs a fresh build-up of force.
             Data_主属性.抗性_累计力度 = 0f;
         }
-        else if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + XD)
+        else if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + 防具力度)
         {
             // A light stagger never interrupts a heavy one already playing.
             if (Data_主属性.动画_当前动画 != "bhit")
