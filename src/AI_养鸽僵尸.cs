@@ -104,18 +104,18 @@ public class AI_养鸽僵尸 : MonoBehaviour
             if (Data_主属性.抗性_电击死亡)
             {
                 输出.输出_音效(音效_电击死亡[Random.Range(0, 音效_电击死亡.Count)]);
-                GameObject gameObject = Object.Instantiate(物体_电击死亡, transform.position + new Vector3(0f, Data_主属性.判断_高度, 0f), Quaternion.identity);
-                gameObject.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
-                gameObject.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
+                GameObject 死亡动画 = Object.Instantiate(物体_电击死亡, transform.position + new Vector3(0f, Data_主属性.判断_高度, 0f), Quaternion.identity);
+                死亡动画.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
+                死亡动画.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
 
                 Destroy(this.gameObject);
 
             }
             else if (Data_主属性.抗性_灰烬死亡)
             {
-                GameObject gameObject = Object.Instantiate(物体_灰烬死亡, transform.position + new Vector3(0f, Data_主属性.判断_高度, 0f), Quaternion.identity);
-                gameObject.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
-                gameObject.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
+                GameObject 死亡动画 = Object.Instantiate(物体_灰烬死亡, transform.position + new Vector3(0f, Data_主属性.判断_高度, 0f), Quaternion.identity);
+                死亡动画.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
+                死亡动画.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
 
                 Destroy(this.gameObject);
 
@@ -289,26 +289,25 @@ public class AI_养鸽僵尸 : MonoBehaviour
         if (Data_主属性.动画_当前动画 != Data_主属性.动画_播放动画)
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
-            int num = 0;
-            string c = Data_主属性.动画_播放动画;
-            switch (c)
+            int 动画后缀 = 0;
+            switch (Data_主属性.动画_播放动画)
             {
                 case "walk":
-                    // Random.Range with int arguments excludes the maximum, so num is always 0 and
+                    // Random.Range with int arguments excludes the maximum, so 动画后缀 is always 0 and
                     // the clip played is the name followed by 0.
-                    num = Random.Range(0, 1);
+                    动画后缀 = Random.Range(0, 1);
                     break;
                 case "attack":
-                    num = Random.Range(0, 1);
+                    动画后缀 = Random.Range(0, 1);
                     break;
                 case "death":
-                    num = Random.Range(0, 1);
+                    动画后缀 = Random.Range(0, 1);
                     break;
                 case "bhit":
-                    num = Random.Range(0, 1);
+                    动画后缀 = Random.Range(0, 1);
                     break;
                 case "hit":
-                    num = Random.Range(0, 1);
+                    动画后缀 = Random.Range(0, 1);
                     break;
             }
             bool loop = false;
@@ -317,7 +316,7 @@ public class AI_养鸽僵尸 : MonoBehaviour
                 loop = true;
             }
 
-            var trackEntry = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + num.ToString(), loop);
+            var trackEntry = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 动画后缀.ToString(), loop);
 
             if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj")
             {
@@ -461,27 +460,27 @@ public class AI_养鸽僵尸 : MonoBehaviour
                     List<float> 列表_高度 = new List<float>();
                     // The box is 10 by 6, centred one unit above the zombie. It collects the
                     // heights of nearby tiles, offset down 0.52.
-                    Collider2D[] gs = Physics2D.OverlapBoxAll(transform.position + new Vector3(0f, 1f), new Vector2(10f, 6f), 0f);
-                    for (int i = 0; i < gs.Length; i++)
+                    Collider2D[] 碰撞体集 = Physics2D.OverlapBoxAll(transform.position + new Vector3(0f, 1f), new Vector2(10f, 6f), 0f);
+                    for (int i = 0; i < 碰撞体集.Length; i++)
                     {
-                        if (gs[i].tag == "地图格子")
+                        if (碰撞体集[i].tag == "地图格子")
                         {
-                            bool Z = true;
+                            bool 高度未记录 = true;
                             if (列表_高度.Count > 0)
                             {
                                 for (int a = 0; a < 列表_高度.Count; a++)
                                 {
                                     // Heights are compared exactly, so tiles in one row must share
                                     // the same y to count once.
-                                    if (列表_高度[a] == gs[i].transform.position.y - 0.52f)
+                                    if (列表_高度[a] == 碰撞体集[i].transform.position.y - 0.52f)
                                     {
-                                        Z = false;
+                                        高度未记录 = false;
                                     }
                                 }
                             }
-                            if (Z)
+                            if (高度未记录)
                             {
-                                列表_高度.Add(gs[i].transform.position.y - 0.52f);
+                                列表_高度.Add(碰撞体集[i].transform.position.y - 0.52f);
                             }
                         }
                     }
@@ -489,14 +488,14 @@ public class AI_养鸽僵尸 : MonoBehaviour
                     {
                         // Starting at a random row and cycling spreads the six crumbs over the
                         // rows. With two rows, each row gets three.
-                        int 高度 = Random.Range(0, 列表_高度.Count);
+                        int 高度下标 = Random.Range(0, 列表_高度.Count);
                         for (int i = 0; i < 6; i++)
                         {
-                            Vector3 目标 = new Vector2(Random.Range(transform.position.x - 4f, transform.position.x + 4f), 列表_高度[高度] - 0.01f);
-                            高度 += 1;
-                            if (高度 >= 列表_高度.Count)
+                            Vector3 目标 = new Vector2(Random.Range(transform.position.x - 4f, transform.position.x + 4f), 列表_高度[高度下标] - 0.01f);
+                            高度下标 += 1;
+                            if (高度下标 >= 列表_高度.Count)
                             {
-                                高度 = 0;
+                                高度下标 = 0;
                             }
                             Data_子弹主属性 子弹 = Object.Instantiate(物体_面包屑, transform.position, Quaternion.identity).GetComponent<Data_子弹主属性>();
                             子弹.移动_目标点 = 目标;
@@ -525,8 +524,8 @@ public class AI_养鸽僵尸 : MonoBehaviour
                     if (Data_主属性.判断_当前目标 != null)
                     {
                         // One roll scales force and knockback together, from 0.75 to 1.25.
-                        float m = Random.Range(0.75f, 1.25f);
-                        输出.输出_伤害(Data_主属性.判断_当前目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * m, Data_主属性.攻击_击退 * m, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.近战, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
+                        float 随机倍率 = Random.Range(0.75f, 1.25f);
+                        输出.输出_伤害(Data_主属性.判断_当前目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * 随机倍率, Data_主属性.攻击_击退 * 随机倍率, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.近战, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
                         输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
 
                     }
@@ -538,48 +537,48 @@ public class AI_养鸽僵尸 : MonoBehaviour
     {
         // Layout: [1] source object, [2] damage, [3] force, [4] knockback, [5] hit direction, [6]
         // damage type, [7] ammo type. [0] is not read here.
-        GameObject obj = (GameObject)A[1];
-        float num = (float)A[2];
-        float num2 = (float)A[3];
-        float num3 = (float)A[4];
-        float num5 = (float)A[5];
-        伤害_属性类型 伤害_属性类型 = (伤害_属性类型)A[6];
+        GameObject 来源 = (GameObject)A[1];
+        float 伤害 = (float)A[2];
+        float 力度 = (float)A[3];
+        float 击退 = (float)A[4];
+        float 方向 = (float)A[5];
+        伤害_属性类型 属性类型 = (伤害_属性类型)A[6];
         伤害_弹药类型 弹药类型 = (伤害_弹药类型)A[7];
 
-        float num4 = 0f;
+        float 防具力度 = 0f;
         if (Data_主属性.抗性_防具_生命值 > 0f)
         {
-            num4 = Data_主属性.抗性_防具_力度;
+            防具力度 = Data_主属性.抗性_防具_力度;
         }
-        Data_主属性.抗性_累计力度 += num2;
+        Data_主属性.抗性_累计力度 += 力度;
         // Build-up above twice the resistance gives a heavy hit. With resistance 10 and armour
         // force 5, more than 30 gives bhit and more than 15 gives hit. Armour force counts only
         // while armour health is left.
-        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + num4) * 2f)
+        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具力度) * 2f)
         {
-            输出.输出_击退(gameObject, num3 * 4f, num5);
+            输出.输出_击退(gameObject, 击退 * 4f, 方向);
             Data_主属性.动画_播放动画 = "";
             Data_主属性.动画_当前动画 = "bhit";
             if (Data_主属性.抗性_生命值 > Data_主属性.抗性_生命值_尸体)
             {
                 // A unit that is still alive turns to face the hit. The direction is set back to
                 // the forward direction once it returns to idle, walk or attack.
-                Data_主属性.移动_当前方向 = -num5;
+                Data_主属性.移动_当前方向 = -方向;
             }
             // Clearing the build-up here stops the lighter check below from firing in the same
             // call.
             Data_主属性.抗性_累计力度 = 0f;
         }
-        if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + num4)
+        if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + 防具力度)
         {
             if (Data_主属性.动画_当前动画 != "bhit")
             {
-                输出.输出_击退(gameObject, num3 * 2f, num5);
+                输出.输出_击退(gameObject, 击退 * 2f, 方向);
                 Data_主属性.动画_播放动画 = "";
                 Data_主属性.动画_当前动画 = "hit";
                 if (Data_主属性.抗性_生命值 > Data_主属性.抗性_生命值_尸体)
                 {
-                    Data_主属性.移动_当前方向 = -num5;
+                    Data_主属性.移动_当前方向 = -方向;
                 }
                 Data_主属性.抗性_累计力度 = 0f;
             }
