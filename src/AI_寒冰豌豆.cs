@@ -288,11 +288,11 @@ public class AI_寒冰豌豆 : MonoBehaviour
             if(Data_主属性.动画_播放动画 == "idle" || Data_主属性.动画_播放动画 == "yj"){
                 是否循环 = true;
             }
-            TrackEntry 是否 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画+型号, 是否循环);
+            TrackEntry 动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画+型号, 是否循环);
             // Hit reactions and stun blend in over only 0.05 s so they show at once.
             if(Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj")
             {
-                是否.MixDuration = 0.05f; 
+                动画轨道.MixDuration = 0.05f; 
             }
         }
 
@@ -366,15 +366,15 @@ public class AI_寒冰豌豆 : MonoBehaviour
         // the first valid unit in the manager's list for that row, not the nearest.
         if(Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.判断_行 != 单位_行.中立)
         {
-            List<Data_单位主属性> 目标 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
+            List<Data_单位主属性> 单位集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
 
-            for(int I = 0;I < 目标.Count;I++)
+            for(int I = 0;I < 单位集.Count;I++)
             {
-                if(目标[I] != null)
+                if(单位集[I] != null)
                 {
-                    if(判断_目标判断(目标[I]) == true)
+                    if(判断_目标判断(单位集[I]) == true)
                 {
-                    Data_主属性.判断_当前目标 = 目标[I];
+                    Data_主属性.判断_当前目标 = 单位集[I];
                     break;
                 }
                 }
@@ -540,19 +540,19 @@ public class AI_寒冰豌豆 : MonoBehaviour
     {
         //外部调用
         GameObject 子弹物体 = (GameObject)A[1] ;
-        float 子弹射程 = (float)A[2] ;                               //射程
+        float 子弹伤害 = (float)A[2] ;                               //伤害
         float 子弹强度 = (float)A[3] ;                               //强度
         float 子弹击退 = (float)A[4] ;                               //击退
         float 子弹方向 = (float)A[5] ;                               //方向
         伤害_属性类型 属性类型 = (伤害_属性类型)A[6] ;
         伤害_弹药类型 弹药类型 = (伤害_弹药类型)A[7];
 
-        float 真实力度 = 0;
+        float 防具力度 = 0;
 
         // Impact resistance gains the armour's resistance only while the armour still has health.
         if(Data_主属性.抗性_防具_生命值 > 0)
         {
-            真实力度 = Data_主属性.抗性_防具_力度;
+            防具力度 = Data_主属性.抗性_防具_力度;
         }
 
         Data_主属性.抗性_累计力度 += 子弹强度;
@@ -560,7 +560,7 @@ public class AI_寒冰豌豆 : MonoBehaviour
         // Past twice the resistance the unit takes a heavy hit with 4x knockback; past once it
         // takes a light hit with 2x. Either resets the accumulator, so only one fires per call.
         // While still above corpse health the unit turns to face the shot.
-        if(Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 真实力度) * 2)
+        if(Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具力度) * 2)
         {
                 输出.输出_击退(gameObject,子弹击退 * 4,子弹方向);
                 Data_主属性.动画_播放动画 = "";
@@ -574,7 +574,7 @@ public class AI_寒冰豌豆 : MonoBehaviour
                 Data_主属性.抗性_累计力度 = 0;
         }
 
-        if(Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + 真实力度 && Data_主属性.动画_当前动画 != "bhit")
+        if(Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + 防具力度 && Data_主属性.动画_当前动画 != "bhit")
         {
             输出.输出_击退(gameObject,子弹击退 * 2,子弹方向);
             Data_主属性.动画_播放动画 = "";
