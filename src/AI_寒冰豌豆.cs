@@ -484,7 +484,7 @@ public class AI_寒冰豌豆 : MonoBehaviour
                     输出.输出_音效(音效_攻击[UnityEngine.Random.Range(0, 音效_攻击.Count)]);
 
                     //生成子弹
-                    GameObject 子弹 = (GameObject)Instantiate(物体_子弹, transform.position + new Vector3(Data_主属性.移动_当前方向 * 1.25f * Data_主属性.属性_尺寸,0,0), Quaternion.identity);
+                    GameObject 子弹 = Instantiate(物体_子弹, transform.position + new Vector3(Data_主属性.移动_当前方向 * 1.25f * Data_主属性.属性_尺寸,0,0), Quaternion.identity);
 
                     //获取子弹
                     Data_子弹主属性 子弹属性 = 子弹.GetComponent<Data_子弹主属性>();
