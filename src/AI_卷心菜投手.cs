@@ -156,17 +156,17 @@ public class AI_卷心菜投手 : MonoBehaviour
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
             //随机动画
-            int rgIndex = 0;
+            int 动画后缀 = 0;
             switch (Data_主属性.动画_播放动画)
             {
                 // The int Random.Range excludes its maximum, so (0,1) always gives 0 and only "cp"
                 // picks between clip suffixes 0 and 1. Clip names are the state name plus this
                 // index, e.g. "attack0".
-                case "attack": rgIndex = Random.Range(0, 1); break;
-                case "death": rgIndex = Random.Range(0, 1); break;
-                case "bhit": rgIndex = Random.Range(0, 1); break;
-                case "hit": rgIndex = Random.Range(0, 1); break;
-                case "cp": rgIndex = Random.Range(0, 2); break;
+                case "attack": 动画后缀 = Random.Range(0, 1); break;
+                case "death": 动画后缀 = Random.Range(0, 1); break;
+                case "bhit": 动画后缀 = Random.Range(0, 1); break;
+                case "hit": 动画后缀 = Random.Range(0, 1); break;
+                case "cp": 动画后缀 = Random.Range(0, 2); break;
             }
             //循环判断
             bool Loop = false;
@@ -176,7 +176,7 @@ public class AI_卷心菜投手 : MonoBehaviour
             }
             //动画
             
-            TrackEntry trackEntry = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + rgIndex, Loop);
+            TrackEntry trackEntry = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 动画后缀, Loop);
             //特殊动画_混合片段
             if(Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit"
                 || Data_主属性.动画_播放动画 == "yj")
@@ -336,7 +336,7 @@ public class AI_卷心菜投手 : MonoBehaviour
             case "ATTACK_END": Data_主属性.动画_当前动画 = "idle"; break;
             case "ATTACK":
                 //位置
-                float 生成X = transform.position.x + Data_主属性.移动_当前方向 * 10;
+                float 落点X = transform.position.x + Data_主属性.移动_当前方向 * 10;
                 //子弹_目标判断
                 更新_目标集判断();
                 //音效
@@ -372,7 +372,7 @@ public class AI_卷心菜投手 : MonoBehaviour
                         * (-Data_主属性.判断_当前目标.移动_当前方向)) 
                         + Data_主属性.判断_当前目标.判断_高度 * 0.25f;
                     //目标_未来位置
-                    生成X = Data_主属性.判断_当前目标.transform.position.x
+                    落点X = Data_主属性.判断_当前目标.transform.position.x
                         + Target_SpeedVector_X;
 
                     子弹_主属性.判断_当前目标 = Data_主属性.判断_当前目标;
@@ -387,7 +387,7 @@ public class AI_卷心菜投手 : MonoBehaviour
                 // Horizontal speed scales with the distance to the aim point, so near and far
                 // shots take about the same flight time. Example: distance 8 with multiplier 0.8
                 // gives speed 6.4.
-                子弹_主属性.移动_移动速度 = Mathf.Abs(子弹_主属性.transform.position.x - 生成X) * 1 * 子弹_主属性.移动_速度倍率;
+                子弹_主属性.移动_移动速度 = Mathf.Abs(子弹_主属性.transform.position.x - 落点X) * 1 * 子弹_主属性.移动_速度倍率;
                 子弹_主属性.移动_前进方向 = Data_主属性.移动_当前方向;
                 //子弹_方向
                 子弹_主属性.transform.localScale = new Vector3(Data_主属性.移动_当前方向, 1f, 1f) * Data_主属性.属性_尺寸;

@@ -227,10 +227,10 @@ public class AI_西瓜投手 : MonoBehaviour {
     public void 更新_目标集判断() {
         // Row 0 is skipped, so such a unit never acquires targets here.
         if (Data_主属性.判断_行 != 单位_行.中立) {
-            List<Data_单位主属性> singleData = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
-            for (int i = 0; i < singleData.Count; i++) {
-                if (singleData[i] != null && 判断_目标判断(singleData[i])) {
-                    Data_主属性.判断_当前目标 = singleData[i];
+            List<Data_单位主属性> 单位集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
+            for (int i = 0; i < 单位集.Count; i++) {
+                if (单位集[i] != null && 判断_目标判断(单位集[i])) {
+                    Data_主属性.判断_当前目标 = 单位集[i];
                 }
             }
         }
@@ -322,9 +322,9 @@ public class AI_西瓜投手 : MonoBehaviour {
                 break;
             case "ATTACK":
 
-                Vector3 PV = Vector3.zero;
+                Vector3 落点 = Vector3.zero;
                 // With no target, the throw aims 10 units ahead in the facing direction.
-                PV.x = this.transform.position.x + Data_主属性.移动_当前方向 * 10;
+                落点.x = this.transform.position.x + Data_主属性.移动_当前方向 * 10;
                 // Targets are refreshed right at the release event, so the throw aims at the best
                 // enemy now rather than at the last poll.
                 更新_目标集判断();
@@ -355,8 +355,8 @@ public class AI_西瓜投手 : MonoBehaviour {
                     // speed. Adding a quarter of its height then gives the lead. For example,
                     // speed 2 and height 4 give -2 + 1 = -1.
                     Cache_移动量 = Data_主属性.判断_当前目标.移动_当前方向 * (Data_主属性.判断_当前目标.移动_当前速度 * 1 * -Data_主属性.判断_当前目标.移动_当前方向) + Data_主属性.判断_当前目标.判断_高度 * 0.25f;
-                    PV = Data_主属性.判断_当前目标.transform.position;
-                    PV.x += Cache_移动量;
+                    落点 = Data_主属性.判断_当前目标.transform.position;
+                    落点.x += Cache_移动量;
                     Data_子弹.判断_当前目标 = Data_主属性.判断_当前目标;
                 }
                 Data_子弹.判断_高度 = Data_主属性.判断_高度 + 4 * Data_主属性.属性_尺寸;
@@ -367,7 +367,7 @@ public class AI_西瓜投手 : MonoBehaviour {
                 // Horizontal speed grows with distance, so every throw takes roughly the same time
                 // to land. For example, a distance of 8 and a multiplier of 0.8 give a speed of
                 // 6.4.
-                Data_子弹.移动_移动速度 = Mathf.Abs(Data_子弹.transform.position.x - PV.x) * 1 * Data_子弹.移动_速度倍率;
+                Data_子弹.移动_移动速度 = Mathf.Abs(Data_子弹.transform.position.x - 落点.x) * 1 * Data_子弹.移动_速度倍率;
                 Data_子弹.移动_前进方向 = Data_主属性.移动_当前方向;
                 Data_子弹.transform.localScale = new Vector3(Data_主属性.移动_当前方向, 1, 1) * Data_主属性.属性_尺寸;
                 Data_子弹.碰撞_碰撞箱上位置 = this.transform.position.x;
@@ -398,18 +398,18 @@ public class AI_西瓜投手 : MonoBehaviour {
         //伤害包的弹药属性类型
         伤害_弹药类型 AmmoPropertyType = (伤害_弹药类型)A[7];
 
-        float Cache_防具 = 0;
+        float 防具力度 = 0;
 
         // 检查是否存有防具
         if (Data_主属性.抗性_防具_生命值 > 0) {
-            Cache_防具 = Data_主属性.抗性_防具_力度;
+            防具力度 = Data_主属性.抗性_防具_力度;
         }
 
         // 力度累计
         Data_主属性.抗性_累计力度 += Combat;
 
         // 累计力度大于力度的两倍，判断重创
-        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + Cache_防具) * 2) {
+        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具力度) * 2) {
             输出.输出_击退(this.gameObject, Repel * 4, RepelFace);
             Data_主属性.动画_播放动画 = "";
             Data_主属性.动画_当前动画 = "bhit";
@@ -422,7 +422,7 @@ public class AI_西瓜投手 : MonoBehaviour {
         }
 
         // 累计力度大于力度，判断硬直
-        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + Cache_防具) && Data_主属性.动画_当前动画 != "bhit") {
+        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具力度) && Data_主属性.动画_当前动画 != "bhit") {
             输出.输出_击退(this.gameObject, Repel * 2, RepelFace);
             Data_主属性.动画_播放动画 = "";
             Data_主属性.动画_当前动画 = "hit";
