@@ -86,8 +86,8 @@ public class BAI_寒冰豌豆子弹 : MonoBehaviour
                 {
                     // The fire projectile inherits faction, owner, damage, lane, remaining life,
                     // motion and scale, so it carries on where this one was.
-                    var 创建 = Instantiate(物体_火焰子弹, transform.position, Quaternion.identity);
-                    var 创建_子弹 = 创建.GetComponent<Data_子弹主属性>();
+                    var 火焰子弹物体 = Instantiate(物体_火焰子弹, transform.position, Quaternion.identity);
+                    var 创建_子弹 = 火焰子弹物体.GetComponent<Data_子弹主属性>();
                     if (创建_子弹 != null)
                     {
                         创建_子弹.判断_阵营 = Data_主属性.判断_阵营;
@@ -120,12 +120,12 @@ public class BAI_寒冰豌豆子弹 : MonoBehaviour
                 if (判断_目标判断(data))
                 {
                     Data_主属性.抗性_生命值 -= 1;
-                    float d = 1f;
+                    float 击退方向 = 1f;
                     if (Data_主属性.移动_移动方向.x < 0)
                     {
-                        d = -1;
+                        击退方向 = -1;
                     }
-                    输出.输出_伤害(data.gameObject, gameObject, Data_主属性.攻击_伤害, Data_主属性.攻击_力度, Data_主属性.攻击_击退, d, 伤害_属性类型.寒冰, 伤害_弹药类型.射击, Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
+                    输出.输出_伤害(data.gameObject, gameObject, Data_主属性.攻击_伤害, Data_主属性.攻击_力度, Data_主属性.攻击_击退, 击退方向, 伤害_属性类型.寒冰, 伤害_弹药类型.射击, Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
                     输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
                     if (Data_主属性.判断_主人 != null)
                     {
@@ -139,14 +139,14 @@ public class BAI_寒冰豌豆子弹 : MonoBehaviour
                     {
                         if (data.移动_当前方向 > 0f)
                         {
-                            if (d > 0f)
+                            if (击退方向 > 0f)
                             {
                                 判断前伞 = true;
                             }
                         }
                         else
                         {
-                            if (d < 0f)
+                            if (击退方向 < 0f)
                             {
                                 判断前伞 = true;
                             }

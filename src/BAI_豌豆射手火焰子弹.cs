@@ -84,18 +84,18 @@ public class BAI_豌豆射手火焰子弹 : MonoBehaviour
                 {
                     // 单位生命值操作
                     Data_主属性.抗性_生命值--;
-                    // 力度判断
-                    float 力度判断; 力度判断 = 1;
+                    // 击退方向
+                    float 击退方向; 击退方向 = 1;
                     if (Data_主属性.移动_移动方向.x < 0)
                     {
-                        力度判断 = -1;
+                        击退方向 = -1;
                     }
                     // The target takes two hits: a physical one with knockback, then a fire one of
                     // the same amount with no force or knockback.
-                    输出.输出_伤害(单位判断.gameObject, gameObject, Data_主属性.攻击_伤害, Data_主属性.攻击_力度, Data_主属性.攻击_击退, 力度判断, 伤害_属性类型.物理,
+                    输出.输出_伤害(单位判断.gameObject, gameObject, Data_主属性.攻击_伤害, Data_主属性.攻击_力度, Data_主属性.攻击_击退, 击退方向, 伤害_属性类型.物理,
                         伤害_弹药类型.射击, Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
 
-                    输出.输出_伤害(单位判断.gameObject, gameObject, Data_主属性.攻击_伤害, 0, 0, 力度判断, 伤害_属性类型.火焰, 伤害_弹药类型.技能,
+                    输出.输出_伤害(单位判断.gameObject, gameObject, Data_主属性.攻击_伤害, 0, 0, 击退方向, 伤害_属性类型.火焰, 伤害_弹药类型.技能,
                         Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
 
                     输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
@@ -135,7 +135,7 @@ public class BAI_豌豆射手火焰子弹 : MonoBehaviour
                                 {
                                     break;
                                 }
-                                输出.输出_伤害(单位集合[循环1].gameObject, gameObject, Data_主属性.攻击_伤害 * 0.5f, 0, 0, 力度判断, 伤害_属性类型.火焰, 伤害_弹药类型.技能,
+                                输出.输出_伤害(单位集合[循环1].gameObject, gameObject, Data_主属性.攻击_伤害 * 0.5f, 0, 0, 击退方向, 伤害_属性类型.火焰, 伤害_弹药类型.技能,
                                 Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
                                 // 死亡灰烬
                                 单位集合[循环1].抗性_灰烬死亡 = true;
