@@ -480,14 +480,14 @@ public class AI_不良小鬼 : MonoBehaviour
                 循环 = true;
             }
 
-            TrackEntry T = Data_主属性.Data_Ske.AnimationState.SetAnimation(
+            TrackEntry 动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(
                 0,
                 Data_主属性.动画_播放动画 + 序号.ToString(),
                 循环);
             // Hit, bhit and stun blend in almost at once so the reaction shows immediately.
             if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj")
             {
-                T.MixDuration = 0.05f;
+                动画轨道.MixDuration = 0.05f;
             }
         }
         switch (Data_主属性.动画_播放动画)

@@ -390,11 +390,11 @@ public class AI_旗帜僵尸 : MonoBehaviour
                 循环 = true;
             }
 
-            Spine.TrackEntry E = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 数值.ToString(), 循环);
+            Spine.TrackEntry 动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 数值.ToString(), 循环);
             if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj")
             {
                 // Short mix so hit and stun reactions snap in rather than blending slowly.
-                E.MixDuration = 0.05f;
+                动画轨道.MixDuration = 0.05f;
             }
         }
 
