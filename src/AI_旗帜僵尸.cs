@@ -30,15 +30,15 @@ public class AI_旗帜僵尸 : MonoBehaviour
 
     void Start()
     {
-        Manager_游戏管理器 temp = Manager_游戏管理器.GetManager;
-        if (temp != null)
+        Manager_游戏管理器 管理器 = Manager_游戏管理器.GetManager;
+        if (管理器 != null)
         {
             // Each new zombie starts its target scan at the manager's current offset, which then
             // moves forward by one frame's time and wraps at the limit. This spreads the scans of
             // many zombies across different frames.
-            InvokeRepeating("更新_目标集判断", temp.检测单位_时间点, temp.检测单位_时间间隔);
-            temp.检测单位_时间点 += Time.deltaTime;
-            if (temp.检测单位_时间点 > temp.检测单位_时间上限) temp.检测单位_时间点 = 0;
+            InvokeRepeating("更新_目标集判断", 管理器.检测单位_时间点, 管理器.检测单位_时间间隔);
+            管理器.检测单位_时间点 += Time.deltaTime;
+            if (管理器.检测单位_时间点 > 管理器.检测单位_时间上限) 管理器.检测单位_时间点 = 0;
         }
 
         //Animator
@@ -103,16 +103,16 @@ public class AI_旗帜僵尸 : MonoBehaviour
             if (Data_主属性.抗性_电击死亡)
             {
                 输出.输出_音效(音效_电击死亡[Random.Range(0, 音效_电击死亡.Count)]);
-                GameObject Ash = Instantiate(物体_电击死亡, transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
-                Ash.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
-                Ash.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
+                GameObject 当前尸体 = Instantiate(物体_电击死亡, transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
+                当前尸体.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
+                当前尸体.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
                 Destroy(gameObject);
             }
             else if (Data_主属性.抗性_灰烬死亡)
             {
-                GameObject Ash = Instantiate(物体_灰烬死亡, transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
-                Ash.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
-                Ash.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
+                GameObject 当前尸体 = Instantiate(物体_灰烬死亡, transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
+                当前尸体.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
+                当前尸体.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
                 Destroy(gameObject);
             }
             else if (Data_主属性.状态_初始化)
@@ -358,25 +358,25 @@ public class AI_旗帜僵尸 : MonoBehaviour
         if (Data_主属性.动画_当前动画 != Data_主属性.动画_播放动画)
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
-            int 数值 = 0;
+            int 序号 = 0;
             switch (Data_主属性.动画_播放动画)
             {
                 case "walk":
                     // Clip names are the state plus an index. The integer Random.Range excludes
                     // its max, so walk picks walk0 to walk2 and the others always use index 0.
-                    数值 = Random.Range(0, 3);
+                    序号 = Random.Range(0, 3);
                     break;
                 case "attack":
-                    数值 = Random.Range(0, 1);
+                    序号 = Random.Range(0, 1);
                     break;
                 case "death":
-                    数值 = Random.Range(0, 1);
+                    序号 = Random.Range(0, 1);
                     break;
                 case "bhit":
-                    数值 = Random.Range(0, 1);
+                    序号 = Random.Range(0, 1);
                     break;
                 case "hit":
-                    数值 = Random.Range(0, 1);
+                    序号 = Random.Range(0, 1);
                     break;
                 default:
                     break;
@@ -390,7 +390,7 @@ public class AI_旗帜僵尸 : MonoBehaviour
                 循环 = true;
             }
 
-            Spine.TrackEntry 动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 数值.ToString(), 循环);
+            Spine.TrackEntry 动画轨道 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 序号.ToString(), 循环);
             if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj")
             {
                 // Short mix so hit and stun reactions snap in rather than blending slowly.
@@ -454,16 +454,16 @@ public class AI_旗帜僵尸 : MonoBehaviour
             //旗帜强化
             if (Data_主属性.抗性_生命值 > Data_主属性.抗性_生命值_尸体)
             {
-                Manager_游戏管理器 temp = Manager_游戏管理器.GetManager;
+                Manager_游戏管理器 管理器 = Manager_游戏管理器.GetManager;
                 单位集 = new List<Data_单位主属性>();
                 // Allies from rows 1 to 6 are gathered, so the buff reaches every row, not just
                 // this one.
-                if (temp.单位集_获取(1) != null) 单位集.AddRange(temp.单位集_获取(1));
-                if (temp.单位集_获取(2) != null) 单位集.AddRange(temp.单位集_获取(2));
-                if (temp.单位集_获取(3) != null) 单位集.AddRange(temp.单位集_获取(3));
-                if (temp.单位集_获取(4) != null) 单位集.AddRange(temp.单位集_获取(4));
-                if (temp.单位集_获取(5) != null) 单位集.AddRange(temp.单位集_获取(5));
-                if (temp.单位集_获取(6) != null) 单位集.AddRange(temp.单位集_获取(6));
+                if (管理器.单位集_获取(1) != null) 单位集.AddRange(管理器.单位集_获取(1));
+                if (管理器.单位集_获取(2) != null) 单位集.AddRange(管理器.单位集_获取(2));
+                if (管理器.单位集_获取(3) != null) 单位集.AddRange(管理器.单位集_获取(3));
+                if (管理器.单位集_获取(4) != null) 单位集.AddRange(管理器.单位集_获取(4));
+                if (管理器.单位集_获取(5) != null) 单位集.AddRange(管理器.单位集_获取(5));
+                if (管理器.单位集_获取(6) != null) 单位集.AddRange(管理器.单位集_获取(6));
                 for (int i = 0; i < 单位集.Count; i++)
                 {
                     if (单位集[i] != null && 判断_目标判断_旗帜(单位集[i]))
@@ -543,8 +543,8 @@ public class AI_旗帜僵尸 : MonoBehaviour
                     {
                         // One random factor from 0.75 to 1.25 scales both force and knockback, but
                         // not damage.
-                        float 力度 = Random.Range(0.75f, 1.25f);
-                        输出.输出_伤害(Data_主属性.判断_当前目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * 力度, Data_主属性.攻击_击退 * 力度, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.近战, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
+                        float 系数 = Random.Range(0.75f, 1.25f);
+                        输出.输出_伤害(Data_主属性.判断_当前目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * 系数, Data_主属性.攻击_击退 * 系数, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.近战, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
 
                         输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
                     }
@@ -580,11 +580,11 @@ public class AI_旗帜僵尸 : MonoBehaviour
         伤害_属性类型 属性 = (伤害_属性类型)A[6];
         伤害_弹药类型 弹药 = (伤害_弹药类型)A[7];
 
-        float 生命叠加修正 = 0;
+        float 防具力度 = 0;
         if (Data_主属性.抗性_防具_生命值 > 0)
         {
             // Intact armour raises the stagger threshold by its own force resistance.
-            生命叠加修正 = Data_主属性.抗性_防具_力度;
+            防具力度 = Data_主属性.抗性_防具_力度;
             if (属性 == 伤害_属性类型.物理 || 弹药 == 伤害_弹药类型.射击)
             {
                 if (音效_防具.Count > 0)
@@ -598,7 +598,7 @@ public class AI_旗帜僵尸 : MonoBehaviour
         // Over twice the threshold gives a big hit with 4× knockback. Over the threshold once
         // gives a small hit with 2× knockback. For example, with resistance 10 and armour 5, the
         // big hit starts above 30 and the small hit above 15.
-        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 生命叠加修正) * 2)
+        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具力度) * 2)
         {
             输出.输出_击退(gameObject, 击退 * 4, X方向);
             Data_主属性.动画_播放动画 = "";
@@ -608,7 +608,7 @@ public class AI_旗帜僵尸 : MonoBehaviour
             if (Data_主属性.抗性_生命值 > Data_主属性.抗性_生命值_尸体) Data_主属性.移动_当前方向 = -X方向;
             Data_主属性.抗性_累计力度 = 0f;
         }
-        else if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + 生命叠加修正)
+        else if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + 防具力度)
         {
             // A small hit does not interrupt a big hit, and the force stays accumulated until a
             // reaction consumes it.
