@@ -26,19 +26,19 @@ public class AI_僵尸鸽子 : MonoBehaviour
     void Start()
     {
         // 获取游戏管理器
-        Manager_游戏管理器 _Manager_游戏管理器_ = Manager_游戏管理器.GetManager;
+        Manager_游戏管理器 _管理器 = Manager_游戏管理器.GetManager;
 
-        if (_Manager_游戏管理器_ != null)
+        if (_管理器 != null)
         {
             // 开始目标集计时
-            InvokeRepeating("更新_目标集判断", _Manager_游戏管理器_.检测单位_时间点, _Manager_游戏管理器_.检测单位_时间间隔);
+            InvokeRepeating("更新_目标集判断", _管理器.检测单位_时间点, _管理器.检测单位_时间间隔);
 
             // 计算经过时间
-            _Manager_游戏管理器_.检测单位_时间点 += Time.deltaTime;
+            _管理器.检测单位_时间点 += Time.deltaTime;
 
-            if (_Manager_游戏管理器_.检测单位_时间点 > _Manager_游戏管理器_.检测单位_时间上限)
+            if (_管理器.检测单位_时间点 > _管理器.检测单位_时间上限)
             {
-                _Manager_游戏管理器_.检测单位_时间点 = 0;
+                _管理器.检测单位_时间点 = 0;
             }
         }
 
@@ -46,7 +46,7 @@ public class AI_僵尸鸽子 : MonoBehaviour
 
         Data_主属性.动画_当前动画 = "fly";
 
-        Data_主属性.Data_Ske.AnimationState.Event += new Spine.AnimationState.TrackEntryEventDelegate(响应_事件响应);
+        Data_主属性.Data_Ske.AnimationState.Event += 响应_事件响应;
 
         // <<<<<<<<<< 更新动画
 
@@ -437,15 +437,15 @@ public class AI_僵尸鸽子 : MonoBehaviour
         // 判断为最左端单位则使其发起战斗
         if (Data_主属性.判断_行 != 0)
         {
-            List<Data_单位主属性> _pList = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
+            List<Data_单位主属性> _单位集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
 
-            for (int p = 0; p < _pList.Count; p++)
+            for (int p = 0; p < _单位集.Count; p++)
             {
-                if (_pList[p] != null)
+                if (_单位集[p] != null)
                 {
-                    if (判断_目标判断(_pList[p]) == true)
+                    if (判断_目标判断(_单位集[p]) == true)
                     {
-                        Data_主属性.判断_当前目标 = _pList[p];
+                        Data_主属性.判断_当前目标 = _单位集[p];
                     }
                 }
             }
