@@ -25,12 +25,12 @@ public class AI_直升机敢死队小鬼: MonoBehaviour {
 		// Staggers the repeating target scan per unit: each new unit starts one frame later than
 		// the previous one, wrapping to zero past the manager's limit, so scans of many units do
 		// not all land on the same frame.
-		Manager_游戏管理器 Manager = Manager_游戏管理器.GetManager;
-		if(Manager != null) {
-			InvokeRepeating("更新_目标集判断",Manager.检测单位_时间点,Manager.检测单位_时间间隔);
-			Manager.检测单位_时间点 += Time.deltaTime;
-			if(Manager.检测单位_时间点 > Manager.检测单位_时间上限)
-				Manager.检测单位_时间点 = 0;
+		Manager_游戏管理器 管理器 = Manager_游戏管理器.GetManager;
+		if(管理器 != null) {
+			InvokeRepeating("更新_目标集判断",管理器.检测单位_时间点,管理器.检测单位_时间间隔);
+			管理器.检测单位_时间点 += Time.deltaTime;
+			if(管理器.检测单位_时间点 > 管理器.检测单位_时间上限)
+				管理器.检测单位_时间点 = 0;
 		}
 		Data_主属性.动画_当前动画 = "idle";
 		// Track 1 carries the attack overlay; it is reset to the "null" animation so no attack
@@ -71,13 +71,13 @@ public class AI_直升机敢死队小鬼: MonoBehaviour {
 			for(int i = 0;i < 物体_碎片.Count;i++) {
 				// Random.Range with int arguments excludes the upper bound, so each piece lands at
 				// offset -2, -1, 0 or 1 times the unit size.
-				Data_断肢主属性 dataB = Instantiate(物体_碎片[i],transform.position + new Vector3(Random.Range(-2,2),0) * Data_主属性.属性_尺寸,Quaternion.identity).GetComponent<Data_断肢主属性>();
-				dataB.图像.transform.localPosition = new Vector2(0,Data_主属性.判断_高度 + Random.Range(0.5f,2.5f) * Data_主属性.属性_尺寸);
-				dataB.Y落点 = transform.position.y;
-				dataB.尺寸 = Data_主属性.属性_尺寸;
-				dataB.图像.localScale = new Vector3(Data_主属性.移动_当前方向 * dataB.尺寸,dataB.尺寸,dataB.尺寸);
-				dataB.X速度 = Data_主属性.部件_击飞X;
-				dataB.Y速度 = Data_主属性.部件_击飞Y;
+				Data_断肢主属性 碎片 = Instantiate(物体_碎片[i],transform.position + new Vector3(Random.Range(-2,2),0) * Data_主属性.属性_尺寸,Quaternion.identity).GetComponent<Data_断肢主属性>();
+				碎片.图像.transform.localPosition = new Vector2(0,Data_主属性.判断_高度 + Random.Range(0.5f,2.5f) * Data_主属性.属性_尺寸);
+				碎片.Y落点 = transform.position.y;
+				碎片.尺寸 = Data_主属性.属性_尺寸;
+				碎片.图像.localScale = new Vector3(Data_主属性.移动_当前方向 * 碎片.尺寸,碎片.尺寸,碎片.尺寸);
+				碎片.X速度 = Data_主属性.部件_击飞X;
+				碎片.Y速度 = Data_主属性.部件_击飞Y;
 			}
 		}
 		// Knockback speeds are cleared every frame, so debris only inherits a knockback from the
@@ -100,19 +100,19 @@ public class AI_直升机敢死队小鬼: MonoBehaviour {
 			}
 			//武器对准目标
 			{
-				Bone boneWq = Data_主属性.Data_Ske.Skeleton.FindBone("wq");
-				Bone boneWq0 = Data_主属性.Data_Ske.Skeleton.FindBone("武器");
-				Vector3 posB = new Vector3(2 * Data_主属性.属性_尺寸 * Data_主属性.移动_当前方向,-1f);
+				Bone 骨骼_瞄准点 = Data_主属性.Data_Ske.Skeleton.FindBone("wq");
+				Bone 骨骼_武器 = Data_主属性.Data_Ske.Skeleton.FindBone("武器");
+				Vector3 瞄准向量 = new Vector3(2 * Data_主属性.属性_尺寸 * Data_主属性.移动_当前方向,-1f);
 				if(Data_主属性.判断_当前目标 != null) {
 					// Aim vector from the weapon bone to a point a quarter of the target's body
 					// height above its hover height. Without a target, the default aims 2 sizes
 					// ahead and 1 unit down.
-					posB = Data_主属性.判断_当前目标.transform.position + new Vector3(0,Data_主属性.判断_当前目标.判断_高度 + Data_主属性.判断_当前目标.判断_身高 * 0.25f * Data_主属性.判断_当前目标.属性_尺寸) - (transform.position + new Vector3(boneWq0.X,boneWq0.Y + Data_主属性.判断_高度));
+					瞄准向量 = Data_主属性.判断_当前目标.transform.position + new Vector3(0,Data_主属性.判断_当前目标.判断_高度 + Data_主属性.判断_当前目标.判断_身高 * 0.25f * Data_主属性.判断_当前目标.属性_尺寸) - (transform.position + new Vector3(骨骼_武器.X,骨骼_武器.Y + Data_主属性.判断_高度));
 				}
 				// The skeleton is mirrored by a negative x scale, so x is multiplied by the facing
 				// direction to stay in local bone space.
-				boneWq.X = posB.x * Data_主属性.移动_当前方向;
-				boneWq.Y = posB.y;
+				骨骼_瞄准点.X = 瞄准向量.x * Data_主属性.移动_当前方向;
+				骨骼_瞄准点.Y = 瞄准向量.y;
 			}
 			//目标判断
 			if(Data_主属性.判断_当前目标 != null) {
@@ -334,13 +334,13 @@ public class AI_直升机敢死队小鬼: MonoBehaviour {
 	//↓		更新_目标集判断
 	public void 更新_目标集判断() {
 		if(Data_主属性.判断_行 != 0) {
-			List<Data_单位主属性> list = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
-			for(int i = 0;i < list.Count;i++) {
-				if(list[i] != null) {
+			List<Data_单位主属性> 单位集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
+			for(int i = 0;i < 单位集.Count;i++) {
+				if(单位集[i] != null) {
 					// Each pass through 判断_目标判断 only accepts a unit closer than the current
 					// target, so the list scan ends on the nearest valid target.
-					if(判断_目标判断(list[i])) {
-						Data_主属性.判断_当前目标 = list[i];
+					if(判断_目标判断(单位集[i])) {
+						Data_主属性.判断_当前目标 = 单位集[i];
 					}
 				}
 			}
