@@ -419,36 +419,36 @@ public class AI_直升机敢死队小鬼: MonoBehaviour {
 			更新_目标集判断();
 			输出.输出_音效(音效_攻击[Random.Range(0,音效_攻击.Count)]);
 			if(Data_主属性.判断_当前目标 != null) {
-				Bone boneM = Data_主属性.Data_Ske.Skeleton.FindBone("开火");
+				Bone 骨骼_开火 = Data_主属性.Data_Ske.Skeleton.FindBone("开火");
 				// The muzzle bone's world position is mirrored and scaled by hand. The shot is
 				// then placed on the ground line, with the visual height carried separately in
 				// 判断_高度.
-				Vector3 pos = transform.position + new Vector3(boneM.WorldX * Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸,boneM.WorldY * Data_主属性.属性_尺寸);
-				float high = pos.y - transform.position.y + Data_主属性.判断_高度;
-				pos = new Vector3(pos.x,transform.position.y);
-				Data_子弹主属性 dataA = Instantiate(物体_子弹,pos,Quaternion.identity).GetComponent<Data_子弹主属性>();
-				dataA.判断_阵营 = Data_主属性.判断_阵营;
-				输出.输出_阵营_子弹(dataA,dataA.判断_阵营);
-				dataA.攻击_伤害 = (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害;
-				float per = Random.Range(0.75f,1.25f);
-				dataA.攻击_击退 = Data_主属性.攻击_击退 * per;
-				dataA.攻击_力度 = Data_主属性.攻击_力度 * per;
-				dataA.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
-				dataA.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
-				dataA.判断_行 = Data_主属性.判断_行;
-				dataA.抗性_生命值 = 1;
-				dataA.抗性_生命值_上限 = 1;
-				dataA.移动_移动方向 = new Vector2(Data_主属性.移动_当前方向,0);
-				dataA.判断_高度 = high;
-				dataA.移动_移动速度 = 12;
+				Vector3 开火位置 = transform.position + new Vector3(骨骼_开火.WorldX * Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸,骨骼_开火.WorldY * Data_主属性.属性_尺寸);
+				float 子弹高度 = 开火位置.y - transform.position.y + Data_主属性.判断_高度;
+				开火位置 = new Vector3(开火位置.x,transform.position.y);
+				Data_子弹主属性 当前子弹 = Instantiate(物体_子弹,开火位置,Quaternion.identity).GetComponent<Data_子弹主属性>();
+				当前子弹.判断_阵营 = Data_主属性.判断_阵营;
+				输出.输出_阵营_子弹(当前子弹,当前子弹.判断_阵营);
+				当前子弹.攻击_伤害 = (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害;
+				float 系数 = Random.Range(0.75f,1.25f);
+				当前子弹.攻击_击退 = Data_主属性.攻击_击退 * 系数;
+				当前子弹.攻击_力度 = Data_主属性.攻击_力度 * 系数;
+				当前子弹.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
+				当前子弹.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
+				当前子弹.判断_行 = Data_主属性.判断_行;
+				当前子弹.抗性_生命值 = 1;
+				当前子弹.抗性_生命值_上限 = 1;
+				当前子弹.移动_移动方向 = new Vector2(Data_主属性.移动_当前方向,0);
+				当前子弹.判断_高度 = 子弹高度;
+				当前子弹.移动_移动速度 = 12;
 				// Vertical speed is the height gap divided by the flight time, which is horizontal
 				// distance / 12. Example: a gap of 2 over 6 units gives 0.5 s and a speed of 4.
-				dataA.移动_Y速度 = (Data_主属性.判断_当前目标.判断_高度 + Data_主属性.判断_当前目标.判断_身高 * 0.25f * Data_主属性.判断_当前目标.属性_尺寸 - dataA.判断_高度) / (Mathf.Abs(transform.position.x - Data_主属性.判断_当前目标.transform.position.x) / dataA.移动_移动速度);
-				dataA.Data_Ske.transform.up = new Vector3(dataA.移动_移动方向.x * dataA.移动_移动速度,dataA.移动_Y速度).normalized;
-				dataA.移动_前进方向 = Data_主属性.移动_当前方向;
-				dataA.碰撞_碰撞箱上位置 = transform.position.x;
-				dataA.更新_碰撞箱更新();
-				dataA.transform.localScale = new Vector3(1,1,1);
+				当前子弹.移动_Y速度 = (Data_主属性.判断_当前目标.判断_高度 + Data_主属性.判断_当前目标.判断_身高 * 0.25f * Data_主属性.判断_当前目标.属性_尺寸 - 当前子弹.判断_高度) / (Mathf.Abs(transform.position.x - Data_主属性.判断_当前目标.transform.position.x) / 当前子弹.移动_移动速度);
+				当前子弹.Data_Ske.transform.up = new Vector3(当前子弹.移动_移动方向.x * 当前子弹.移动_移动速度,当前子弹.移动_Y速度).normalized;
+				当前子弹.移动_前进方向 = Data_主属性.移动_当前方向;
+				当前子弹.碰撞_碰撞箱上位置 = transform.position.x;
+				当前子弹.更新_碰撞箱更新();
+				当前子弹.transform.localScale = new Vector3(1,1,1);
 			}
 			break;
 		}
@@ -468,40 +468,40 @@ public class AI_直升机敢死队小鬼: MonoBehaviour {
 	public void 事件响应_伤害(object[] A) {
 		// The array layout is fixed by the caller: index 3 is force, 4 is knockback, 5 is hit
 		// direction. Index 0 is not read.
-		GameObject A1 = (GameObject)A[1];
-		float A2 = (float)A[2];
-		float A3 = (float)A[3];
-		float A4 = (float)A[4];
-		float A5 = (float)A[5];
-		伤害_属性类型 A13 = (伤害_属性类型)A[6];
-		伤害_弹药类型 A7 = (伤害_弹药类型)A[7];
+		GameObject 伤害来源 = (GameObject)A[1];
+		float 伤害 = (float)A[2];
+		float 力度 = (float)A[3];
+		float 击退 = (float)A[4];
+		float 移动方向_X = (float)A[5];
+		伤害_属性类型 属性 = (伤害_属性类型)A[6];
+		伤害_弹药类型 弹药 = (伤害_弹药类型)A[7];
 		//受击
-		float defF = 0;
+		float 防具力度 = 0;
 		// Armor adds its force resistance only while the armor still has health.
 		if(Data_主属性.抗性_防具_生命值 > 0) {
-			defF = Data_主属性.抗性_防具_力度;
+			防具力度 = Data_主属性.抗性_防具_力度;
 		}
-		Data_主属性.抗性_累计力度 += A3;
+		Data_主属性.抗性_累计力度 += 力度;
 		if(Data_主属性.动画_当前动画 != "ty") {
 			// Force above twice the resistance gives the heavy "bhit" with 4x knockback. That
 			// resets the accumulated force, so the lighter "hit" check below cannot trigger in the
 			// same call.
-			if(Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + defF) * 2) {
-				输出.输出_击退(gameObject,A4 * 4,A5);
+			if(Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具力度) * 2) {
+				输出.输出_击退(gameObject,击退 * 4,移动方向_X);
 				Data_主属性.动画_播放动画 = "";
 				Data_主属性.动画_当前动画 = "bhit";
 				// Turns the unit to face the hit only while health is above the corpse threshold.
 				if(Data_主属性.抗性_生命值 > Data_主属性.抗性_生命值_尸体)
-					Data_主属性.移动_当前方向 = -A5;
+					Data_主属性.移动_当前方向 = -移动方向_X;
 				Data_主属性.抗性_累计力度 = 0;
 			}
-			if(Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + defF) {
+			if(Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + 防具力度) {
 				if(Data_主属性.动画_当前动画 != "bhit") {
-					输出.输出_击退(gameObject,A4 * 2,A5);
+					输出.输出_击退(gameObject,击退 * 2,移动方向_X);
 					Data_主属性.动画_播放动画 = "";
 					Data_主属性.动画_当前动画 = "hit";
 					if(Data_主属性.抗性_生命值 > Data_主属性.抗性_生命值_尸体)
-						Data_主属性.移动_当前方向 = -A5;
+						Data_主属性.移动_当前方向 = -移动方向_X;
 					Data_主属性.抗性_累计力度 = 0;
 				}
 			}
