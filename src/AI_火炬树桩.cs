@@ -155,15 +155,15 @@ public class AI_火炬树桩 : MonoBehaviour
                     break;
             }
 
-            bool item = false;
+            bool 循环 = false;
             // Only idle, walk and stun loop; the other animations play once and rely on their
             // *_END events to move on.
             if ( Data_主属性.动画_播放动画 == "idle" || Data_主属性.动画_播放动画 == "walk" || Data_主属性.动画_播放动画 == "yj" )
             {
-                item = true;
+                循环 = true;
             }
 
-            Spine.TrackEntry Track = Data_主属性.Data_Ske.AnimationState.SetAnimation ( 0, Data_主属性.动画_播放动画 + Index, item );
+            Spine.TrackEntry Track = Data_主属性.Data_Ske.AnimationState.SetAnimation ( 0, Data_主属性.动画_播放动画 + Index, 循环 );
 
             if ( Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj" )
             {
@@ -218,12 +218,12 @@ public class AI_火炬树桩 : MonoBehaviour
     {
         if ( Data_主属性.判断_行 != 0 )
         {
-            List<Data_单位主属性> list = Manager_游戏管理器.GetManager.单位集_获取 ( Data_主属性.判断_行 );
-            for ( int i = 0; i < list.Count; i++ )
+            List<Data_单位主属性> 单位集 = Manager_游戏管理器.GetManager.单位集_获取 ( Data_主属性.判断_行 );
+            for ( int i = 0; i < 单位集.Count; i++ )
             {
-                if ( list[ i ] != null && 判断_目标判断 ( list[ i ] ) )
+                if ( 单位集[ i ] != null && 判断_目标判断 ( 单位集[ i ] ) )
                 {
-                    Data_主属性.判断_当前目标 = list[ i ];
+                    Data_主属性.判断_当前目标 = 单位集[ i ];
                 }
             }
         }
@@ -328,11 +328,11 @@ public class AI_火炬树桩 : MonoBehaviour
     //事件响应
     public void 事件响应_伤害 ( object[] A )
     {
-        // Element 0 of A is not read here, and AttackTarget, Attack, Property and Ammunition are
+        // Element 0 of A is not read here, and Attacker, Damage, Property and Ammunition are
         // not used below. The casts throw if an element has a different type.
-        GameObject AttackTarget = ( GameObject ) A[ 1 ];            //攻击对象
-        float Attack = ( float ) A[ 2 ];                            //攻击力度
-        float ElementCD = ( float ) A[ 3 ];                         //阻碍时间
+        GameObject Attacker = ( GameObject ) A[ 1 ];                //攻击者
+        float Damage = ( float ) A[ 2 ];                            //伤害
+        float Force = ( float ) A[ 3 ];                             //力度
         float KnockBack = ( float ) A[ 4 ];                         //击退力度
         float AttackD = ( float ) A[ 5 ];                           //攻击方向
         伤害_属性类型 Property = ( 伤害_属性类型 ) A[ 6 ];          //属性类型
@@ -347,7 +347,7 @@ public class AI_火炬树桩 : MonoBehaviour
         }
 
 
-        Data_主属性.抗性_累计力度 += ElementCD;
+        Data_主属性.抗性_累计力度 += Force;
         // Stagger above twice the resistance gives the heavy reaction: quadruple knock-back and
         // "bhit". Example: with resistance 10 and no armour, 21 triggers it.
         if ( Data_主属性.抗性_累计力度 > ( Data_主属性.抗性_力度 + Defence ) * 2f )
