@@ -74,10 +74,10 @@ public class BAI_养鸽僵尸面包屑 : MonoBehaviour
             if (数量 < 60)
             {
                 // The pigeon appears at the target point and takes the crumb's side and facing.
-                var data = Instantiate(物体_僵尸鸽子, Data_主属性.移动_目标点, Quaternion.identity).GetComponent<Data_单位主属性>();
+                var 鸽子 = Instantiate(物体_僵尸鸽子, Data_主属性.移动_目标点, Quaternion.identity).GetComponent<Data_单位主属性>();
 
-                data.判断_阵营 = Data_主属性.判断_阵营;
-                data.移动_前进方向 = Data_主属性.移动_前进方向;
+                鸽子.判断_阵营 = Data_主属性.判断_阵营;
+                鸽子.移动_前进方向 = Data_主属性.移动_前进方向;
             }
         }
     }

@@ -89,12 +89,12 @@ public class BAI_卷心菜投手子弹 : MonoBehaviour
             if (data != null && Data_主属性.判断_高度 + 1 >= data.判断_高度 && Data_主属性.判断_高度 - 1 <= data.判断_高度 + data.判断_身高 && 判断_目标判断(data))
             {
                 Data_主属性.抗性_生命值 -= 1;
-                float d = 1f;
+                float 攻击左右 = 1f;
                 if (Data_主属性.移动_移动方向.x < 0)
                 {
-                    d = -1;
+                    攻击左右 = -1;
                 }
-                输出.输出_伤害(data.gameObject, gameObject, Data_主属性.攻击_伤害, Data_主属性.攻击_力度, Data_主属性.攻击_击退, d, 伤害_属性类型.物理, 伤害_弹药类型.投掷, Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
+                输出.输出_伤害(data.gameObject, gameObject, Data_主属性.攻击_伤害, Data_主属性.攻击_力度, Data_主属性.攻击_击退, 攻击左右, 伤害_属性类型.物理, 伤害_弹药类型.投掷, Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
                 if (data.判断_体型 <= 2f)
                 {
                     if (!data.抗性_防具_头部保护 || data.抗性_防具_生命值 <= 0)
