@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Straight explosive shot: deals full damage and knockback to the unit it hits, then half-strength
-/// splash to nearby lane units.
+/// Straight explosive shot: deals full damage and knockback to the unit it hits, then a splash of a
+/// quarter of the force and knockback, without damage, to nearby lane units.
 /// </summary>
 public class BAI_竹筒炮手子弹 : MonoBehaviour
 {
