@@ -547,7 +547,7 @@ public class AI_磁力菇 : MonoBehaviour
     }
     public void 事件响应_伤害(object[] A)
     {
-        GameObject 施加_目标 = (GameObject)A[1]; // 施加_目标
+        GameObject 施加_攻击者 = (GameObject)A[1]; // 施加_攻击者
         float 施加_生命值 = (float)A[2]; // 施加_生命值
         float 施加_力度 = (float)A[3]; // 施加_力度
         float 施加_击退力度 = (float)A[4]; // 施加_击退力度

@@ -283,32 +283,32 @@ public class AI_豌豆射手 : MonoBehaviour
         if (Data_主属性.动画_当前动画 != Data_主属性.动画_播放动画)
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
-            int number = 0;
+            int 动画编号 = 0;
             switch (Data_主属性.动画_播放动画)
             {
                 case "attack":
                     {
-                        number = Random.Range(0, 1);
+                        动画编号 = Random.Range(0, 1);
                         break;
                     }
                 case "death":
                     {
-                        number = Random.Range(0, 1);
+                        动画编号 = Random.Range(0, 1);
                         break;
                     }
                 case "bhit":
                     {
-                        number = Random.Range(0, 1);
+                        动画编号 = Random.Range(0, 1);
                         break;
                     }
                 case "hit":
                     {
-                        number = Random.Range(0, 1);
+                        动画编号 = Random.Range(0, 1);
                         break;
                     }
                 case "cp":
                     {
-                        number = Random.Range(0, 3);
+                        动画编号 = Random.Range(0, 3);
                         break;
                     }
             }
@@ -324,7 +324,7 @@ public class AI_豌豆射手 : MonoBehaviour
             // The clip name is the state plus a number, so "attack" plays "attack0" and "cp" plays
             // "cp0", "cp1" or "cp2". The integer Range excludes its upper bound, so the
             // one-argument cases always give 0.
-            Spine.TrackEntry trackEntry = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + number.ToString(), 循环判断);
+            Spine.TrackEntry trackEntry = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 动画编号.ToString(), 循环判断);
             if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj")
             {
                 // A 0.05 second mix makes stagger and daze start almost at once instead of
@@ -572,9 +572,9 @@ public class AI_豌豆射手 : MonoBehaviour
 
                     // Knockback and force share one random factor from 0.75 to 1.25, so a strong
                     // push always comes with a strong hit.
-                    float number = Random.Range(0.75f, 1.25f);
-                    数据.攻击_击退 = Data_主属性.攻击_击退 * number;
-                    数据.攻击_力度 = Data_主属性.攻击_力度 * number;
+                    float 力度浮动 = Random.Range(0.75f, 1.25f);
+                    数据.攻击_击退 = Data_主属性.攻击_击退 * 力度浮动;
+                    数据.攻击_力度 = Data_主属性.攻击_力度 * 力度浮动;
 
                     数据.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
                     数据.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
@@ -699,7 +699,7 @@ public class AI_豌豆射手 : MonoBehaviour
 
     public void 事件响应_伤害(object[] A)
     {
-        GameObject d = (GameObject)A[1];
+        GameObject 攻击者 = (GameObject)A[1];
 
         float 伤害 = (float)A[2];
         float 力量 = (float)A[3];
