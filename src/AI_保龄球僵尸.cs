@@ -32,12 +32,12 @@ public class AI_保龄球僵尸 : MonoBehaviour
     void Start()
     {
         //刷新节点
-        Manager_游戏管理器 M = Manager_游戏管理器.GetManager;
-        if (M != null)
+        Manager_游戏管理器 管理器 = Manager_游戏管理器.GetManager;
+        if (管理器 != null)
         {
-            InvokeRepeating("更新_目标集判断", M.检测单位_时间点, M.检测单位_时间间隔);
-            M.检测单位_时间点 += Time.deltaTime;
-            if(M.检测单位_时间点 > M.检测单位_时间上限) M.检测单位_时间点 = 0;
+            InvokeRepeating("更新_目标集判断", 管理器.检测单位_时间点, 管理器.检测单位_时间间隔);
+            管理器.检测单位_时间点 += Time.deltaTime;
+            if(管理器.检测单位_时间点 > 管理器.检测单位_时间上限) 管理器.检测单位_时间点 = 0;
         }
         Data_主属性.动画_当前动画 = "idle";
         Data_主属性.Data_Ske.AnimationState.Event += 响应_事件响应;
@@ -101,12 +101,12 @@ public class AI_保龄球僵尸 : MonoBehaviour
                 // An empty sound list would make the index out of range; each sound list here
                 // needs at least one clip.
                 输出.输出_音效(音效_电击死亡[Random.Range(0, 音效_电击死亡.Count)]);
-                GameObject G = Instantiate(物体_电击死亡,
+                GameObject 残骸 = Instantiate(物体_电击死亡,
                     transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
-                G.transform.localScale =
+                残骸.transform.localScale =
                     new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
                 // The remains land at the unit's ground y, not at the raised body height.
-                G.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
+                残骸.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
 
                 Destroy(gameObject);
             }
@@ -114,11 +114,11 @@ public class AI_保龄球僵尸 : MonoBehaviour
             {
                 if (Data_主属性.抗性_灰烬死亡)
                 {
-                    GameObject G = Instantiate(物体_灰烬死亡,
+                    GameObject 残骸 = Instantiate(物体_灰烬死亡,
                         transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
-                    G.transform.localScale =
+                    残骸.transform.localScale =
                         new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
-                    G.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
+                    残骸.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
 
                     Destroy(gameObject);
                 }
@@ -126,14 +126,14 @@ public class AI_保龄球僵尸 : MonoBehaviour
                 {
                     输出.输出_音效(音效_断肢[Random.Range(0, 音效_断肢.Count)]);
 
-                    Data_断肢主属性 T = Instantiate(物体_断肢_头部, transform.position, Quaternion.identity)
+                    Data_断肢主属性 断肢 = Instantiate(物体_断肢_头部, transform.position, Quaternion.identity)
                         .GetComponent<Data_断肢主属性>();
-                    T.图像.transform.localPosition = new Vector2(0, Data_主属性.判断_高度 + Data_主属性.判断_身高 * 0.75f);
-                    T.Y落点 = transform.position.y;
-                    T.尺寸 = Data_主属性.属性_尺寸;
-                    T.图像.localScale = new Vector3(Data_主属性.移动_当前方向 * T.尺寸, T.尺寸, T.尺寸);
-                    T.X速度 = Data_主属性.部件_击飞X;
-                    T.Y速度 = Data_主属性.部件_击飞Y;
+                    断肢.图像.transform.localPosition = new Vector2(0, Data_主属性.判断_高度 + Data_主属性.判断_身高 * 0.75f);
+                    断肢.Y落点 = transform.position.y;
+                    断肢.尺寸 = Data_主属性.属性_尺寸;
+                    断肢.图像.localScale = new Vector3(Data_主属性.移动_当前方向 * 断肢.尺寸, 断肢.尺寸, 断肢.尺寸);
+                    断肢.X速度 = Data_主属性.部件_击飞X;
+                    断肢.Y速度 = Data_主属性.部件_击飞Y;
                 }
             }
         }
@@ -290,25 +290,25 @@ public class AI_保龄球僵尸 : MonoBehaviour
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
             // Integer Random.Range excludes the maximum, so each of these picks 0, and clip names
             // end in 0, for example "walk0".
-            int I = 0;
+            int 动画编号 = 0;
             switch (Data_主属性.动画_播放动画)
             {
-                case "walk": I = Random.Range(0, 1); break;
-                case "attack": I = Random.Range(0, 1); break;
-                case "death": I = Random.Range(0, 1); break;
-                case "bhit": I = Random.Range(0, 1); break;
-                case "hit": I = Random.Range(0, 1); break;
+                case "walk": 动画编号 = Random.Range(0, 1); break;
+                case "attack": 动画编号 = Random.Range(0, 1); break;
+                case "death": 动画编号 = Random.Range(0, 1); break;
+                case "bhit": 动画编号 = Random.Range(0, 1); break;
+                case "hit": 动画编号 = Random.Range(0, 1); break;
             }
 
             // Only idle, walk and stun loop. The other clips end on Spine events that send the
             // state back to idle or destroy the unit.
-            bool B = false;
+            bool 循环 = false;
             if (Data_主属性.动画_播放动画 == "idle" || Data_主属性.动画_播放动画 == "walk" || Data_主属性.动画_播放动画 == "yj") 
-                B = true;
+                循环 = true;
 
-            TrackEntry TE = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + I, B);
+            TrackEntry 轨道动画 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 动画编号, 循环);
             if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj")
-                TE.MixDuration = 0.05f;
+                轨道动画.MixDuration = 0.05f;
         }
         //速度调整
         switch (Data_主属性.动画_播放动画)
@@ -355,22 +355,22 @@ public class AI_保龄球僵尸 : MonoBehaviour
         // Row 0 is treated as not placed, so such a unit looks for no targets.
         if (Data_主属性.判断_行 != 0)
         {
-            List<Data_单位主属性> LDU = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
+            List<Data_单位主属性> 行集合 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
 
             // The throw flag is recomputed on every scan. The melee target is only replaced here
             // and is cleared in 更新_状态更新 once it stops qualifying.
             状态_射击 = false;
-            for (int I = 0; I < LDU.Count; I++)
+            for (int I = 0; I < 行集合.Count; I++)
             {
-                if (LDU[I] != null)
+                if (行集合[I] != null)
                 {
-                    if (判断_目标判断(LDU[I]))
+                    if (判断_目标判断(行集合[I]))
                     {
                         // 判断_目标判断 rejects any candidate no closer than the current target, so the
                         // loop ends on the nearest one.
-                        Data_主属性.判断_当前目标 = LDU[I];
+                        Data_主属性.判断_当前目标 = 行集合[I];
                     }
-                    if (判断_目标判断_远程(LDU[I]))
+                    if (判断_目标判断_远程(行集合[I]))
                     {
                         状态_射击 = true;
                     }
@@ -476,11 +476,11 @@ public class AI_保龄球僵尸 : MonoBehaviour
                     {
                         // One random factor scales both force and knockback, so they vary together
                         // between 75% and 125%.
-                        float awa = Random.Range(0.75f, 1.25f);
+                        float 力度浮动 = Random.Range(0.75f, 1.25f);
                         输出.输出_伤害(Data_主属性.判断_当前目标.gameObject, gameObject,
                         (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害,
-                        Data_主属性.攻击_力度 * awa,
-                        Data_主属性.攻击_击退 * awa,
+                        Data_主属性.攻击_力度 * 力度浮动,
+                        Data_主属性.攻击_击退 * 力度浮动,
                         Data_主属性.移动_当前方向,
                         伤害_属性类型.物理,
                         伤害_弹药类型.近战,
@@ -504,9 +504,9 @@ public class AI_保龄球僵尸 : MonoBehaviour
                     // The projectile deals double damage, force and knockback compared with a
                     // melee strike. It has one health point so it is used up on its first hit.
                     T.攻击_伤害 = ((Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害)*2;
-                    float awa = Random.Range(0.75f, 1.25f);
-                    T.攻击_击退 = (Data_主属性.攻击_击退 * awa) * 2;
-                    T.攻击_力度 = (Data_主属性.攻击_力度 * awa) * 2;
+                    float 力度浮动 = Random.Range(0.75f, 1.25f);
+                    T.攻击_击退 = (Data_主属性.攻击_击退 * 力度浮动) * 2;
+                    T.攻击_力度 = (Data_主属性.攻击_力度 * 力度浮动) * 2;
                     T.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
                     T.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
                     T.判断_行 = Data_主属性.判断_行;
@@ -534,25 +534,25 @@ public class AI_保龄球僵尸 : MonoBehaviour
 
     public void 事件响应_伤害(object[] A)
     {
-        GameObject 攻击  = (GameObject)A[1];
-        float      攻击力度= (float)A[2];
+        GameObject 攻击者  = (GameObject)A[1];
+        float      攻击伤害= (float)A[2];
         float 基础攻击力度 = (float)A[3];
         float 基础攻击击退 = (float)A[4];
         float 基础攻击方向 = (float)A[5];
         伤害_属性类型 攻击属性 = (伤害_属性类型)A[6];
         伤害_弹药类型 攻击弹药 = (伤害_弹药类型)A[7];
 
-        float Y额外防御 = 0;
+        float 防具额外力度 = 0;
         if (Data_主属性.抗性_防具_生命值 > 0)
         {
-            Y额外防御 = Data_主属性.抗性_防具_力度;
+            防具额外力度 = Data_主属性.抗性_防具_力度;
         }
 
         Data_主属性.抗性_累计力度 += 基础攻击力度;
         // A heavy stagger needs accumulated force above twice resistance, with armour force added
         // while armour holds. With resistance 10 and armour 5, over 30 gives bhit and over 15
         // gives hit.
-        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + Y额外防御) * 2)
+        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具额外力度) * 2)
         {
             输出.输出_击退(gameObject, 基础攻击击退 * 4, 基础攻击方向);
             Data_主属性.动画_播放动画 = "";
@@ -566,7 +566,7 @@ public class AI_保龄球僵尸 : MonoBehaviour
             Data_主属性.抗性_累计力度 = 0;
         }
         // A light hit never replaces a heavy stagger already playing.
-        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + Y额外防御) && Data_主属性.动画_当前动画 != "bhit")
+        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具额外力度) && Data_主属性.动画_当前动画 != "bhit")
         {
             输出.输出_击退(gameObject, 基础攻击击退 * 2, 基础攻击方向);
             Data_主属性.动画_播放动画 = "";
