@@ -388,21 +388,21 @@ public class AI_竹筒炮手 : MonoBehaviour
     {
         // Index 0 of the payload is not read here. Indices 6 and 7 are read but not used in this
         // method.
-        GameObject 来源 = (GameObject)A[1]; float Value = (float)A[2]; float Power = (float)A[3]; float Kg = (float)A[4]; float 方向 = (float)A[5]; 伤害_属性类型 属性类型 = (伤害_属性类型)A[6]; 伤害_弹药类型 弹药类型 = (伤害_弹药类型)A[7];
-        float Shpow = 0;
+        GameObject 来源 = (GameObject)A[1]; float Value = (float)A[2]; float Power = (float)A[3]; float 击退 = (float)A[4]; float 方向 = (float)A[5]; 伤害_属性类型 属性类型 = (伤害_属性类型)A[6]; 伤害_弹药类型 弹药类型 = (伤害_弹药类型)A[7];
+        float 防具额外力度 = 0;
         // Armour force only adds to the threshold while the armour still has health.
         if (Data_主属性.抗性_防具_生命值 > 0)
         {
-            Shpow = Data_主属性.抗性_防具_力度;
+            防具额外力度 = Data_主属性.抗性_防具_力度;
         }
         // 具体_累计受力判断
         Data_主属性.抗性_累计力度 += Power;
         // Passing twice the threshold gives the heavy reaction: four times the knock-back and a
         // turn to face the attacker. Corpses at or below the corpse-health threshold keep their
         // direction.
-        if (Data_主属性.抗性_累计力度 > ((Data_主属性.抗性_力度 + Shpow) * 2))
+        if (Data_主属性.抗性_累计力度 > ((Data_主属性.抗性_力度 + 防具额外力度) * 2))
         {
-            输出.输出_击退(this.gameObject, Kg * 4, 方向);
+            输出.输出_击退(this.gameObject, 击退 * 4, 方向);
             Data_主属性.动画_播放动画 = "";
             Data_主属性.动画_当前动画 = "bhit";
             if (Data_主属性.抗性_生命值 > Data_主属性.抗性_生命值_尸体)
@@ -414,11 +414,11 @@ public class AI_竹筒炮手 : MonoBehaviour
         }
         // Passing the single threshold gives a light hit, unless a heavy hit is already playing.
         // Both branches reset the accumulated force.
-        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + Shpow))
+        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具额外力度))
         {
             if (Data_主属性.动画_当前动画 != "bhit")
             {
-                输出.输出_击退(this.gameObject, Kg * 2, 方向);
+                输出.输出_击退(this.gameObject, 击退 * 2, 方向);
                 Data_主属性.动画_播放动画 = "";
                 Data_主属性.动画_当前动画 = "hit";
                 if (Data_主属性.抗性_生命值 > Data_主属性.抗性_生命值_尸体)

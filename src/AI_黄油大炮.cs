@@ -38,16 +38,16 @@ public class AI_黄油大炮 : MonoBehaviour
     void Start() 
     {
         //关键技能
-        Manager_游戏管理器 M = Manager_游戏管理器.GetManager;
-        if (M != null)
+        Manager_游戏管理器 管理器 = Manager_游戏管理器.GetManager;
+        if (管理器 != null)
         {
             // Same staggered scan start as the other turret: offset per unit, advanced by a frame
             // delta and wrapped at the limit.
-            InvokeRepeating("更新_目标集判断", M.检测单位_时间点, M.检测单位_时间间隔);
-            M.检测单位_时间点 += Time.deltaTime;
-            if (M.检测单位_时间点 > M.检测单位_时间上限)
+            InvokeRepeating("更新_目标集判断", 管理器.检测单位_时间点, 管理器.检测单位_时间间隔);
+            管理器.检测单位_时间点 += Time.deltaTime;
+            if (管理器.检测单位_时间点 > 管理器.检测单位_时间上限)
             {
-                M.检测单位_时间点 = 0.0f;
+                管理器.检测单位_时间点 = 0.0f;
             }
         }
 
@@ -210,23 +210,23 @@ public class AI_黄油大炮 : MonoBehaviour
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
 
-            int rt = 0;
+            int 动画编号 = 0;
             switch (Data_主属性.动画_播放动画)
             {
                 case "attack":
-                    rt = UnityEngine.Random.Range(0, 1);
+                    动画编号 = UnityEngine.Random.Range(0, 1);
                     break;
                 case "death":
-                    rt = UnityEngine.Random.Range(0, 1);
+                    动画编号 = UnityEngine.Random.Range(0, 1);
                     break;
                 case "bhit":
-                    rt = UnityEngine.Random.Range(0, 1);
+                    动画编号 = UnityEngine.Random.Range(0, 1);
                     break;
                 case "hit":
-                    rt = UnityEngine.Random.Range(0, 1);
+                    动画编号 = UnityEngine.Random.Range(0, 1);
                     break;
                 case "cp":
-                    rt = UnityEngine.Random.Range(0, 1);
+                    动画编号 = UnityEngine.Random.Range(0, 1);
                     break;
             }
 
@@ -238,7 +238,7 @@ public class AI_黄油大炮 : MonoBehaviour
                 LoopCheck = true;
             }
 
-            TrackEntry entry = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + rt, LoopCheck);
+            TrackEntry entry = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 动画编号, LoopCheck);
 
             if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj")
             {
@@ -289,15 +289,15 @@ public class AI_黄油大炮 : MonoBehaviour
     {
         if ((Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限) && (Data_主属性.判断_行 != 0))
         {
-            List<Data_单位主属性> DataList = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
+            List<Data_单位主属性> 行集合 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
 
-            for (int i = 0; i < DataList.Count; i++)
+            for (int i = 0; i < 行集合.Count; i++)
             {
-                if (DataList[i] != null)
+                if (行集合[i] != null)
                 {
-                    if (判断_目标判断(DataList[i]))
+                    if (判断_目标判断(行集合[i]))
                     {
-                        Data_主属性.判断_当前目标 = DataList[i];
+                        Data_主属性.判断_当前目标 = 行集合[i];
                         break;
                     }
                 }
@@ -385,30 +385,30 @@ public class AI_黄油大炮 : MonoBehaviour
                     输出.输出_音效(音效_攻击[UnityEngine.Random.Range(0, 音效_攻击.Count)]);
 
                     // The shell spawns one size unit behind the facing side.
-                    GameObject Go = Instantiate(物体_子弹, this.transform.position + new Vector3(Data_主属性.移动_当前方向 * -1.0f * Data_主属性.属性_尺寸, 0.0f), Quaternion.identity);
-                    Data_子弹主属性 Data = Go.GetComponent<Data_子弹主属性>();
+                    GameObject 子弹 = Instantiate(物体_子弹, this.transform.position + new Vector3(Data_主属性.移动_当前方向 * -1.0f * Data_主属性.属性_尺寸, 0.0f), Quaternion.identity);
+                    Data_子弹主属性 Data = 子弹.GetComponent<Data_子弹主属性>();
 
                     Data.判断_阵营 = Data_主属性.判断_阵营;
                     输出.输出_阵营_子弹(Data, Data.判断_阵营);
 
                     Data.攻击_伤害 = (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害;
-                    float a = UnityEngine.Random.Range(0.75f, 1.25f);
-                    Data.攻击_击退 = Data_主属性.攻击_击退 * a;
-                    Data.攻击_力度 = Data_主属性.攻击_力度 * a;
+                    float 力度浮动 = UnityEngine.Random.Range(0.75f, 1.25f);
+                    Data.攻击_击退 = Data_主属性.攻击_击退 * 力度浮动;
+                    Data.攻击_力度 = Data_主属性.攻击_力度 * 力度浮动;
                     Data.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
                     Data.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
                     Data.判断_行 = Data_主属性.判断_行;
                     Data.抗性_生命值 = Data.抗性_生命值_上限 = 1;
 
                     // The flight direction aims straight at the stored attack point.
-                    Data.移动_移动方向 = (位置_攻击位置 - Go.transform.position).normalized;
+                    Data.移动_移动方向 = (位置_攻击位置 - 子弹.transform.position).normalized;
 
                     Data.判断_高度 = 4;
                     Data.移动_速度倍率 = 1;
                     // With height 4 the vertical speed is 21.
                     Data.移动_Y速度 = 25 - Data.判断_高度;
                     // Speed is half the distance: a target 10 units away gives speed 5.
-                    Data.移动_移动速度 = Vector2.Distance(Go.transform.position, 位置_攻击位置) / 2;
+                    Data.移动_移动速度 = Vector2.Distance(子弹.transform.position, 位置_攻击位置) / 2;
                     Data.移动_前进方向 = Data_主属性.移动_当前方向;
                     Data.移动_目标点 = 位置_攻击位置;
 
@@ -448,10 +448,10 @@ public class AI_黄油大炮 : MonoBehaviour
         伤害_弹药类型 弹药类型 = (伤害_弹药类型)A[7];
 
         // Armour adds its force rating to the thresholds only while armour health remains.
-        float hh = 0;
+        float 防具额外力度 = 0;
         if (Data_主属性.抗性_防具_生命值 > 0)
         {
-            hh = Data_主属性.抗性_防具_力度;
+            防具额外力度 = Data_主属性.抗性_防具_力度;
         }
 
         // Force accumulates across hits. Example: resistance 10 with armour 5 gives "bhit" above
@@ -460,7 +460,7 @@ public class AI_黄油大炮 : MonoBehaviour
 
         // The strong reaction is checked first; it clears the total, which keeps the weaker check
         // below from also firing.
-        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + hh) * 2.0f)
+        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具额外力度) * 2.0f)
         {
             输出.输出_击退(this.gameObject, 攻击击退 * 4.0f, 攻击方向);
 
@@ -473,7 +473,7 @@ public class AI_黄油大炮 : MonoBehaviour
             }
             Data_主属性.抗性_累计力度 = 0;
         }
-        if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + hh && Data_主属性.动画_当前动画 != "bhit")
+        if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + 防具额外力度 && Data_主属性.动画_当前动画 != "bhit")
         {
             输出.输出_击退(this.gameObject, 攻击击退 * 2.0f, 攻击方向);
 
