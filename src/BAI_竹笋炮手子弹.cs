@@ -129,9 +129,9 @@ public class BAI_竹笋炮手子弹 : MonoBehaviour
         return false;
     }
 
-    private void 响应_事件响应(string type, EventObject obj)
+    private void 响应_事件响应(string type, EventObject 事件对象)
     {
-        if (obj.name == "DEATH")
+        if (事件对象.name == "DEATH")
         {
             Destroy(this.gameObject);
         }

@@ -86,91 +86,91 @@ public class BAI_黄油大炮子弹 : MonoBehaviour
 
                 Manager_镜头管理器.GetMannger.震动(0.4f);
 
-                Manager_游戏管理器 M = Manager_游戏管理器.GetManager;
+                Manager_游戏管理器 管理器 = Manager_游戏管理器.GetManager;
                 // Gather units from groups 1 to 6; null groups are skipped, and each unit still
                 // passes the target check below.
-                List<Data_单位主属性> IL = new List<Data_单位主属性>();
+                List<Data_单位主属性> 单位集 = new List<Data_单位主属性>();
 
-                if (M.单位集_获取(1) != null)
+                if (管理器.单位集_获取(1) != null)
                 {
-                    IL.AddRange(M.单位集_获取(1));
+                    单位集.AddRange(管理器.单位集_获取(1));
                 }
-                if (M.单位集_获取(2) != null)
+                if (管理器.单位集_获取(2) != null)
                 {
-                    IL.AddRange(M.单位集_获取(2));
+                    单位集.AddRange(管理器.单位集_获取(2));
                 }
-                if (M.单位集_获取(3) != null)
+                if (管理器.单位集_获取(3) != null)
                 {
-                    IL.AddRange(M.单位集_获取(3));
+                    单位集.AddRange(管理器.单位集_获取(3));
                 }
-                if (M.单位集_获取(4) != null)
+                if (管理器.单位集_获取(4) != null)
                 {
-                    IL.AddRange(M.单位集_获取(4));
+                    单位集.AddRange(管理器.单位集_获取(4));
                 }
-                if (M.单位集_获取(5) != null)
+                if (管理器.单位集_获取(5) != null)
                 {
-                    IL.AddRange(M.单位集_获取(5));
+                    单位集.AddRange(管理器.单位集_获取(5));
                 }
-                if (M.单位集_获取(6) != null)
+                if (管理器.单位集_获取(6) != null)
                 {
-                    IL.AddRange(M.单位集_获取(6));
+                    单位集.AddRange(管理器.单位集_获取(6));
                 }
 
-                for (int i = 0; i < IL.Count; i++)
+                for (int i = 0; i < 单位集.Count; i++)
                 {
-                    if (IL[i] != null)
+                    if (单位集[i] != null)
                     {
-                        if (判断_目标判断(IL[i]) == true)
+                        if (判断_目标判断(单位集[i]) == true)
                         {
-                            float ii;
+                            float 击退方向;
                             // Knockback direction: +1 when the unit is right of the blast,
                             // otherwise -1, including when exactly level.
-                            if (IL[i].transform.position.x > transform.position.x) ii = 1; else ii = -1;
+                            if (单位集[i].transform.position.x > transform.position.x) 击退方向 = 1; else 击退方向 = -1;
                             Random.Range(0.75f, 1.25f);
-                            输出.输出_伤害(IL[i].gameObject, gameObject, Data_主属性.攻击_伤害, Data_主属性.攻击_力度, Data_主属性.攻击_击退, ii, 伤害_属性类型.物理, 伤害_弹药类型.爆炸, Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
+                            输出.输出_伤害(单位集[i].gameObject, gameObject, Data_主属性.攻击_伤害, Data_主属性.攻击_力度, Data_主属性.攻击_击退, 击退方向, 伤害_属性类型.物理, 伤害_弹药类型.爆炸, Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
 
-                            输出.输出_状态(IL[i], "晕厥", 4);
+                            输出.输出_状态(单位集[i], "晕厥", 4);
 
                             输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
 
                             // Only spawn the butter marker when the unit has none, so repeated
                             // hits do not stack markers; the status is refreshed either way.
-                            if (IL[i].状态_Buff_玉米投手黄油 <= 0)
+                            if (单位集[i].状态_Buff_玉米投手黄油 <= 0)
                             {
                                 Vector3 Pos = new Vector3(0, 0, 0);
-                                Bone H = IL[i].Data_Ske.Skeleton.FindBone("头部节点");
+                                Bone 头部节点 = 单位集[i].Data_Ske.Skeleton.FindBone("头部节点");
                                 // Without a head bone, place the marker at 80% of body height,
                                 // shifted a quarter unit forward.
-                                if (H == null)
+                                if (头部节点 == null)
                                 {
-                                    Pos = IL[i].transform.position + new Vector3(IL[i].移动_当前方向 * 0.25f * IL[i].属性_尺寸, IL[i].判断_身高 * 0.8f * IL[i].属性_尺寸 + IL[i].判断_高度);
+                                    Pos = 单位集[i].transform.position + new Vector3(单位集[i].移动_当前方向 * 0.25f * 单位集[i].属性_尺寸, 单位集[i].判断_身高 * 0.8f * 单位集[i].属性_尺寸 + 单位集[i].判断_高度);
                                 }
                                 else//头部
                                 {
                                     // Bone X is mirrored by hand for units facing left, because
                                     // the bone position is read unflipped.
-                                    if (IL[i].移动_当前方向 > 0)
+                                    if (单位集[i].移动_当前方向 > 0)
                                     {
-                                        Pos = IL[i].transform.position + new Vector3((H.WorldX + IL[i].移动_当前方向 * 0.25f) * IL[i].属性_尺寸, H.WorldY * IL[i].属性_尺寸 + IL[i].判断_高度);
+                                        Pos = 单位集[i].transform.position + new Vector3((头部节点.WorldX + 单位集[i].移动_当前方向 * 0.25f) * 单位集[i].属性_尺寸, 头部节点.WorldY * 单位集[i].属性_尺寸 + 单位集[i].判断_高度);
                                     }
                                     else
                                     {
-                                        Pos = IL[i].transform.position + new Vector3((-H.WorldX + IL[i].移动_当前方向 * 0.25f) * IL[i].属性_尺寸, H.WorldY * IL[i].属性_尺寸 + IL[i].判断_高度);
+                                        Pos = 单位集[i].transform.position + new Vector3((-头部节点.WorldX + 单位集[i].移动_当前方向 * 0.25f) * 单位集[i].属性_尺寸, 头部节点.WorldY * 单位集[i].属性_尺寸 + 单位集[i].判断_高度);
                                     }
                                 }
 
-                                GameObject O = Instantiate(物体_Buff, Pos, Quaternion.identity);
+                                GameObject 标记物体 = Instantiate(物体_Buff, Pos, Quaternion.identity);
 
                                 // Flip the marker's x scale against the unit's facing and match
                                 // the unit's size.
-                                O.transform.localScale = new Vector3(IL[i].移动_当前方向 * -1 * IL[i].属性_尺寸, IL[i].属性_尺寸, IL[i].属性_尺寸);
+                                标记物体.transform.localScale = new Vector3(单位集[i].移动_当前方向 * -1 * 单位集[i].属性_尺寸, 单位集[i].属性_尺寸, 单位集[i].属性_尺寸);
 
-                                Buff_玉米投手黄油效果 B = O.GetComponent<Buff_玉米投手黄油效果>();
-                                B.Data_主属性 = IL[i];
-                                B.transform.SetParent(IL[i].transform.GetChild(0));
+                                Buff_玉米投手黄油效果 黄油效果 = 标记物体.GetComponent<Buff_玉米投手黄油效果>();
+                                黄油效果.Data_主属性 = 单位集[i];
+                                黄油效果.transform.SetParent(单位集[i].transform.GetChild(0));
                             }
 
-                            输出.输出_状态(IL[i], "玉米投手黄油", 7);
+                            输出.输出_状态(单位集[i], "玉米投手黄油", 7);
                         }
                     }
                 }

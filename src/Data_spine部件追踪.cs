@@ -21,13 +21,13 @@ public class Data_spine部件追踪 : MonoBehaviour
 
     void Update()
     {
-        Bone B = Data_Ske.Skeleton.FindBone(名字);
+        Bone 骨骼 = Data_Ske.Skeleton.FindBone(名字);
 
-        float Scale = Data_Ske.transform.parent.GetComponent<Data_单位主属性>().移动_当前方向;
+        float 朝向 = Data_Ske.transform.parent.GetComponent<Data_单位主属性>().移动_当前方向;
 
         // Bone Y is added without scale, but the unit's height is added so the object rises with
         // it.
-        transform.position = new Vector3(Data_Ske.transform.parent.transform.position.x + B.WorldX * Scale + 偏移x, Data_Ske.transform.parent.transform.position.y + B.WorldY + 偏移y + Data_Ske.transform.parent.GetComponent<Data_单位主属性>().判断_高度);
-        transform.rotation = Quaternion.Euler(0, 0, (B.WorldRotationX * Scale) + (偏移旋转 * Scale));
+        transform.position = new Vector3(Data_Ske.transform.parent.transform.position.x + 骨骼.WorldX * 朝向 + 偏移x, Data_Ske.transform.parent.transform.position.y + 骨骼.WorldY + 偏移y + Data_Ske.transform.parent.GetComponent<Data_单位主属性>().判断_高度);
+        transform.rotation = Quaternion.Euler(0, 0, (骨骼.WorldRotationX * 朝向) + (偏移旋转 * 朝向));
     }
 }
