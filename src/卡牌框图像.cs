@@ -10,32 +10,31 @@ using Spine;
 /// </summary>
 public class 卡牌框图像
 {
-    public static void 输出_图片(卡牌框类型 K, Image S)
+    public static void 输出_图片(卡牌框类型 类型, Image 图像)
     {
-        var SS = Resources.LoadAll("UI_卡牌框");
-        object[] sA = SS;
+        object[] 卡牌框资源 = Resources.LoadAll("UI_卡牌框");
 
         // Starting, plant and mower frames share index 10. Any type not listed leaves the sprite
         // unchanged.
-        switch (K)
+        switch (类型)
         {
             case 卡牌框类型.初始:
-                S.sprite = (Sprite)sA[10];
+                图像.sprite = (Sprite)卡牌框资源[10];
                 break;
             case 卡牌框类型.植物:
-                S.sprite = (Sprite)sA[10];
+                图像.sprite = (Sprite)卡牌框资源[10];
                 break;
             case 卡牌框类型.升级:
-                S.sprite = (Sprite)sA[11];
+                图像.sprite = (Sprite)卡牌框资源[11];
                 break;
             case 卡牌框类型.技能:
-                S.sprite = (Sprite)sA[12];
+                图像.sprite = (Sprite)卡牌框资源[12];
                 break;
             case 卡牌框类型.装备:
-                S.sprite = (Sprite)sA[13];
+                图像.sprite = (Sprite)卡牌框资源[13];
                 break;
             case 卡牌框类型.割草机:
-                S.sprite = (Sprite)sA[10];
+                图像.sprite = (Sprite)卡牌框资源[10];
                 break;
         }
     }
