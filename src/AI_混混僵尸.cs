@@ -39,13 +39,13 @@ public class AI_混混僵尸 : MonoBehaviour
         if (!Data_主属性.状态_初始化)
         {
 
-            GameObject BulletInstance = Instantiate(物体_不良小鬼, transform.position + new Vector3((-Data_主属性.移动_前进方向) * 3, 0, 0), Quaternion.identity);
+            GameObject 小鬼 = Instantiate(物体_不良小鬼, transform.position + new Vector3((-Data_主属性.移动_前进方向) * 3, 0, 0), Quaternion.identity);
 
-            Data_单位主属性 BulletDate = BulletInstance.GetComponent<Data_单位主属性>();
-            AI_不良小鬼 AI = BulletInstance.GetComponent<AI_不良小鬼>();
+            Data_单位主属性 小鬼属性 = 小鬼.GetComponent<Data_单位主属性>();
+            AI_不良小鬼 AI = 小鬼.GetComponent<AI_不良小鬼>();
 
-            BulletDate.移动_前进方向 = Data_主属性.移动_前进方向;
-            BulletDate.判断_阵营 = Data_主属性.判断_阵营;
+            小鬼属性.移动_前进方向 = Data_主属性.移动_前进方向;
+            小鬼属性.判断_阵营 = Data_主属性.判断_阵营;
             AI.Data_跟随目标 = Data_主属性;
             AI.状态_跟随 = true;
 
@@ -118,32 +118,32 @@ public class AI_混混僵尸 : MonoBehaviour
             {
                 输出.输出_音效(音效_电击死亡[Random.Range(0, 音效_电击死亡.Count)]);
 
-                GameObject BulletInstance = Instantiate(物体_电击死亡, transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
-                BulletInstance.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
-                BulletInstance.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
+                GameObject 电击尸体 = Instantiate(物体_电击死亡, transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
+                电击尸体.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
+                电击尸体.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
                 // The unit is removed at once without a death animation.
                 Destroy(this.gameObject);
             }
             else if (Data_主属性.抗性_灰烬死亡)
             {
-                GameObject BulletInstance = Instantiate(物体_灰烬死亡, transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
-                BulletInstance.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
-                BulletInstance.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
+                GameObject 灰烬尸体 = Instantiate(物体_灰烬死亡, transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
+                灰烬尸体.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
+                灰烬尸体.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
                 Destroy(this.gameObject);
             }
             else if (Data_主属性.状态_初始化)
             {
                 输出.输出_音效(音效_断肢[Random.Range(0, 音效_断肢.Count)]);
 
-                GameObject BulletInstance = Instantiate(物体_断肢_头部, transform.position, Quaternion.identity);
+                GameObject 头部 = Instantiate(物体_断肢_头部, transform.position, Quaternion.identity);
 
-                Data_断肢主属性 BulletDate = BulletInstance.GetComponent<Data_断肢主属性>();
-                BulletDate.图像.transform.localPosition = new Vector2(0, Data_主属性.判断_高度 + Data_主属性.判断_身高 * 0.75f);
-                BulletDate.Y落点 = transform.position.y;
-                BulletDate.尺寸 = Data_主属性.属性_尺寸;
-                BulletDate.图像.localScale = new Vector3(Data_主属性.移动_当前方向 * BulletDate.尺寸, BulletDate.尺寸, BulletDate.尺寸);
-                BulletDate.X速度 = Data_主属性.部件_击飞X;
-                BulletDate.Y速度 = Data_主属性.部件_击飞Y;
+                Data_断肢主属性 断肢 = 头部.GetComponent<Data_断肢主属性>();
+                断肢.图像.transform.localPosition = new Vector2(0, Data_主属性.判断_高度 + Data_主属性.判断_身高 * 0.75f);
+                断肢.Y落点 = transform.position.y;
+                断肢.尺寸 = Data_主属性.属性_尺寸;
+                断肢.图像.localScale = new Vector3(Data_主属性.移动_当前方向 * 断肢.尺寸, 断肢.尺寸, 断肢.尺寸);
+                断肢.X速度 = Data_主属性.部件_击飞X;
+                断肢.Y速度 = Data_主属性.部件_击飞Y;
             }
         }
 
@@ -502,8 +502,8 @@ public class AI_混混僵尸 : MonoBehaviour
     {
         // The payload must be an object array of at least 8 entries with exactly these boxed
         // types, or the casts throw.
-        GameObject arg2 = (GameObject)A[1];
-        float arg3 = (float)A[2];
+        GameObject 攻击者 = (GameObject)A[1];
+        float 伤害 = (float)A[2];
         float 当前力度 = (float)A[3];
         float 打击范围 = (float)A[4];
         float 当前方向 = (float)A[5];
