@@ -486,23 +486,23 @@ public class AI_巨剑芹 : MonoBehaviour
                 Manager_镜头管理器.GetMannger.震动(0.1f);
                 // The lane list is copied before iterating, so damage that removes units from the
                 // manager's list does not disturb the loop.
-                List<Data_单位主属性> data = new List<Data_单位主属性>();
+                List<Data_单位主属性> 目标集 = new List<Data_单位主属性>();
                 if (Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行) != null)
                 {
-                    data.AddRange(Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行));
+                    目标集.AddRange(Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行));
                 }
-                for (int data_int = 0; data_int < data.Count; data_int++)
+                for (int 下标 = 0; 下标 < 目标集.Count; 下标++)
                 {
-                    if (data[data_int] != null)
+                    if (目标集[下标] != null)
                     {
-                        if (判断_目标判断_范围(data[data_int]))
+                        if (判断_目标判断_范围(目标集[下标]))
                         {
                             // Each target rolls its own force and knockback factor between 0.75
                             // and 1.25. Base damage is not scaled by this factor.
                             var 修正 = Random.Range(0.75f, 1.25f);
-                            输出.输出_伤害(data[data_int].gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * 修正, Data_主属性.攻击_击退 * 修正, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.爆炸, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
-                            data[data_int].部件_击飞X = Data_主属性.移动_当前方向 * 3;
-                            data[data_int].部件_击飞Y = 1;
+                            输出.输出_伤害(目标集[下标].gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * 修正, Data_主属性.攻击_击退 * 修正, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.爆炸, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
+                            目标集[下标].部件_击飞X = Data_主属性.移动_当前方向 * 3;
+                            目标集[下标].部件_击飞Y = 1;
                         }
                     }
                 }
@@ -510,19 +510,19 @@ public class AI_巨剑芹 : MonoBehaviour
             case "ATTACK_Q":
                 输出.输出_音效(音效_轻攻击[Random.Range(0, 音效_轻攻击.Count)]);
                 Manager_镜头管理器.GetMannger.震动(0.05f);
-                List<Data_单位主属性> data1 = new List<Data_单位主属性>();
+                List<Data_单位主属性> 目标集_轻 = new List<Data_单位主属性>();
                 if (Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行) != null)
                 {
-                    data1.AddRange(Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行));
+                    目标集_轻.AddRange(Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行));
                 }
-                for (int data_int = 0; data_int < data1.Count; data_int++)
+                for (int 下标 = 0; 下标 < 目标集_轻.Count; 下标++)
                 {
-                    if (data1[data_int] != null)
+                    if (目标集_轻[下标] != null)
                     {
-                        if (判断_目标判断_范围(data1[data_int]))
+                        if (判断_目标判断_范围(目标集_轻[下标]))
                         {
                             var 修正 = Random.Range(0.75f, 1.25f);
-                            输出.输出_伤害(data1[data_int].gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害 * 0.5f, Data_主属性.攻击_力度 * 修正 * 0.5f, Data_主属性.攻击_击退 * 修正 * 0.5f, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.爆炸, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
+                            输出.输出_伤害(目标集_轻[下标].gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害 * 0.5f, Data_主属性.攻击_力度 * 修正 * 0.5f, Data_主属性.攻击_击退 * 修正 * 0.5f, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.爆炸, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
                         }
                     }
                 }
@@ -530,23 +530,23 @@ public class AI_巨剑芹 : MonoBehaviour
             case "ATTACK_Z_REDY":
                 输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
                 Manager_镜头管理器.GetMannger.震动(0.1f);
-                List<Data_单位主属性> data2 = new List<Data_单位主属性>();
+                List<Data_单位主属性> 目标集_后 = new List<Data_单位主属性>();
                 if (Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行) != null)
                 {
-                    data2.AddRange(Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行));
+                    目标集_后.AddRange(Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行));
                 }
-                for (int data2_int = 0; data2_int < data2.Count; data2_int++)
+                for (int 下标 = 0; 下标 < 目标集_后.Count; 下标++)
                 {
-                    if (data2[data2_int] != null)
+                    if (目标集_后[下标] != null)
                     {
-                        if (判断_目标判断_范围_后(data2[data2_int]))
+                        if (判断_目标判断_范围_后(目标集_后[下标]))
                         {
                             var 修正 = Random.Range(0.75f, 1.25f);
                             // The backward swing pushes targets opposite to the unit's facing,
                             // matching the reversed launch X below.
-                            输出.输出_伤害(data2[data2_int].gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * 修正, Data_主属性.攻击_击退 * 修正, -Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.爆炸, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
-                            data2[data2_int].部件_击飞X = Data_主属性.移动_当前方向 * -3;
-                            data2[data2_int].部件_击飞Y = 1;
+                            输出.输出_伤害(目标集_后[下标].gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * 修正, Data_主属性.攻击_击退 * 修正, -Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.爆炸, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
+                            目标集_后[下标].部件_击飞X = Data_主属性.移动_当前方向 * -3;
+                            目标集_后[下标].部件_击飞Y = 1;
                         }
                     }
                 }
@@ -554,23 +554,23 @@ public class AI_巨剑芹 : MonoBehaviour
             case "ATTACK_Z":
                 输出.输出_音效(音效_重攻击[Random.Range(0, 音效_重攻击.Count)]);
                 Manager_镜头管理器.GetMannger.震动(0.3f);
-                List<Data_单位主属性> data3 = new List<Data_单位主属性>();
+                List<Data_单位主属性> 目标集_重 = new List<Data_单位主属性>();
                 if (Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行) != null)
                 {
-                    data3.AddRange(Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行));
+                    目标集_重.AddRange(Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行));
                 }
-                for (int data_int = 0; data_int < data3.Count; data_int++)
+                for (int 下标 = 0; 下标 < 目标集_重.Count; 下标++)
                 {
-                    if (data3[data_int] != null)
+                    if (目标集_重[下标] != null)
                     {
-                        if (判断_目标判断_大范围(data3[data_int]))
+                        if (判断_目标判断_大范围(目标集_重[下标]))
                         {
                             var 修正 = Random.Range(0.75f, 1.25f);
                             // The heavy strike deals 4x damage and 4x force, with 8x knockback and
                             // a higher launch than the normal attack.
-                            输出.输出_伤害(data3[data_int].gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害 * 4, Data_主属性.攻击_力度 * 修正 * 4, Data_主属性.攻击_击退 * 修正 * 8, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.爆炸, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
-                            data3[data_int].部件_击飞X = Data_主属性.移动_当前方向 * 8;
-                            data3[data_int].部件_击飞Y = 3;
+                            输出.输出_伤害(目标集_重[下标].gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害 * 4, Data_主属性.攻击_力度 * 修正 * 4, Data_主属性.攻击_击退 * 修正 * 8, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.爆炸, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
+                            目标集_重[下标].部件_击飞X = Data_主属性.移动_当前方向 * 8;
+                            目标集_重[下标].部件_击飞Y = 3;
                         }
                     }
                 }
@@ -584,7 +584,7 @@ public class AI_巨剑芹 : MonoBehaviour
     /// </summary>
     public void 事件响应_伤害(object[] A)
     {
-        GameObject TA = (GameObject)A[1];
+        GameObject 攻击者 = (GameObject)A[1];
         float 伤害 = (float)A[2];
         float 力度 = (float)A[3];
         float 击退 = (float)A[4];
