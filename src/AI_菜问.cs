@@ -199,7 +199,7 @@ public class AI_菜问 : MonoBehaviour
         if (Data_主属性.动画_当前动画 != Data_主属性.动画_播放动画)
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
-            int num = 0;
+            int 动画编号 = 0;
             switch (Data_主属性.动画_播放动画)
             {
                 case "attack":
@@ -207,38 +207,38 @@ public class AI_菜问 : MonoBehaviour
                         // Random.Range with int bounds excludes the upper bound, so Range(0, 1)
                         // always gives 0 and these clips are always suffix "0", e.g. "attack0";
                         // "cp" picks "cp0" or "cp1".
-                        num = Random.Range(0, 1);
+                        动画编号 = Random.Range(0, 1);
                         break;
                     }
                 case "death":
                     {
-                        num = Random.Range(0, 1);
+                        动画编号 = Random.Range(0, 1);
                         break;
                     }
                 case "bhit":
                     {
-                        num = Random.Range(0, 1);
+                        动画编号 = Random.Range(0, 1);
                         break;
                     }
                 case "hit":
                     {
-                        num = Random.Range(0, 1);
+                        动画编号 = Random.Range(0, 1);
                         break;
                     }
                 case "cp":
                     {
-                        num = Random.Range(0, 2);
+                        动画编号 = Random.Range(0, 2);
                         break;
                     }
             }
-            bool Q1 = false;
+            bool 动画循环 = false;
             if (Data_主属性.动画_播放动画 == "idle" || Data_主属性.动画_播放动画 == "yj")
             {
-                Q1 = true;
+                动画循环 = true;
             }
             // The Spine animation name is the state name plus the number, so every state needs a
             // clip ending in a digit in the skeleton data; only idle and yj loop.
-            TrackEntry Track = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + num.ToString(), Q1);
+            TrackEntry Track = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 动画编号.ToString(), 动画循环);
             if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj" || 
                 Data_主属性.动画_播放动画 == "attack" || Data_主属性.动画_播放动画 == "spell")
             {
@@ -437,16 +437,16 @@ public class AI_菜问 : MonoBehaviour
                         }
                         else
                         {
-                            float num = Random.Range(0.75f, 1.25f);
-                            float num2 = 1;
+                            float 力度修正 = Random.Range(0.75f, 1.25f);
+                            float 击退系数 = 1;
                             // Beyond three quarters of attack range the hit still lands but with
                             // no knockback, so distant hits do not push the target away.
                             if (Mathf.Abs(transform.position.x - Data_主属性.判断_当前目标.transform.position.x) - Data_主属性.判断_当前目标.判断_碰撞范围 * Data_主属性.判断_当前目标.属性_尺寸 > Data_主属性.攻击_范围 * Data_主属性.属性_尺寸 * 0.75f)
                             {
-                                num2 = 0;
+                                击退系数 = 0;
                             }
                             输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
-                            输出.输出_伤害(Data_主属性.判断_当前目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * num, Data_主属性.攻击_击退 * num * num2, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.近战, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
+                            输出.输出_伤害(Data_主属性.判断_当前目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * 力度修正, Data_主属性.攻击_击退 * 力度修正 * 击退系数, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.近战, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
                         }
                     }
                     break;
@@ -455,9 +455,9 @@ public class AI_菜问 : MonoBehaviour
                 {
                     if (Data_主属性.判断_当前目标 != null)
                     {
-                        float num = Random.Range(0.75f, 1.25f);
+                        float 力度修正 = Random.Range(0.75f, 1.25f);
                         输出.输出_音效(音效_上勾拳[Random.Range(0, 音效_上勾拳.Count)]);
-                        输出.输出_伤害(Data_主属性.判断_当前目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * num * 6, Data_主属性.攻击_击退 * num * 6, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.近战, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
+                        输出.输出_伤害(Data_主属性.判断_当前目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * 力度修正 * 6, Data_主属性.攻击_击退 * 力度修正 * 6, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.近战, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
                         // The uppercut forces the target's health to zero after dealing damage, so
                         // the finisher always kills regardless of the damage result, then sets the
                         // launch velocity.
@@ -472,23 +472,23 @@ public class AI_菜问 : MonoBehaviour
 
     public void 事件响应_伤害(object[] A)
     {
-        GameObject G = (GameObject)A[1];
+        GameObject 攻击者 = (GameObject)A[1];
         float 伤害 = (float)A[2];
         float 力度 = (float)A[3];
         float 击退 = (float)A[4];
         float 方向 = (float)A[5];
         伤害_属性类型 属性类型 = (伤害_属性类型)A[6];
         伤害_弹药类型 弹药类型 = (伤害_弹药类型)A[7];
-        float d = 0;
+        float 防具力度 = 0;
         if (Data_主属性.抗性_防具_生命值 > 0)
         {
-            d = Data_主属性.抗性_防具_力度;
+            防具力度 = Data_主属性.抗性_防具_力度;
         }
         Data_主属性.抗性_累计力度 += 力度;
         // Force above twice the resistance (plus armor force while armor health remains) causes
         // the heavy stagger with 4x knockback. Example: resistance 10, armor 5, force 31 > 30
         // gives bhit.
-        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + d) * 2)
+        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具力度) * 2)
         {
             输出.输出_击退(gameObject, 击退 * 4, 方向);
             Data_主属性.动画_播放动画 = "";
@@ -504,7 +504,7 @@ public class AI_菜问 : MonoBehaviour
         }
         // Force above the resistance alone gives the light hit with 2x knockback, unless a heavy
         // stagger is already playing.
-        if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + d)
+        if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + 防具力度)
         {
             if (Data_主属性.动画_当前动画 != "bhit")
             {
