@@ -335,8 +335,8 @@ public class AI_菜问 : MonoBehaviour
         {
             return false;
         }
-        // Only ground (0), low-air and low units can be hit in melee.
-        if (data.判断_碰撞类型 != 0 && data.判断_碰撞类型 != 单位_碰撞类型.低空 && data.判断_碰撞类型 != 单位_碰撞类型.低矮)
+        // Only ground, low-air and low units can be hit in melee.
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低空 && data.判断_碰撞类型 != 单位_碰撞类型.低矮)
         {
             return false;
         }
