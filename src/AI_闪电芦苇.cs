@@ -153,32 +153,32 @@ public class AI_闪电芦苇 : MonoBehaviour
         if (Data_主属性.动画_当前动画 != Data_主属性.动画_播放动画)
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
-            var liveA = 0;
+            var 动画编号 = 0;
             switch (Data_主属性.动画_播放动画)
             {
                 case "attack":
                     // The clip name is the state name plus a variant index. Random.Range with int
                     // bounds excludes the upper bound, so a range of (0, 1) always yields 0, and
                     // "cp" picks one of 0 to 2.
-                    liveA = UnityEngine.Random.Range(0, 1);
+                    动画编号 = UnityEngine.Random.Range(0, 1);
                     break;
                 case "cp":
-                    liveA = UnityEngine.Random.Range(0, 3);
+                    动画编号 = UnityEngine.Random.Range(0, 3);
                     break;
                 case "bhit":
-                    liveA = UnityEngine.Random.Range(0, 1);
+                    动画编号 = UnityEngine.Random.Range(0, 1);
                     break;
                 case "hit":
-                    liveA = UnityEngine.Random.Range(0, 1);
+                    动画编号 = UnityEngine.Random.Range(0, 1);
                     break;
             }
 
-            var live = false;
+            var 动画循环 = false;
             // Only idle and stun loop. Every other clip must end with its *_END event to return to
             // idle.
             if (Data_主属性.动画_播放动画 == "idle" || Data_主属性.动画_播放动画 == "yj")
-                live = true;
-            var trackEntry = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + liveA, live);
+                动画循环 = true;
+            var trackEntry = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 动画编号, 动画循环);
             if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj")
                 trackEntry.MixDuration = 0.05f;
         }
@@ -398,20 +398,20 @@ public class AI_闪电芦苇 : MonoBehaviour
                     输出.输出_音效(音效_攻击[UnityEngine.Random.Range(0, 音效_攻击.Count)]);
                     var nextData = Data_主属性.判断_当前目标;
 
-                    var GameObject = Instantiate(物体_闪电, transform.position + new Vector3(Data_主属性.移动_当前方向 * 0.75f * Data_主属性.属性_尺寸, Data_主属性.判断_高度 + 2.25f * Data_主属性.属性_尺寸, 0),
+                    var 闪电特效 = Instantiate(物体_闪电, transform.position + new Vector3(Data_主属性.移动_当前方向 * 0.75f * Data_主属性.属性_尺寸, Data_主属性.判断_高度 + 2.25f * Data_主属性.属性_尺寸, 0),
                         Quaternion.identity);
                     var 目标位置 = nextData.transform.position + new Vector3(0, nextData.判断_高度 + nextData.判断_身高 * 0.5f * nextData.属性_尺寸, 0) +
                                    new Vector3(UnityEngine.Random.Range(-nextData.判断_碰撞范围, nextData.判断_碰撞范围), UnityEngine.Random.Range(-nextData.判断_身高 * 0.5f, nextData.判断_身高 * 0.5f));
-                    var 距离 = Vector3.Distance(GameObject.transform.position, 目标位置);
+                    var 距离 = Vector3.Distance(闪电特效.transform.position, 目标位置);
                     // The bolt sprite is stretched along its local up axis to span the distance.
                     // This assumes one unit of Y scale covers 6.85 world units, so a target 13.7
                     // units away gives a Y scale of 2.
-                    GameObject.transform.localScale = new Vector3(Data_主属性.属性_尺寸, 距离 / 6.85f, 0);
-                    GameObject.transform.up = (目标位置 - GameObject.transform.position).normalized;
-                    GameObject = Instantiate(物体_闪电球, 目标位置, Quaternion.identity);
-                    GameObject.transform.localScale = new Vector3(Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, 0);
-                    float sw = 1;
-                    if (Data_主属性.移动_当前方向 < 0) sw = -1;
+                    闪电特效.transform.localScale = new Vector3(Data_主属性.属性_尺寸, 距离 / 6.85f, 0);
+                    闪电特效.transform.up = (目标位置 - 闪电特效.transform.position).normalized;
+                    闪电特效 = Instantiate(物体_闪电球, 目标位置, Quaternion.identity);
+                    闪电特效.transform.localScale = new Vector3(Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, 0);
+                    float 攻击方向 = 1;
+                    if (Data_主属性.移动_当前方向 < 0) 攻击方向 = -1;
 
                     // The row and point of the last hit become the origin for the next jump search
                     // in 更新_闪电判断.
@@ -419,7 +419,7 @@ public class AI_闪电芦苇 : MonoBehaviour
                     判断_闪电位置 = 目标位置;
                     判断_目标集.Add(nextData);
                     输出.输出_伤害(nextData.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害,
-                        Data_主属性.攻击_力度, Data_主属性.攻击_击退, sw, 伤害_属性类型.闪电, 伤害_弹药类型.射击,Data_主属性.攻击_破甲比例,Data_主属性.攻击_防具穿透);
+                        Data_主属性.攻击_力度, Data_主属性.攻击_击退, 攻击方向, 伤害_属性类型.闪电, 伤害_弹药类型.射击,Data_主属性.攻击_破甲比例,Data_主属性.攻击_防具穿透);
                     nextData.抗性_电击死亡 = true;
                     判断_闪电目标 = null;
                     // Chain up to three jumps after the first hit. A wet source target gives back
@@ -434,26 +434,26 @@ public class AI_闪电芦苇 : MonoBehaviour
                         // target, so the wetness of the jump's source is what counts.
                         if (nextData.状态_潮湿 > 0) i--;
 
-                        GameObject = Instantiate(物体_闪电, 判断_闪电位置, Quaternion.identity);
+                        闪电特效 = Instantiate(物体_闪电, 判断_闪电位置, Quaternion.identity);
 
                         nextData = 判断_闪电目标;
 
                         目标位置 = nextData.transform.position + new Vector3(0, nextData.判断_高度 + nextData.判断_身高 * 0.5f * nextData.属性_尺寸, 0) +
                                    new Vector3(UnityEngine.Random.Range(-nextData.判断_碰撞范围, nextData.判断_碰撞范围), UnityEngine.Random.Range(-nextData.判断_身高 * 0.5f, nextData.判断_身高 * 0.5f));
-                        距离 = Vector3.Distance(GameObject.transform.position, 目标位置);
-                        GameObject.transform.localScale = new Vector3(Data_主属性.属性_尺寸, 距离 / 6.85f, 0);
-                        GameObject.transform.up = (目标位置 - GameObject.transform.position).normalized;
-                        GameObject = Instantiate(物体_闪电球, 目标位置, Quaternion.identity);
+                        距离 = Vector3.Distance(闪电特效.transform.position, 目标位置);
+                        闪电特效.transform.localScale = new Vector3(Data_主属性.属性_尺寸, 距离 / 6.85f, 0);
+                        闪电特效.transform.up = (目标位置 - 闪电特效.transform.position).normalized;
+                        闪电特效 = Instantiate(物体_闪电球, 目标位置, Quaternion.identity);
 
-                        sw = 1;
-                        if (Data_主属性.移动_当前方向 < 0) sw = -1;
+                        攻击方向 = 1;
+                        if (Data_主属性.移动_当前方向 < 0) 攻击方向 = -1;
 
                         判断_闪电行 = nextData.判断_行;
                         判断_闪电位置 = 目标位置;
                         判断_目标集.Add(nextData);
                         // Chained hits deal half of the primary damage.
                         输出.输出_伤害(nextData.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害 * 0.5f,
-                            Data_主属性.攻击_力度, Data_主属性.攻击_击退, sw, 伤害_属性类型.闪电, 伤害_弹药类型.射击,Data_主属性.攻击_破甲比例,Data_主属性.攻击_防具穿透);
+                            Data_主属性.攻击_力度, Data_主属性.攻击_击退, 攻击方向, 伤害_属性类型.闪电, 伤害_弹药类型.射击,Data_主属性.攻击_破甲比例,Data_主属性.攻击_防具穿透);
                         nextData.抗性_电击死亡 = true;
                     }
                 }
@@ -465,15 +465,15 @@ public class AI_闪电芦苇 : MonoBehaviour
 
     public void 事件响应_伤害(object[] A)
     {
-        var self = (GameObject)A[1];
+        var 攻击者 = (GameObject)A[1];
 
         var Damage = (float)A[2];
         var Power = (float)A[3];
         var Knock = (float)A[4];
         var Sw = (float)A[5];
 
-        var DT0 = (伤害_属性类型)A[6];
-        var DT1 = (伤害_弹药类型)A[7];
+        var 属性类型 = (伤害_属性类型)A[6];
+        var 弹药类型 = (伤害_弹药类型)A[7];
 
         var Power_add = 0f;
         // While armour still has health, its power resistance raises both stagger thresholds.
