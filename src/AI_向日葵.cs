@@ -297,15 +297,15 @@ public class AI_向日葵: MonoBehaviour
                 }
                 // Spawns the sun at three quarters of the unit's scaled body height above its
                 // hover height.
-                GameObject 神力箭矢 = Instantiate(物体_阳光, this.transform.position + new Vector3(0f, Data_主属性.判断_高度 + Data_主属性.判断_身高 * 0.75f * Data_主属性.属性_尺寸, 0f), Quaternion.identity);
-                Data_阳光 战术标记 = 神力箭矢.GetComponent<Data_阳光>();
+                GameObject 阳光 = Instantiate(物体_阳光, this.transform.position + new Vector3(0f, Data_主属性.判断_高度 + Data_主属性.判断_身高 * 0.75f * Data_主属性.属性_尺寸, 0f), Quaternion.identity);
+                Data_阳光 阳光属性 = 阳光.GetComponent<Data_阳光>();
                 // Each cast yields 25 sun; it launches upward at 10 with random sideways speed and
                 // lands back on the plant's own y.
-                战术标记.属性_阳光值 = 25;
-                战术标记.速度_Y速度 = 10f;
-                战术标记.速度_X速度 = UnityEngine.Random.Range(-4f, 4f);
-                战术标记.位置_Y落点 = this.transform.position.y;
-                神力箭矢.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+                阳光属性.属性_阳光值 = 25;
+                阳光属性.速度_Y速度 = 10f;
+                阳光属性.速度_X速度 = UnityEngine.Random.Range(-4f, 4f);
+                阳光属性.位置_Y落点 = this.transform.position.y;
+                阳光.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
                 break;
             default:
                 break;
