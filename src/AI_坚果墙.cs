@@ -134,32 +134,32 @@ public class AI_坚果墙 : MonoBehaviour
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
 
-            int Num_output = 0;
+            int 动画编号 = 0;
             switch (Data_主属性.动画_播放动画)
             {
                 case "death":
-                    Num_output = UnityEngine.Random.Range(0, 1);
+                    动画编号 = UnityEngine.Random.Range(0, 1);
                     break;
                 case "bhit":
-                    Num_output = UnityEngine.Random.Range(0, 1);
+                    动画编号 = UnityEngine.Random.Range(0, 1);
                     break;
                 case "hit":
-                    Num_output = UnityEngine.Random.Range(0, 1);
+                    动画编号 = UnityEngine.Random.Range(0, 1);
                     break;
             }
 
-            bool Bool_loop = false;
+            bool 动画循环 = false;
             if (Data_主属性.动画_播放动画 == "idle" || 
                 Data_主属性.动画_播放动画 == "walk"|| 
                 Data_主属性.动画_播放动画 == "yj")
             {
-                Bool_loop = true;
+                动画循环 = true;
             }
 
-            TrackEntry trackEntry3 = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + Num_output.ToString(), Bool_loop);
+            TrackEntry trackEntry = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 动画编号.ToString(), 动画循环);
             if (Data_主属性.动画_播放动画 == "hit"||Data_主属性.动画_播放动画 == "bhit"||Data_主属性.动画_播放动画 == "yj")
             {
-                trackEntry3.MixDuration = 0.05f;
+                trackEntry.MixDuration = 0.05f;
             }
         }
 
@@ -314,17 +314,17 @@ public class AI_坚果墙 : MonoBehaviour
         伤害_属性类型 伤害属性 = (伤害_属性类型)A[6];
         伤害_弹药类型 伤害弹药 = (伤害_弹药类型)A[7];
 
-        float Fix_Defend = 0;
+        float 防具力度 = 0;
         // While armor has health left, its force resistance raises both thresholds.
         if (Data_主属性.抗性_防具_生命值 > 0)
         {
-            Fix_Defend = Data_主属性.抗性_防具_力度;
+            防具力度 = Data_主属性.抗性_防具_力度;
         }
         Data_主属性.抗性_累计力度 += 力度;
         // Above twice the threshold, the wall gets the heavy reaction with quadruple knockback and
         // the force resets to zero. Because of that reset, the lighter check below cannot fire on
         // the same hit.
-        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + Fix_Defend) * 2)
+        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具力度) * 2)
         {
             输出.输出_击退(gameObject, 击退 * 4, 伤害X向);
             Data_主属性.动画_播放动画 = "";
@@ -336,7 +336,7 @@ public class AI_坚果墙 : MonoBehaviour
             }
             Data_主属性.抗性_累计力度 = 0;
         }
-        if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + Fix_Defend)
+        if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + 防具力度)
         {
             if (Data_主属性.动画_当前动画 != "bhit")
             {
