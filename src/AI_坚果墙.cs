@@ -204,8 +204,7 @@ public class AI_坚果墙 : MonoBehaviour
     {
         if (Data_主属性.判断_行 != 0)
         {
-            List<Data_单位主属性> 单位集_行 = new List<Data_单位主属性>();
-            单位集_行 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
+            List<Data_单位主属性> 单位集_行 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
             for (int i = 0; i < 单位集_行.Count; i++)
             {
                 if (单位集_行[i] != null)
