@@ -16,17 +16,17 @@ public class AI_巨剑芹 : MonoBehaviour
     public List<AudioClip> 音效_重攻击 = new List<AudioClip>();
     private void Start()
     {
-        var Ge_Manager = Manager_游戏管理器.GetManager;
-        if (Ge_Manager != null)
+        var 管理器 = Manager_游戏管理器.GetManager;
+        if (管理器 != null)
         {
             // Each unit takes the manager's current offset as its first target scan time and then
             // nudges that offset forward. This spreads the repeating scans of many units across
             // frames; the offset wraps to 0 past 检测单位_时间上限.
-            InvokeRepeating(nameof(更新_目标集判断), Ge_Manager.检测单位_时间点, Ge_Manager.检测单位_时间间隔);
-            Ge_Manager.检测单位_时间点 += Time.deltaTime;
-            if (Ge_Manager.检测单位_时间点 > Ge_Manager.检测单位_时间上限)
+            InvokeRepeating(nameof(更新_目标集判断), 管理器.检测单位_时间点, 管理器.检测单位_时间间隔);
+            管理器.检测单位_时间点 += Time.deltaTime;
+            if (管理器.检测单位_时间点 > 管理器.检测单位_时间上限)
             {
-                Ge_Manager.检测单位_时间点 = 0;
+                管理器.检测单位_时间点 = 0;
             }
         }
         if (!Data_主属性.状态_初始化 && !Manager_UI管理器.GetManager.沙盒_沙盒模式)
