@@ -96,13 +96,13 @@ public class AI_小鬼僵尸 : MonoBehaviour
             {
                 //音效
                 输出.输出_音效(音效_断肢[Random.Range(0, 音效_断肢.Count)]);
-                Data_断肢主属性 data = Instantiate(物体_断肢_胳膊, transform.position, Quaternion.identity).GetComponent<Data_断肢主属性>();
-                data.图像.transform.localPosition = new Vector2(0, Data_主属性.判断_高度 + Data_主属性.判断_身高 * 0.25f);
-                data.Y落点 = transform.position.y;
-                data.尺寸 = Data_主属性.属性_尺寸;
-                data.图像.localScale = new Vector3(Data_主属性.移动_当前方向 * data.尺寸, data.尺寸, data.尺寸);
-                data.X速度 = Data_主属性.部件_击飞X;
-                data.Y速度 = Data_主属性.部件_击飞Y;
+                Data_断肢主属性 断肢 = Instantiate(物体_断肢_胳膊, transform.position, Quaternion.identity).GetComponent<Data_断肢主属性>();
+                断肢.图像.transform.localPosition = new Vector2(0, Data_主属性.判断_高度 + Data_主属性.判断_身高 * 0.25f);
+                断肢.Y落点 = transform.position.y;
+                断肢.尺寸 = Data_主属性.属性_尺寸;
+                断肢.图像.localScale = new Vector3(Data_主属性.移动_当前方向 * 断肢.尺寸, 断肢.尺寸, 断肢.尺寸);
+                断肢.X速度 = Data_主属性.部件_击飞X;
+                断肢.Y速度 = Data_主属性.部件_击飞Y;
             }
         }
 
@@ -118,9 +118,9 @@ public class AI_小鬼僵尸 : MonoBehaviour
             {
                 //音效
                 输出.输出_音效(音效_电击死亡[Random.Range(0, 音效_电击死亡.Count)]);
-                GameObject data = Instantiate(物体_电击死亡, transform.position + new Vector3(0,Data_主属性.判断_高度,0), Quaternion.identity);
-                data.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
-                data.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
+                GameObject 死亡特效 = Instantiate(物体_电击死亡, transform.position + new Vector3(0,Data_主属性.判断_高度,0), Quaternion.identity);
+                死亡特效.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
+                死亡特效.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
                 // Electrocution and ash replace the unit with an effect object, so the death
                 // animation never plays for these.
                 Destroy(gameObject);
@@ -129,9 +129,9 @@ public class AI_小鬼僵尸 : MonoBehaviour
             {
                 if (Data_主属性.抗性_灰烬死亡)
                 {
-                    GameObject data = Instantiate(物体_灰烬死亡, transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
-                    data.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
-                    data.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
+                    GameObject 死亡特效 = Instantiate(物体_灰烬死亡, transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
+                    死亡特效.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
+                    死亡特效.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
                     Destroy(gameObject);
                 }
                 else
@@ -140,13 +140,13 @@ public class AI_小鬼僵尸 : MonoBehaviour
                     {
                         //音效
                         输出.输出_音效(音效_断肢[Random.Range(0, 音效_断肢.Count)]);
-                        Data_断肢主属性 data = Instantiate(物体_断肢_头部, transform.position, Quaternion.identity).GetComponent<Data_断肢主属性>();
-                        data.图像.transform.localPosition = new Vector2(0, Data_主属性.判断_高度 + Data_主属性.判断_身高 * 0.5f);
-                        data.Y落点 = transform.position.y;
-                        data.尺寸 = Data_主属性.属性_尺寸;
-                        data.图像.localScale = new Vector3(Data_主属性.移动_当前方向 * data.尺寸, data.尺寸, data.尺寸);
-                        data.X速度 = Data_主属性.部件_击飞X;
-                        data.Y速度 = Data_主属性.部件_击飞Y;
+                        Data_断肢主属性 断肢 = Instantiate(物体_断肢_头部, transform.position, Quaternion.identity).GetComponent<Data_断肢主属性>();
+                        断肢.图像.transform.localPosition = new Vector2(0, Data_主属性.判断_高度 + Data_主属性.判断_身高 * 0.5f);
+                        断肢.Y落点 = transform.position.y;
+                        断肢.尺寸 = Data_主属性.属性_尺寸;
+                        断肢.图像.localScale = new Vector3(Data_主属性.移动_当前方向 * 断肢.尺寸, 断肢.尺寸, 断肢.尺寸);
+                        断肢.X速度 = Data_主属性.部件_击飞X;
+                        断肢.Y速度 = Data_主属性.部件_击飞Y;
                     }
                 }
             }

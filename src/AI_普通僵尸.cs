@@ -29,16 +29,16 @@ public class AI_普通僵尸 : MonoBehaviour
     void Start ()
     {
 
-        Manager_游戏管理器 M = Manager_游戏管理器.GetManager;
-        if (M != null)
+        Manager_游戏管理器 管理器 = Manager_游戏管理器.GetManager;
+        if (管理器 != null)
         {
             // Each spawned unit starts its target scan at a different offset that advances by one
             // frame and wraps at the manager's limit, spreading the scans of many units across
             // frames.
-            InvokeRepeating(nameof(更新_目标集判断), M.检测单位_时间点, M.检测单位_时间间隔);
+            InvokeRepeating(nameof(更新_目标集判断), 管理器.检测单位_时间点, 管理器.检测单位_时间间隔);
 
-            M.检测单位_时间点 += Time.deltaTime;
-            if (M.检测单位_时间点 > M.检测单位_时间上限) { M.检测单位_时间点 = 0; }
+            管理器.检测单位_时间点 += Time.deltaTime;
+            if (管理器.检测单位_时间点 > 管理器.检测单位_时间上限) { 管理器.检测单位_时间点 = 0; }
 
         }
         Data_主属性.动画_当前动画 = "idle";
@@ -116,10 +116,10 @@ public class AI_普通僵尸 : MonoBehaviour
                 if (Data_主属性.抗性_电击死亡)
                 {
                     输出.输出_音效(音效_电击死亡[Random.Range(0, 音效_电击死亡.Count)]);
-                    GameObject GO = Instantiate(物体_电击死亡, transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);      
-                    GO.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
+                    GameObject 死亡特效 = Instantiate(物体_电击死亡, transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);      
+                    死亡特效.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
 
-                    GO.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
+                    死亡特效.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
 
                     Destroy(gameObject);
                 }
@@ -127,10 +127,10 @@ public class AI_普通僵尸 : MonoBehaviour
                 {
                     if (Data_主属性.抗性_灰烬死亡)
                     {
-                        GameObject GO = Instantiate(物体_灰烬死亡, transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
-                        GO.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
+                        GameObject 死亡特效 = Instantiate(物体_灰烬死亡, transform.position + new Vector3(0, Data_主属性.判断_高度, 0), Quaternion.identity);
+                        死亡特效.transform.localScale = new Vector3(Data_主属性.移动_当前方向 * Data_主属性.属性_尺寸, Data_主属性.属性_尺寸, Data_主属性.属性_尺寸);
 
-                        GO.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
+                        死亡特效.GetComponent<Data_灰烬动画主属性>().属性_落地Y = transform.position.y;
 
                         Destroy(gameObject);
                     }
@@ -450,18 +450,18 @@ public class AI_普通僵尸 : MonoBehaviour
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
 
-            int Y = 0;
+            int 种类 = 0;
 
             switch (Data_主属性.动画_播放动画 )
             {
                 // Walk picks one of three clips, walk0 to walk2; Random.Range with int bounds
                 // excludes the upper bound, so Range(0, 1) always yields 0 and attack, death, hit
                 // and bhit always play their "0" clip.
-                case "walk": { Y = Random.Range(0, 3); break; }
-                case "attack": { Y = Random.Range(0, 1); break; }
-                case "death": { Y = Random.Range(0, 1); break; }
-                case "bhit": { Y = Random.Range(0, 1); break; }
-                case "hit": { Y = Random.Range(0, 1); break; }
+                case "walk": { 种类 = Random.Range(0, 3); break; }
+                case "attack": { 种类 = Random.Range(0, 1); break; }
+                case "death": { 种类 = Random.Range(0, 1); break; }
+                case "bhit": { 种类 = Random.Range(0, 1); break; }
+                case "hit": { 种类 = Random.Range(0, 1); break; }
                 
             }
 
@@ -471,7 +471,7 @@ public class AI_普通僵尸 : MonoBehaviour
 
             // The clip name is the state name plus the index, so "idle" and "yj" always play
             // "idle0" and "yj0"; every state needs at least a clip ending in 0.
-            TrackEntry _track = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + Y, loop);
+            TrackEntry _track = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 种类, loop);
 
             if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 =="bhit" || Data_主属性.动画_播放动画 == "yj") 
             { 
@@ -638,9 +638,9 @@ public class AI_普通僵尸 : MonoBehaviour
                         更新_目标集判断();
                         if (Data_主属性.判断_当前目标 != null)
                         {
-                            float Z浮动 = Random.Range(0.75f, 1.25f);
+                            float 力度浮动 = Random.Range(0.75f, 1.25f);
 
-                            输出.输出_伤害(Data_主属性.判断_当前目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * Z浮动, Data_主属性.攻击_击退 * Z浮动, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.近战, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
+                            输出.输出_伤害(Data_主属性.判断_当前目标.gameObject, gameObject, (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害, Data_主属性.攻击_力度 * 力度浮动, Data_主属性.攻击_击退 * 力度浮动, Data_主属性.移动_当前方向, 伤害_属性类型.物理, 伤害_弹药类型.近战, (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例, Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透);
                             输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
                         }
                     }
