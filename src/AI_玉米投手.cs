@@ -182,7 +182,7 @@ public class AI_玉米投手 : MonoBehaviour
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
 
-            int interrupt = 0;
+            int 种类 = 0;
 
             switch (Data_主属性.动画_播放动画)
             {
@@ -190,31 +190,31 @@ public class AI_玉米投手 : MonoBehaviour
                     // Random.Range with int bounds excludes the upper bound, so Range(0, 1) is
                     // always 0 and the clip played is always the base name with "0" appended, such
                     // as "attack0".
-                    interrupt = Random.Range(0, 1);
+                    种类 = Random.Range(0, 1);
                     break;
                 case "death":
-                    interrupt = Random.Range(0, 1);
+                    种类 = Random.Range(0, 1);
                     break;
                 case "bhit":
-                    interrupt = Random.Range(0, 1);
+                    种类 = Random.Range(0, 1);
                     break;
                 case "hit":
-                    interrupt = Random.Range(0, 1);
+                    种类 = Random.Range(0, 1);
                     break;
             }
 
-            bool cut = false;
+            bool 循环 = false;
 
             if (Data_主属性.动画_播放动画 == "idle" || Data_主属性.动画_播放动画 == "yj")
             {
-                cut = true;
+                循环 = true;
             }
 
 
             // The clip name is the state name plus the index, so every state needs a clip with an
             // index suffix in the skeleton. Only "idle" and "yj" loop; the other states end
             // through their Spine events.
-            var track = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + interrupt.ToString(), cut);
+            var track = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 种类.ToString(), 循环);
 
             if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj")
             {
@@ -344,9 +344,7 @@ public class AI_玉米投手 : MonoBehaviour
 
     private void 响应_事件响应(Spine.TrackEntry Track, Spine.Event E)
     {
-        string 获取字符 = E.String;
-
-        switch (获取字符)
+        switch (E.String)
         {
             case "DEATH_END":
                 Destroy(this.gameObject);
@@ -385,7 +383,7 @@ public class AI_玉米投手 : MonoBehaviour
             case "ATTACK":
                 // The default aim point is 10 units ahead. It is only kept when no target exists
                 // after the refresh below.
-                float F_当前坐标 = transform.position.x + Data_主属性.移动_当前方向*10;
+                float 落点X = transform.position.x + Data_主属性.移动_当前方向*10;
 
                 //获取目标
                 更新_目标集判断();
@@ -418,11 +416,11 @@ public class AI_玉米投手 : MonoBehaviour
                 if (状态_投掷黄油)
                 {
                     // The heavy shot deals 2.5x damage and 3x knockback and force. One random
-                    // factor p scales knockback and force together.
+                    // factor 力度浮动 scales knockback and force together.
                     T子弹.攻击_伤害 = ((Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害) * 2.5f;
-                    float p = UnityEngine.Random.Range(0.75f, 1.25f);
-                    T子弹.攻击_击退 = Data_主属性.攻击_击退 * p * 3;
-                    T子弹.攻击_力度 = Data_主属性.攻击_力度 * p * 3;
+                    float 力度浮动 = UnityEngine.Random.Range(0.75f, 1.25f);
+                    T子弹.攻击_击退 = Data_主属性.攻击_击退 * 力度浮动 * 3;
+                    T子弹.攻击_力度 = Data_主属性.攻击_力度 * 力度浮动 * 3;
                     T子弹.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
                     // The throw-done flag switches track 2 to "nullzd" until ATTACK_TZ_END or the
                     // next ATTACK_REDY clears it.
@@ -433,9 +431,9 @@ public class AI_玉米投手 : MonoBehaviour
                 else
                 {
                     T子弹.攻击_伤害 = (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害;
-                    float p = UnityEngine.Random.Range(0.75f, 1.25f);
-                    T子弹.攻击_击退 = Data_主属性.攻击_击退 * p;
-                    T子弹.攻击_力度 = Data_主属性.攻击_力度 * p;
+                    float 力度浮动 = UnityEngine.Random.Range(0.75f, 1.25f);
+                    T子弹.攻击_击退 = Data_主属性.攻击_击退 * 力度浮动;
+                    T子弹.攻击_力度 = Data_主属性.攻击_力度 * 力度浮动;
                     T子弹.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
                 }
 
@@ -450,15 +448,15 @@ public class AI_玉米投手 : MonoBehaviour
                 T子弹.移动_移动方向 = new Vector2(Data_主属性.移动_当前方向, 0);
                 if (Data_主属性.判断_当前目标 != null)
                 {
-                    float ZhiBuCha = 0;
+                    float 瞄准修正 = 0;
 
                     // Aim correction: the first factor times the negated direction gives -speed
                     // when the direction is ±1. The target's height times 0.25 is added. Example:
                     // speed 2, height 4 gives -2 + 1 = -1 in x.
-                    ZhiBuCha = Data_主属性.判断_当前目标.移动_当前方向 * ((Data_主属性.判断_当前目标.移动_当前速度 * 1f) * -Data_主属性.判断_当前目标.移动_当前方向) + Data_主属性.判断_当前目标.判断_高度 * 0.25f;
+                    瞄准修正 = Data_主属性.判断_当前目标.移动_当前方向 * ((Data_主属性.判断_当前目标.移动_当前速度 * 1f) * -Data_主属性.判断_当前目标.移动_当前方向) + Data_主属性.判断_当前目标.判断_高度 * 0.25f;
 
                     //获取坐标
-                    F_当前坐标 = Data_主属性.判断_当前目标.transform.position.x + ZhiBuCha;
+                    落点X = Data_主属性.判断_当前目标.transform.position.x + 瞄准修正;
 
                     //获取目标
                     T子弹.判断_当前目标 = Data_主属性.判断_当前目标;
@@ -471,7 +469,7 @@ public class AI_玉米投手 : MonoBehaviour
                 T子弹.移动_Y速度 = 25 - T子弹.判断_高度;
                 // Horizontal speed grows with distance, so the flight time stays about the same.
                 // Example: a target 10 units away with a rate of 0.8 gives 8.
-                T子弹.移动_移动速度 = Mathf.Abs(T子弹.transform.position.x - F_当前坐标) * 1f * T子弹.移动_速度倍率;
+                T子弹.移动_移动速度 = Mathf.Abs(T子弹.transform.position.x - 落点X) * 1f * T子弹.移动_速度倍率;
                 T子弹.移动_前进方向 = Data_主属性.移动_当前方向;
 
                 //设置侧面
@@ -487,9 +485,9 @@ public class AI_玉米投手 : MonoBehaviour
     public void 事件响应_伤害(object[] A)
     {
         GameObject A_攻击者 = (GameObject)A[1];
-        float 是否丢单位 = (float)A[2];
+        float 伤害_量 = (float)A[2];
 
-        float 伤害_攻击_最终 = (float)A[3];
+        float 伤害_力度 = (float)A[3];
         float 伤害_击退_最终 = (float)A[4];
 
         float 伤害_方向 = (float)A[5];
@@ -504,7 +502,7 @@ public class AI_玉米投手 : MonoBehaviour
             防具力度 = Data_主属性.抗性_防具_力度;
         }
 
-        Data_主属性.抗性_累计力度 = Data_主属性.抗性_累计力度 + 伤害_攻击_最终;
+        Data_主属性.抗性_累计力度 = Data_主属性.抗性_累计力度 + 伤害_力度;
 
         //击退
         if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具力度) * 2)
