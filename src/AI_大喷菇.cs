@@ -17,19 +17,19 @@ public class AI_大喷菇 : MonoBehaviour
     void Start()
     {
         // 检测单位间隔
-        Manager_游戏管理器 MG = Manager_游戏管理器.GetManager;
-        if (MG != null)
+        Manager_游戏管理器 管理器 = Manager_游戏管理器.GetManager;
+        if (管理器 != null)
         {
             // Each unit starts its scan at the shared offset, and the offset then advances, so
             // units placed together scan on different frames instead of all at once.
-            InvokeRepeating("更新_目标集判断", MG.检测单位_时间点, MG.检测单位_时间间隔);
-            MG.检测单位_时间点 += Time.deltaTime;
+            InvokeRepeating("更新_目标集判断", 管理器.检测单位_时间点, 管理器.检测单位_时间间隔);
+            管理器.检测单位_时间点 += Time.deltaTime;
             // 总值上限， 防止时间溢出错误
-            if (MG.检测单位_时间点 > MG.检测单位_时间上限)
+            if (管理器.检测单位_时间点 > 管理器.检测单位_时间上限)
             {
                 // The offset wraps to zero past its cap so it never grows into an overly large
                 // start delay.
-                MG.检测单位_时间点 = 0f;
+                管理器.检测单位_时间点 = 0f;
             }
         }
 
@@ -190,25 +190,25 @@ public class AI_大喷菇 : MonoBehaviour
         if (Data_主属性.动画_当前动画 != Data_主属性.动画_播放动画)
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
-            int num = 0;
+            int 种类 = 0;
             switch (Data_主属性.动画_播放动画)
             {
                 case "attack":
                     // Integer Random.Range excludes the maximum, so these return 0 and the clip
                     // name becomes e.g. "attack0".
-                    num = Random.Range(0, 1);
+                    种类 = Random.Range(0, 1);
                     break;
                 case "death":
-                    num = Random.Range(0, 1);
+                    种类 = Random.Range(0, 1);
                     break;
                 case "bhit":
-                    num = Random.Range(0, 1);
+                    种类 = Random.Range(0, 1);
                     break;
                 case "hit":
-                    num = Random.Range(0, 1);
+                    种类 = Random.Range(0, 1);
                     break;
                 case "cp":
-                    num = Random.Range(0, 1);
+                    种类 = Random.Range(0, 1);
                     break;
                 default:
                     break;
@@ -220,7 +220,7 @@ public class AI_大喷菇 : MonoBehaviour
             {
                 loop = true;
             }
-            var track = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + num.ToString(), loop);
+            var track = Data_主属性.Data_Ske.AnimationState.SetAnimation(0, Data_主属性.动画_播放动画 + 种类.ToString(), loop);
             if (Data_主属性.动画_播放动画 == "hit" || Data_主属性.动画_播放动画 == "bhit" || Data_主属性.动画_播放动画 == "yj")
             {
                 // A short mix makes hit and stun reactions cut in almost at once.
@@ -374,10 +374,10 @@ public class AI_大喷菇 : MonoBehaviour
                 // 单位碰撞
                 List<Data_单位主属性> UnitList = new List<Data_单位主属性>();
 
-                Manager_游戏管理器 MG = Manager_游戏管理器.GetManager;
-                if (MG.单位集_获取(Data_主属性.判断_行) != null)
+                Manager_游戏管理器 管理器 = Manager_游戏管理器.GetManager;
+                if (管理器.单位集_获取(Data_主属性.判断_行) != null)
                 {
-                    UnitList.AddRange(MG.单位集_获取(Data_主属性.判断_行));
+                    UnitList.AddRange(管理器.单位集_获取(Data_主属性.判断_行));
                 }
 
                 // Every valid target in range takes damage, not only 判断_当前目标; each hit rolls its
@@ -459,20 +459,20 @@ public class AI_大喷菇 : MonoBehaviour
         GameObject 攻击物体 = (GameObject)A[1];
         float 力度 = (float)A[3];
         float 击退 = (float)A[4];
-        float 箭头 = (float)A[5];
-        float 防具 = 0f;
+        float 方向 = (float)A[5];
+        float 防具力度 = 0f;
 
         if (Data_主属性.抗性_防具_生命值 > 0f)
         {
-            防具 = Data_主属性.抗性_防具_力度;
+            防具力度 = Data_主属性.抗性_防具_力度;
         }
 
         Data_主属性.抗性_累计力度 += 力度;
         // The heavy hit needs twice the resistance: with 抗性_力度 5 and armour force 3, accumulated
         // force above 16 gives "bhit", 4x knockback and wakes a sleeping mushroom.
-        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具) * 2)
+        if (Data_主属性.抗性_累计力度 > (Data_主属性.抗性_力度 + 防具力度) * 2)
         {
-            输出.输出_击退(gameObject, 击退 * 4, 箭头);
+            输出.输出_击退(gameObject, 击退 * 4, 方向);
             // Clearing the played name forces 更新_动画更新 to restart the clip even if the state name
             // is unchanged.
             Data_主属性.动画_播放动画 = "";
@@ -480,7 +480,7 @@ public class AI_大喷菇 : MonoBehaviour
             // Facing turns toward the attacker only while health is above the corpse threshold.
             if (Data_主属性.抗性_生命值 > Data_主属性.抗性_生命值_尸体)
             {
-                Data_主属性.移动_当前方向 = -箭头;
+                Data_主属性.移动_当前方向 = -方向;
             }
             // Resetting to zero means each reaction needs a fresh build-up of force.
             Data_主属性.抗性_累计力度 = 0f;
@@ -489,15 +489,15 @@ public class AI_大喷菇 : MonoBehaviour
         // The light hit needs force above resistance plus armour. It is skipped while "bhit" is
         // playing so it cannot cut that reaction short, and while asleep ("sj") so only a heavy
         // hit changes the sleeping state.
-        if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + 防具 && Data_主属性.动画_当前动画 != "bhit"
+        if (Data_主属性.抗性_累计力度 > Data_主属性.抗性_力度 + 防具力度 && Data_主属性.动画_当前动画 != "bhit"
             && Data_主属性.动画_当前动画 != "sj")
         {
-            输出.输出_击退(gameObject, 击退 * 2, 箭头);
+            输出.输出_击退(gameObject, 击退 * 2, 方向);
             Data_主属性.动画_播放动画 = "";
             Data_主属性.动画_当前动画 = "hit";
             if (Data_主属性.抗性_生命值 > Data_主属性.抗性_生命值_尸体)
             {
-                Data_主属性.移动_当前方向 = -箭头;
+                Data_主属性.移动_当前方向 = -方向;
             }
             Data_主属性.抗性_累计力度 = 0f;
         }

@@ -31,17 +31,17 @@ public class AI_鬼针草 : MonoBehaviour
     void Start()
     {
         //关键技能
-        Manager_游戏管理器 M = Manager_游戏管理器.GetManager;
-        if (M != null)
+        Manager_游戏管理器 管理器 = Manager_游戏管理器.GetManager;
+        if (管理器 != null)
         {
             // Each unit starts its repeating target scan at the manager's shared offset, then
             // advances that offset by one frame's delta and wraps it at the limit, so scans of
             // many units spread across frames instead of firing together.
-            InvokeRepeating("更新_目标集判断", M.检测单位_时间点, M.检测单位_时间间隔);
-            M.检测单位_时间点 += Time.deltaTime;
-            if (M.检测单位_时间点 > M.检测单位_时间上限)
+            InvokeRepeating("更新_目标集判断", 管理器.检测单位_时间点, 管理器.检测单位_时间间隔);
+            管理器.检测单位_时间点 += Time.deltaTime;
+            if (管理器.检测单位_时间点 > 管理器.检测单位_时间上限)
             {
-                M.检测单位_时间点 = 0.0f;
+                管理器.检测单位_时间点 = 0.0f;
             }
         }
 
@@ -195,15 +195,15 @@ public class AI_鬼针草 : MonoBehaviour
         {
             Data_主属性.动画_播放动画 = Data_主属性.动画_当前动画;
 
-            int rt = 0;
+            int 种类 = 0;
             if (Data_主属性.动画_播放动画 == "attack")
             {
-                rt = UnityEngine.Random.Range(0, 1);
+                种类 = UnityEngine.Random.Range(0, 1);
             }
 
             // The clip name is the state name plus a numeric suffix, e.g. "attack" + 0 gives
             // "attack0".
-            Data_主属性.Data_Arm.animation.FadeIn(Data_主属性.动画_播放动画 + rt, -1, -1, 0, null, DragonBones.AnimationFadeOutMode.SameLayerAndGroup);
+            Data_主属性.Data_Arm.animation.FadeIn(Data_主属性.动画_播放动画 + 种类, -1, -1, 0, null, DragonBones.AnimationFadeOutMode.SameLayerAndGroup);
         }
 
         switch (Data_主属性.动画_播放动画)
@@ -311,9 +311,9 @@ public class AI_鬼针草 : MonoBehaviour
         return true;
     }
 
-    private void 响应_事件响应(string type, EventObject obj)
+    private void 响应_事件响应(string type, EventObject 事件)
     {
-        switch (obj.name)
+        switch (事件.name)
         {
             case "DEATH":
                 Destroy(this.gameObject);
@@ -343,9 +343,9 @@ public class AI_鬼针草 : MonoBehaviour
                     Data.攻击_伤害 = (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害;
                     // Knockback and force share one random factor in 0.5–3, so they scale
                     // together.
-                    float a = UnityEngine.Random.Range(0.5f, 3.0f);
-                    Data.攻击_击退 = Data_主属性.攻击_击退 * a;
-                    Data.攻击_力度 = Data_主属性.攻击_力度 * a;
+                    float 力度浮动 = UnityEngine.Random.Range(0.5f, 3.0f);
+                    Data.攻击_击退 = Data_主属性.攻击_击退 * 力度浮动;
+                    Data.攻击_力度 = Data_主属性.攻击_力度 * 力度浮动;
                     Data.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
                     Data.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
                     Data.判断_行 = Data_主属性.判断_行;
