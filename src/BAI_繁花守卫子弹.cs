@@ -55,7 +55,7 @@ public class BAI_繁花守卫子弹 : MonoBehaviour
     }
     private void FixedUpdate()
     {
-        float 火箭炮方向 = 1f;
+        float 旋转方向 = 1f;
         if(Data_主属性.判断_主人 == null)
         {
             // Once the owner is gone the shot is given zero durability, so it dies on this same
@@ -64,14 +64,14 @@ public class BAI_繁花守卫子弹 : MonoBehaviour
         }
         else
         {
-            火箭炮方向 = Data_主属性.判断_主人.移动_前进方向;
+            旋转方向 = Data_主属性.判断_主人.移动_前进方向;
         }
         //位移修正
         Data_主属性.Data_Arm.transform.localPosition = new Vector2(0, Data_主属性.判断_高度);
         //层级修正
         Data_主属性.Data_Arm.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder = (int)(transform.position.y * -100) + 100;
         //旋转
-        Data_主属性.Data_Arm.transform.Rotate(new Vector3(0, 0, 1f)* 火箭炮方向 * -200 * Time.deltaTime * Manager_游戏管理器.GetManager.游戏属性_游戏速度);
+        Data_主属性.Data_Arm.transform.Rotate(new Vector3(0, 0, 1f)* 旋转方向 * -200 * Time.deltaTime * Manager_游戏管理器.GetManager.游戏属性_游戏速度);
 
         if (Data_主属性.抗性_生命值 > 0)
         {
@@ -166,9 +166,9 @@ public class BAI_繁花守卫子弹 : MonoBehaviour
         }
     }
 
-    private void 响应_事件响应(string type, EventObject obj)
+    private void 响应_事件响应(string type, EventObject 事件)
     {
-        if (obj.name == "DEATH")
+        if (事件.name == "DEATH")
         {
             Destroy(gameObject);
         }

@@ -96,9 +96,9 @@ public class BAI_网球僵尸子弹 : MonoBehaviour
         return true;
     }
 
-    void 响应_事件响应(string type, DragonBones.EventObject obj)
+    void 响应_事件响应(string type, DragonBones.EventObject 事件)
     {
-        if (obj.name == "DEATH")
+        if (事件.name == "DEATH")
         {
             Destroy(this.gameObject);
         }

@@ -121,13 +121,13 @@ public class BAI_豌豆射手子弹 : MonoBehaviour
                 {
                     // 单位生命值操作
                     Data_主属性.抗性_生命值--;
-                    // 力度判断
-                    float 力度判断; 力度判断 = 1;
+                    // 方向
+                    float 方向 = 1;
                     if (Data_主属性.移动_移动方向.x < 0)
                     {
-                        力度判断 = -1;
+                        方向 = -1;
                     }
-                    输出.输出_伤害(单位判断.gameObject, gameObject, Data_主属性.攻击_伤害, Data_主属性.攻击_力度, Data_主属性.攻击_击退, 力度判断, 伤害_属性类型.物理,
+                    输出.输出_伤害(单位判断.gameObject, gameObject, Data_主属性.攻击_伤害, Data_主属性.攻击_力度, Data_主属性.攻击_击退, 方向, 伤害_属性类型.物理,
                         伤害_弹药类型.射击, Data_主属性.攻击_破甲比例, Data_主属性.攻击_防具穿透);
                     输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
                     // Each landed hit gives the owner, if there is one, its experience amount.

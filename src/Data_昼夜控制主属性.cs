@@ -39,16 +39,16 @@ public class Data_昼夜控制主属性 : MonoBehaviour
             时间 = 0;
         }
 
-        // Over the last 25 units, a goes from 1 to 0; for example, at 时间 = 12.5, a = 0.5, the
-        // light intensity is 0.625 with the default 0.25, and the lighting factor is 0.3.
+        // Over the last 25 units, 白天比例 goes from 1 to 0; for example, at 时间 = 12.5, 白天比例 = 0.5,
+        // the light intensity is 0.625 with the default 0.25, and the lighting factor is 0.3.
         if (时间 <= 25)
         {
-            float a = 时间 / 25;
-            白天背景.color = new Color(1, 1, 1, a);
-            黑夜背景.color = new Color(1, 1, 1, 1 - a);
-            灯光.intensity = 黑夜明暗系数 + (1 - 黑夜明暗系数) * a;
+            float 白天比例 = 时间 / 25;
+            白天背景.color = new Color(1, 1, 1, 白天比例);
+            黑夜背景.color = new Color(1, 1, 1, 1 - 白天比例);
+            灯光.intensity = 黑夜明暗系数 + (1 - 黑夜明暗系数) * 白天比例;
 
-            Manager_游戏管理器.GetManager.游戏属性_光照系数 = 0.1f + 黑夜光照系数 * (1 - a);
+            Manager_游戏管理器.GetManager.游戏属性_光照系数 = 0.1f + 黑夜光照系数 * (1 - 白天比例);
 
             // Daytime ends at 10, before the fade finishes, and nothing here sets it back to true.
             if (时间 <= 10)
