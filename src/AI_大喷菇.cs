@@ -55,7 +55,7 @@ public class AI_大喷菇 : MonoBehaviour
 
         // Spine animation events drive damage, death and state returns; without this subscription
         // the unit never attacks or dies.
-        Data_主属性.Data_Ske.AnimationState.Event += new Spine.AnimationState.TrackEntryEventDelegate(响应_事件响应);
+        Data_主属性.Data_Ske.AnimationState.Event += 响应_事件响应;
         // One update before the first frame applies scale, animation and sorting order at once.
         Update();
         // Set last, because the checks above read it to tell first spawn from re-initialisation.
