@@ -279,7 +279,7 @@ public class AI_大喷菇 : MonoBehaviour
     public void 更新_目标集判断()
     {
         // Only a ready attack triggers a scan, and row 0 is never scanned.
-        if (Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.判断_行 != 0)
+        if (Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.判断_行 != 单位_行.中立)
         {
             var list = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
             for (int i = 0; i < list.Count; i++)

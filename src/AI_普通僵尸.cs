@@ -532,7 +532,7 @@ public class AI_普通僵尸 : MonoBehaviour
     public void 更新_目标集判断()
     {
         // Row 0 counts as "no row", and a unit in that row never acquires a target.
-        if (Data_主属性.判断_行 == 0) { return; }
+        if (Data_主属性.判断_行 == 单位_行.中立) { return; }
         List<Data_单位主属性> _集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
         // Every unit that passes the check overwrites the current target, and the check rejects
         // anything not nearer than the current one, so the nearest unit in reach wins.

@@ -247,7 +247,7 @@ public class AI_鬼针草 : MonoBehaviour
     {
         // Scans only when the cooldown is full and the row is set (row 0 never scans). The first
         // valid unit in the manager's list order wins, not necessarily the nearest.
-        if ((Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限) && (Data_主属性.判断_行 != 0))
+        if ((Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限) && (Data_主属性.判断_行 != 单位_行.中立))
         {
             List<Data_单位主属性> DataList = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
 

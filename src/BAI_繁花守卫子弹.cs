@@ -134,7 +134,7 @@ public class BAI_繁花守卫子弹 : MonoBehaviour
     {
         if (Data_主属性.判断_主人 != null)
         {
-            if (Data_主属性.判断_主人.判断_行 != 0)
+            if (Data_主属性.判断_主人.判断_行 != 单位_行.中立)
             {
                 // The target is cleared first, so it stays null when no unit passes the checks.
                 Data_主属性.判断_当前目标 = null;
