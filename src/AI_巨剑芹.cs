@@ -483,7 +483,7 @@ public class AI_巨剑芹 : MonoBehaviour
                 // Random.Range on an empty clip list returns 0 and the indexer then throws. Each
                 // sound list must hold at least one clip.
                 输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
-                Manager_镜头管理器.GetMannger.震动(0.1f);
+                Manager_镜头管理器.GetManager.震动(0.1f);
                 // The lane list is copied before iterating, so damage that removes units from the
                 // manager's list does not disturb the loop.
                 List<Data_单位主属性> 目标集 = new List<Data_单位主属性>();
@@ -509,7 +509,7 @@ public class AI_巨剑芹 : MonoBehaviour
                 break;
             case "ATTACK_Q":
                 输出.输出_音效(音效_轻攻击[Random.Range(0, 音效_轻攻击.Count)]);
-                Manager_镜头管理器.GetMannger.震动(0.05f);
+                Manager_镜头管理器.GetManager.震动(0.05f);
                 List<Data_单位主属性> 目标集_轻 = new List<Data_单位主属性>();
                 if (Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行) != null)
                 {
@@ -529,7 +529,7 @@ public class AI_巨剑芹 : MonoBehaviour
                 break;
             case "ATTACK_Z_REDY":
                 输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
-                Manager_镜头管理器.GetMannger.震动(0.1f);
+                Manager_镜头管理器.GetManager.震动(0.1f);
                 List<Data_单位主属性> 目标集_后 = new List<Data_单位主属性>();
                 if (Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行) != null)
                 {
@@ -553,7 +553,7 @@ public class AI_巨剑芹 : MonoBehaviour
                 break;
             case "ATTACK_Z":
                 输出.输出_音效(音效_重攻击[Random.Range(0, 音效_重攻击.Count)]);
-                Manager_镜头管理器.GetMannger.震动(0.3f);
+                Manager_镜头管理器.GetManager.震动(0.3f);
                 List<Data_单位主属性> 目标集_重 = new List<Data_单位主属性>();
                 if (Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行) != null)
                 {

@@ -371,7 +371,7 @@ public class AI_窝瓜 : MonoBehaviour
                 break;
             case "ATTACK":
                 输出.输出_音效(音效_命中[Random.Range(0, 音效_命中.Count)]);
-                Manager_镜头管理器.GetMannger.震动(0.3f);
+                Manager_镜头管理器.GetManager.震动(0.3f);
                 List<Data_单位主属性> DataList = new List<Data_单位主属性>();
                 Manager_游戏管理器 GM = Manager_游戏管理器.GetManager;
                 if (GM.单位集_获取(Data_主属性.判断_行) != null)

@@ -84,7 +84,7 @@ public class BAI_黄油大炮子弹 : MonoBehaviour
                 // overshot or fell short.
                 transform.position = Data_主属性.移动_目标点;
 
-                Manager_镜头管理器.GetMannger.震动(0.4f);
+                Manager_镜头管理器.GetManager.震动(0.4f);
 
                 Manager_游戏管理器 管理器 = Manager_游戏管理器.GetManager;
                 // Gather units from groups 1 to 6; null groups are skipped, and each unit still

@@ -7,7 +7,7 @@ using UnityEngine;
 public class Manager_镜头管理器 : MonoBehaviour
 {
     [Header("初始化单例")]
-    public static Manager_镜头管理器 GetMannger;
+    public static Manager_镜头管理器 GetManager;
 
     [Header("震动")]
     public float 震动_持续时间 = 0.3f;
@@ -17,7 +17,7 @@ public class Manager_镜头管理器 : MonoBehaviour
 
     void Awake()
     {
-        GetMannger = this;
+        GetManager = this;
     }
 
     public void 震动(float 强度)

@@ -104,11 +104,11 @@ public class BulletAndManagerTests
         Transform camera = Camera.main.transform;
         var home = new Vector3(1, 2, -10);
         camera.position = home;
-        Manager_镜头管理器.GetMannger.震动(0.4f);
+        Manager_镜头管理器.GetManager.震动(0.4f);
         Engine.Step();
         Assert.NotEqual(home, camera.position);
         // A second shake during the first still settles on the first one's start.
-        Manager_镜头管理器.GetMannger.震动(0.1f);
+        Manager_镜头管理器.GetManager.震动(0.1f);
         Engine.Step(3);
         Assert.InRange(Vector3.Distance(home, camera.position), 0f, 0.15f);
         Engine.Run(0.5f);
