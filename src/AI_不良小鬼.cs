@@ -290,7 +290,7 @@ public class AI_不良小鬼 : MonoBehaviour
                     {
                         if (Data_跟随目标 == null)
                         {
-                            if (Data_主属性.判断_行 != 0)
+                            if (Data_主属性.判断_行 != 单位_行.中立)
                             {
                                 // Leaders are looked up only among units in this unit's own row.
                                 // Row 0 skips the search.
@@ -312,7 +312,7 @@ public class AI_不良小鬼 : MonoBehaviour
                         }
                         else
                         {
-                            if (Data_跟随目标.抗性_生命值 <= Data_跟随目标.抗性_生命值_尸体 && Data_主属性.判断_行 != 0)
+                            if (Data_跟随目标.抗性_生命值 <= Data_跟随目标.抗性_生命值_尸体 && Data_主属性.判断_行 != 单位_行.中立)
                             {
                                 List<Data_单位主属性> 目标集合 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
                                 for (int 循环 = 0; 循环 < 目标集合.Count; 循环++)
@@ -526,7 +526,7 @@ public class AI_不良小鬼 : MonoBehaviour
     {
         // Targets are scanned only once the attack is ready and the unit has a row. The first
         // valid unit in the row list wins, not the nearest.
-        if (Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.判断_行 != 0)
+        if (Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.判断_行 != 单位_行.中立)
         {
             List<Data_单位主属性> 目标集合 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
             for (int 循环 = 0; 循环 < 目标集合.Count; 循环++)

@@ -353,7 +353,7 @@ public class AI_保龄球僵尸 : MonoBehaviour
     public void 更新_目标集判断()
     {
         // Row 0 is treated as not placed, so such a unit looks for no targets.
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
             List<Data_单位主属性> 行集合 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
 
@@ -496,30 +496,30 @@ public class AI_保龄球僵尸 : MonoBehaviour
                     输出.输出_音效(音效_射击[Random.Range(0, 音效_射击.Count)]);
 
                     // The projectile spawns a quarter unit ahead, scaled by size.
-                    Data_子弹主属性 T = Instantiate(物体_子弹, transform.position + new Vector3(Data_主属性.移动_当前方向 * 0.25f * Data_主属性.属性_尺寸, 0, 0), Quaternion.identity).GetComponent<Data_子弹主属性>();
+                    Data_子弹主属性 子弹 = Instantiate(物体_子弹, transform.position + new Vector3(Data_主属性.移动_当前方向 * 0.25f * Data_主属性.属性_尺寸, 0, 0), Quaternion.identity).GetComponent<Data_子弹主属性>();
 
-                    T.判断_阵营 = Data_主属性.判断_阵营;
-                    T.判断_主人 = Data_主属性;
-                    输出.输出_阵营_子弹(T, T.判断_阵营);
+                    子弹.判断_阵营 = Data_主属性.判断_阵营;
+                    子弹.判断_主人 = Data_主属性;
+                    输出.输出_阵营_子弹(子弹, 子弹.判断_阵营);
                     // The projectile deals double damage, force and knockback compared with a
                     // melee strike. It has one health point so it is used up on its first hit.
-                    T.攻击_伤害 = ((Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害)*2;
+                    子弹.攻击_伤害 = ((Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害)*2;
                     float 力度浮动 = Random.Range(0.75f, 1.25f);
-                    T.攻击_击退 = (Data_主属性.攻击_击退 * 力度浮动) * 2;
-                    T.攻击_力度 = (Data_主属性.攻击_力度 * 力度浮动) * 2;
-                    T.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
-                    T.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
-                    T.判断_行 = Data_主属性.判断_行;
-                    T.抗性_生命值 = 1;
-                    T.抗性_生命值_上限 = 1;
-                    T.移动_移动方向 = new Vector2(Data_主属性.移动_当前方向, 0);
-                    T.移动_移动速度 = 9f;
-                    T.移动_前进方向 = Data_主属性.移动_当前方向;
-                    T.判断_高度 = 0;
+                    子弹.攻击_击退 = (Data_主属性.攻击_击退 * 力度浮动) * 2;
+                    子弹.攻击_力度 = (Data_主属性.攻击_力度 * 力度浮动) * 2;
+                    子弹.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
+                    子弹.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
+                    子弹.判断_行 = Data_主属性.判断_行;
+                    子弹.抗性_生命值 = 1;
+                    子弹.抗性_生命值_上限 = 1;
+                    子弹.移动_移动方向 = new Vector2(Data_主属性.移动_当前方向, 0);
+                    子弹.移动_移动速度 = 9f;
+                    子弹.移动_前进方向 = Data_主属性.移动_当前方向;
+                    子弹.判断_高度 = 0;
                     // The collision box starts at the thrower's x before the box is refreshed.
-                    T.碰撞_碰撞箱上位置 = transform.position.x;
-                    T.更新_碰撞箱更新();
-                    T.transform.localScale = new Vector3(Data_主属性.移动_当前方向, 1, 1) * Data_主属性.属性_尺寸;
+                    子弹.碰撞_碰撞箱上位置 = transform.position.x;
+                    子弹.更新_碰撞箱更新();
+                    子弹.transform.localScale = new Vector3(Data_主属性.移动_当前方向, 1, 1) * Data_主属性.属性_尺寸;
                 }
                 break;
         }

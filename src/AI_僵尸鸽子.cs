@@ -435,7 +435,7 @@ public class AI_僵尸鸽子 : MonoBehaviour
     public void 更新_目标集判断()
     {
         // 判断为最左端单位则使其发起战斗
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
             List<Data_单位主属性> _单位集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
 

@@ -366,7 +366,7 @@ public class AI_双重豌豆 : MonoBehaviour
     {
         // Scans only when ready to fire and when on a real row; row 0 is skipped. The first valid
         // unit in the manager's list becomes the target, so list order decides priority.
-        if (Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.判断_行 != 0)
+        if (Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.判断_行 != 单位_行.中立)
         {
             List<Data_单位主属性> Temp_单位集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
 

@@ -207,7 +207,7 @@ public class AI_向日葵: MonoBehaviour
     public void 更新_目标集判断()
     {
         // Row 0 is treated as no row, and no search is made.
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
             List<Data_单位主属性> 遍历之前的集合 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
             // Every passing unit overwrites the target, but 判断_目标判断 rejects any candidate not

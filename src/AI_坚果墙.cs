@@ -202,7 +202,7 @@ public class AI_坚果墙 : MonoBehaviour
 
     public void 更新_目标集判断()
     {
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
             List<Data_单位主属性> 单位集_行 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
             for (int i = 0; i < 单位集_行.Count; i++)

@@ -267,7 +267,7 @@ public class AI_大嘴花 : MonoBehaviour
     }
     public void 更新_目标集判断()
     {
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
             List<Data_单位主属性> 本行单位集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
             // The loop never breaks; 判断_目标判断 rejects anyone not strictly nearer than the current

@@ -242,7 +242,7 @@ public class AI_巨剑芹 : MonoBehaviour
     /// </summary>
     public void 更新_目标集判断()
     {
-        if (Data_主属性.动画_当前动画 != "spell" && Data_主属性.判断_行 != 0)
+        if (Data_主属性.动画_当前动画 != "spell" && Data_主属性.判断_行 != 单位_行.中立)
         {
             var 集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
             for (int 集_Int = 0; 集_Int < 集.Count; 集_Int++)

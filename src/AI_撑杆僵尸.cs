@@ -497,7 +497,7 @@ public class AI_撑杆僵尸 : MonoBehaviour
     public void 更新_目标集判断()
     {
         // Row 0 is treated as having no row, so no scan is done.
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
             var 本行单位集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
 

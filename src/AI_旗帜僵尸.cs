@@ -438,7 +438,7 @@ public class AI_旗帜僵尸 : MonoBehaviour
     /// </summary>
     public void 更新_目标集判断()
     {
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
             List<Data_单位主属性> 单位集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
             // Later candidates replace the current target only if they are closer (see 判断_目标判断),

@@ -288,7 +288,7 @@ public class AI_水炮菇 : MonoBehaviour
     public void 更新_目标集判断()
     {
         // Row zero means no lane, so the unit never picks targets from it.
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
             List<Data_单位主属性> _单位目录 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
             // The scan does not stop at the first hit. Each later valid unit is tested against the

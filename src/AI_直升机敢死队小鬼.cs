@@ -333,7 +333,7 @@ public class AI_直升机敢死队小鬼: MonoBehaviour {
 	}
 	//↓		更新_目标集判断
 	public void 更新_目标集判断() {
-		if(Data_主属性.判断_行 != 0) {
+		if(Data_主属性.判断_行 != 单位_行.中立) {
 			List<Data_单位主属性> 单位集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
 			for(int i = 0;i < 单位集.Count;i++) {
 				if(单位集[i] != null) {

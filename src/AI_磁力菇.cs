@@ -390,7 +390,7 @@ public class AI_磁力菇 : MonoBehaviour
         if (Data_主属性.动画_当前动画 == "idle" || Data_主属性.动画_当前动画 == "cp")
         {
             // Row 0 is treated as not placed in a row, so no search is made.
-            if (Data_主属性.判断_行 != 0)
+            if (Data_主属性.判断_行 != 单位_行.中立)
             {
                 Manager_游戏管理器 管理器 = Manager_游戏管理器.GetManager;
                 List<Data_单位主属性> 目标集总 = new List<Data_单位主属性>();
@@ -548,7 +548,7 @@ public class AI_磁力菇 : MonoBehaviour
     public void 事件响应_伤害(object[] A)
     {
         GameObject 施加_攻击者 = (GameObject)A[1]; // 施加_攻击者
-        float 施加_生命值 = (float)A[2]; // 施加_生命值
+        float 施加_伤害 = (float)A[2]; // 施加_伤害
         float 施加_力度 = (float)A[3]; // 施加_力度
         float 施加_击退力度 = (float)A[4]; // 施加_击退力度
         float 施加_击退方向 = (float)A[5]; // 施加_击退方向

@@ -250,7 +250,7 @@ public class AI_竹筒炮手 : MonoBehaviour
         // 判断_间隔判断
         if (Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限)
         {
-            if (Data_主属性.判断_行 != 0)
+            if (Data_主属性.判断_行 != 单位_行.中立)
             {
                 List<Data_单位主属性> 单位集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
                 // The first valid unit in the manager's list for this row is taken, so "nearest"
@@ -350,36 +350,36 @@ public class AI_竹筒炮手 : MonoBehaviour
             case "ATTACK":
                 输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
                 // The bullet spawns 1.75 units ahead in the facing direction, scaled by unit size.
-                Data_子弹主属性 data = Instantiate(物体_子弹, this.transform.position + new Vector3(Data_主属性.移动_当前方向 * 1.75f * Data_主属性.属性_尺寸, 0, 0), Quaternion.identity).GetComponent<Data_子弹主属性>();
+                Data_子弹主属性 子弹 = Instantiate(物体_子弹, this.transform.position + new Vector3(Data_主属性.移动_当前方向 * 1.75f * Data_主属性.属性_尺寸, 0, 0), Quaternion.identity).GetComponent<Data_子弹主属性>();
                 // 具体_子弹鉴定
-                data.判断_阵营 = Data_主属性.判断_阵营;
-                data.判断_主人 = Data_主属性;
-                输出.输出_阵营_子弹(data, data.判断_阵营);
+                子弹.判断_阵营 = Data_主属性.判断_阵营;
+                子弹.判断_主人 = Data_主属性;
+                输出.输出_阵营_子弹(子弹, 子弹.判断_阵营);
                 // 具体_伤害
-                data.攻击_伤害 = (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害;
+                子弹.攻击_伤害 = (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害;
                 // One random factor between 0.75 and 1.25 scales both knock-back and force, so the
                 // two vary together.
                 float 浮动 = Random.Range(0.75f, 1.25f);
-                data.攻击_击退 = Data_主属性.攻击_击退 * 浮动;
-                data.攻击_力度 = Data_主属性.攻击_力度 * 浮动;
-                data.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
-                data.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
+                子弹.攻击_击退 = Data_主属性.攻击_击退 * 浮动;
+                子弹.攻击_力度 = Data_主属性.攻击_力度 * 浮动;
+                子弹.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
+                子弹.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
                 // 具体_行判断
-                data.判断_行 = Data_主属性.判断_行;
+                子弹.判断_行 = Data_主属性.判断_行;
                 // The bullet gets 1 health.
-                data.抗性_生命值 = 1;
-                data.抗性_生命值_上限 = 1;
+                子弹.抗性_生命值 = 1;
+                子弹.抗性_生命值_上限 = 1;
                 // 具体_移动
-                data.移动_移动方向 = new Vector2(Data_主属性.移动_当前方向, 0);
-                data.移动_移动速度 = 18;
-                data.移动_前进方向 = Data_主属性.移动_当前方向;
+                子弹.移动_移动方向 = new Vector2(Data_主属性.移动_当前方向, 0);
+                子弹.移动_移动速度 = 18;
+                子弹.移动_前进方向 = Data_主属性.移动_当前方向;
                 // 具体_碰撞
-                data.判断_高度 = Data_主属性.判断_高度 + 1.5f * Data_主属性.属性_尺寸;
-                data.transform.localScale = new Vector3(Data_主属性.移动_当前方向, 1, 1) * Data_主属性.属性_尺寸;
+                子弹.判断_高度 = Data_主属性.判断_高度 + 1.5f * Data_主属性.属性_尺寸;
+                子弹.transform.localScale = new Vector3(Data_主属性.移动_当前方向, 1, 1) * Data_主属性.属性_尺寸;
                 // The collision box's upper position is set 0.75 units behind the shooter in world
                 // units, and it is not scaled by size.
-                data.碰撞_碰撞箱上位置 = this.transform.position.x - (Data_主属性.移动_当前方向 * 0.75f);
-                data.更新_碰撞箱更新();
+                子弹.碰撞_碰撞箱上位置 = this.transform.position.x - (Data_主属性.移动_当前方向 * 0.75f);
+                子弹.更新_碰撞箱更新();
                 break;
 
         }

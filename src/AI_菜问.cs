@@ -305,7 +305,7 @@ public class AI_菜问 : MonoBehaviour
     {
         // Target scanning pauses during the uppercut so the finisher stays on the unit it chose.
         // Row 0 means no lane and skips scanning.
-        if (Data_主属性.动画_当前动画 != "spell" && Data_主属性.判断_行 != 0)
+        if (Data_主属性.动画_当前动画 != "spell" && Data_主属性.判断_行 != 单位_行.中立)
         {
             List<Data_单位主属性> 集 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
             for (int i = 0; i < 集.Count; i++)

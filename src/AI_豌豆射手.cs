@@ -406,7 +406,7 @@ public class AI_豌豆射手 : MonoBehaviour
         // The row is scanned only when the unit is ready to fire and has a row. Row 0 is never
         // scanned.
         if (Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限
-            && Data_主属性.判断_行 != 0)
+            && Data_主属性.判断_行 != 单位_行.中立)
         {
             //目标集合判断
             List<Data_单位主属性> 行集合 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);

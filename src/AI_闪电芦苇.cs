@@ -229,19 +229,19 @@ public class AI_闪电芦苇 : MonoBehaviour
     public void 更新_目标集判断()
     {
         // Row 0 is treated as having no row, so no targets are scanned.
-        if (Data_主属性.判断_行 != 0)
+        if (Data_主属性.判断_行 != 单位_行.中立)
         {
             var manager = Manager_游戏管理器.GetManager;
-            var List = new List<Data_单位主属性>();
-            if (manager.单位集_获取(Data_主属性.判断_行) != null) List.AddRange(manager.单位集_获取(Data_主属性.判断_行));
-            if (manager.单位集_获取(Data_主属性.判断_行 + 1) != null) List.AddRange(manager.单位集_获取(Data_主属性.判断_行 + 1));
-            if (manager.单位集_获取(Data_主属性.判断_行 - 1) != null) List.AddRange(manager.单位集_获取(Data_主属性.判断_行 - 1));
+            var 单位集 = new List<Data_单位主属性>();
+            if (manager.单位集_获取(Data_主属性.判断_行) != null) 单位集.AddRange(manager.单位集_获取(Data_主属性.判断_行));
+            if (manager.单位集_获取(Data_主属性.判断_行 + 1) != null) 单位集.AddRange(manager.单位集_获取(Data_主属性.判断_行 + 1));
+            if (manager.单位集_获取(Data_主属性.判断_行 - 1) != null) 单位集.AddRange(manager.单位集_获取(Data_主属性.判断_行 - 1));
 
-            for (var i = 0; i < List.Count; i++)
-                if (List[i] != null)
-                    if (判断_目标判断(List[i]))
+            for (var i = 0; i < 单位集.Count; i++)
+                if (单位集[i] != null)
+                    if (判断_目标判断(单位集[i]))
                     {
-                        Data_主属性.判断_当前目标 = List[i];
+                        Data_主属性.判断_当前目标 = 单位集[i];
                     }
         }
     }
@@ -249,19 +249,19 @@ public class AI_闪电芦苇 : MonoBehaviour
     public void 更新_闪电判断()
     {
         var manager = Manager_游戏管理器.GetManager;
-        var List = new List<Data_单位主属性>();
-        if (manager.单位集_获取(判断_闪电行) != null) List.AddRange(manager.单位集_获取(判断_闪电行));
-        if (manager.单位集_获取(判断_闪电行 + 1) != null) List.AddRange(manager.单位集_获取(判断_闪电行 + 1));
-        if (manager.单位集_获取(判断_闪电行 - 1) != null) List.AddRange(manager.单位集_获取(判断_闪电行 - 1));
+        var 单位集 = new List<Data_单位主属性>();
+        if (manager.单位集_获取(判断_闪电行) != null) 单位集.AddRange(manager.单位集_获取(判断_闪电行));
+        if (manager.单位集_获取(判断_闪电行 + 1) != null) 单位集.AddRange(manager.单位集_获取(判断_闪电行 + 1));
+        if (manager.单位集_获取(判断_闪电行 - 1) != null) 单位集.AddRange(manager.单位集_获取(判断_闪电行 - 1));
 
         // Cleared before scanning. 判断_目标判断_闪电弹射 compares each candidate with the current best, so
         // a target left over from the last jump would bias the pick.
         判断_闪电目标 = null;
 
-        for (var i = 0; i < List.Count; i++)
-            if (List[i] != null)
-                if (判断_目标判断_闪电弹射(List[i]))
-                    判断_闪电目标 = List[i];
+        for (var i = 0; i < 单位集.Count; i++)
+            if (单位集[i] != null)
+                if (判断_目标判断_闪电弹射(单位集[i]))
+                    判断_闪电目标 = 单位集[i];
     }
 
 

@@ -334,29 +334,29 @@ public class AI_鬼针草 : MonoBehaviour
                     输出.输出_音效(音效_攻击[UnityEngine.Random.Range(0, 音效_攻击.Count)]);
 
                     // Spawns 0.75 units ahead on the facing side.
-                    Data_子弹主属性 Data = Instantiate(物体_子弹, this.transform.position + new Vector3(Data_主属性.移动_当前方向 * 0.75f, 0, 0), Quaternion.identity).GetComponent<Data_子弹主属性>();
+                    Data_子弹主属性 子弹 = Instantiate(物体_子弹, this.transform.position + new Vector3(Data_主属性.移动_当前方向 * 0.75f, 0, 0), Quaternion.identity).GetComponent<Data_子弹主属性>();
 
-                    Data.判断_阵营 = Data_主属性.判断_阵营;
-                    Data.判断_主人 = Data_主属性;
-                    输出.输出_阵营_子弹(Data, Data.判断_阵营);
+                    子弹.判断_阵营 = Data_主属性.判断_阵营;
+                    子弹.判断_主人 = Data_主属性;
+                    输出.输出_阵营_子弹(子弹, 子弹.判断_阵营);
 
-                    Data.攻击_伤害 = (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害;
+                    子弹.攻击_伤害 = (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害;
                     // Knockback and force share one random factor in 0.5–3, so they scale
                     // together.
                     float 力度浮动 = UnityEngine.Random.Range(0.5f, 3.0f);
-                    Data.攻击_击退 = Data_主属性.攻击_击退 * 力度浮动;
-                    Data.攻击_力度 = Data_主属性.攻击_力度 * 力度浮动;
-                    Data.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
-                    Data.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
-                    Data.判断_行 = Data_主属性.判断_行;
+                    子弹.攻击_击退 = Data_主属性.攻击_击退 * 力度浮动;
+                    子弹.攻击_力度 = Data_主属性.攻击_力度 * 力度浮动;
+                    子弹.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
+                    子弹.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
+                    子弹.判断_行 = Data_主属性.判断_行;
                     // The shot has 1 health, so it is spent by a single hit.
-                    Data.抗性_生命值 = Data.抗性_生命值_上限 = 1;
-                    Data.移动_移动方向 = new Vector2(Data_主属性.移动_当前方向, 0);
-                    Data.移动_移动速度 = 12;
-                    Data.判断_高度 = 0.35f;
-                    Data.碰撞_碰撞箱上位置 = (Data.transform.position.x);
+                    子弹.抗性_生命值 = 子弹.抗性_生命值_上限 = 1;
+                    子弹.移动_移动方向 = new Vector2(Data_主属性.移动_当前方向, 0);
+                    子弹.移动_移动速度 = 12;
+                    子弹.判断_高度 = 0.35f;
+                    子弹.碰撞_碰撞箱上位置 = (子弹.transform.position.x);
 
-                    Data.transform.localScale = new Vector3(Data_主属性.移动_当前方向, 1, 1);
+                    子弹.transform.localScale = new Vector3(Data_主属性.移动_当前方向, 1, 1);
                     break;
                 }
 

@@ -287,7 +287,7 @@ public class AI_黄油大炮 : MonoBehaviour
     }
     public void 更新_目标集判断()
     {
-        if ((Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限) && (Data_主属性.判断_行 != 0))
+        if ((Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限) && (Data_主属性.判断_行 != 单位_行.中立))
         {
             List<Data_单位主属性> 行集合 = Manager_游戏管理器.GetManager.单位集_获取(Data_主属性.判断_行);
 
@@ -386,33 +386,33 @@ public class AI_黄油大炮 : MonoBehaviour
 
                     // The shell spawns one size unit behind the facing side.
                     GameObject 子弹 = Instantiate(物体_子弹, this.transform.position + new Vector3(Data_主属性.移动_当前方向 * -1.0f * Data_主属性.属性_尺寸, 0.0f), Quaternion.identity);
-                    Data_子弹主属性 Data = 子弹.GetComponent<Data_子弹主属性>();
+                    Data_子弹主属性 子弹数据 = 子弹.GetComponent<Data_子弹主属性>();
 
-                    Data.判断_阵营 = Data_主属性.判断_阵营;
-                    输出.输出_阵营_子弹(Data, Data.判断_阵营);
+                    子弹数据.判断_阵营 = Data_主属性.判断_阵营;
+                    输出.输出_阵营_子弹(子弹数据, 子弹数据.判断_阵营);
 
-                    Data.攻击_伤害 = (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害;
+                    子弹数据.攻击_伤害 = (Data_主属性.攻击_伤害 + Data_主属性.状态_附加_攻击伤害) * Data_主属性.状态_修正_攻击伤害;
                     float 力度浮动 = UnityEngine.Random.Range(0.75f, 1.25f);
-                    Data.攻击_击退 = Data_主属性.攻击_击退 * 力度浮动;
-                    Data.攻击_力度 = Data_主属性.攻击_力度 * 力度浮动;
-                    Data.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
-                    Data.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
-                    Data.判断_行 = Data_主属性.判断_行;
-                    Data.抗性_生命值 = Data.抗性_生命值_上限 = 1;
+                    子弹数据.攻击_击退 = Data_主属性.攻击_击退 * 力度浮动;
+                    子弹数据.攻击_力度 = Data_主属性.攻击_力度 * 力度浮动;
+                    子弹数据.攻击_破甲比例 = (Data_主属性.攻击_破甲比例 + Data_主属性.状态_附加_破甲比例) * Data_主属性.状态_修正_破甲比例;
+                    子弹数据.攻击_防具穿透 = Data_主属性.攻击_防具穿透 * Data_主属性.状态_修正_防具穿透;
+                    子弹数据.判断_行 = Data_主属性.判断_行;
+                    子弹数据.抗性_生命值 = 子弹数据.抗性_生命值_上限 = 1;
 
                     // The flight direction aims straight at the stored attack point.
-                    Data.移动_移动方向 = (位置_攻击位置 - 子弹.transform.position).normalized;
+                    子弹数据.移动_移动方向 = (位置_攻击位置 - 子弹.transform.position).normalized;
 
-                    Data.判断_高度 = 4;
-                    Data.移动_速度倍率 = 1;
+                    子弹数据.判断_高度 = 4;
+                    子弹数据.移动_速度倍率 = 1;
                     // With height 4 the vertical speed is 21.
-                    Data.移动_Y速度 = 25 - Data.判断_高度;
+                    子弹数据.移动_Y速度 = 25 - 子弹数据.判断_高度;
                     // Speed is half the distance: a target 10 units away gives speed 5.
-                    Data.移动_移动速度 = Vector2.Distance(子弹.transform.position, 位置_攻击位置) / 2;
-                    Data.移动_前进方向 = Data_主属性.移动_当前方向;
-                    Data.移动_目标点 = 位置_攻击位置;
+                    子弹数据.移动_移动速度 = Vector2.Distance(子弹.transform.position, 位置_攻击位置) / 2;
+                    子弹数据.移动_前进方向 = Data_主属性.移动_当前方向;
+                    子弹数据.移动_目标点 = 位置_攻击位置;
 
-                    Data.transform.localScale = new Vector3(Data_主属性.移动_当前方向, 1, 1);
+                    子弹数据.transform.localScale = new Vector3(Data_主属性.移动_当前方向, 1, 1);
                     break;
                 }
 
